@@ -1,0 +1,69 @@
+using Autodesk.Revit.DB;
+
+internal class Module1
+{
+	/// <summary>
+	/// Returns false only for the listed values; every other value, including any not named in
+	/// BuiltInCategory, falls to the default and is accepted.
+	/// </summary>
+	internal static bool IsSupportedCategory(BuiltInCategory cat)
+	{
+		// Matches the raw integer, so each case must equal the exact enum value to reject.
+		switch ((int)cat)
+		{
+		case -2000110:
+		case -2000111:
+		case -2000112:
+		case -2000196:
+		case -2000197:
+		case -2000198:
+		case -2000201:
+		case -2000262:
+		case -2000267:
+		case -2000269:
+		case -2000278:
+		case -2000279:
+		case -2000302:
+		case -2000304:
+		case -2000310:
+		case -2000341:
+		case -2000400:
+		case -2000500:
+		case -2000501:
+		case -2000547:
+		case -2000549:
+		case -2000570:
+		case -2000700:
+		case -2000710:
+		case -2000924:
+		case -2001220:
+		case -2001267:
+		case -2003000:
+		case -2003100:
+		case -2003101:
+		case -2003331:
+		case -2005100:
+		case -2006020:
+		case -2006040:
+		case -2006070:
+		case -2008037:
+		case -2008040:
+		case -2008106:
+		case -2008119:
+		case -2008120:
+		case -2008142:
+		case -2008143:
+		case -2008145:
+		case -2008146:
+		case -2008147:
+		case -2008148:
+		case -2009014:
+		case -2009015:
+		case -2009609:
+		case -2009645:
+			return false;
+		default:
+			return true;
+		}
+	}
+}

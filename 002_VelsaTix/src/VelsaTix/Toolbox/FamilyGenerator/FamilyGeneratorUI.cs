@@ -1,0 +1,190 @@
+using System;
+using Autodesk.Revit.DB;
+using Material = Autodesk.Revit.DB.Material;
+using BrareRio.UI.Qt;
+using System.Collections.Generic;
+
+namespace VelsaTix.Toolbox.FamilyGenerator
+{
+	public class NewSectionDialog : ISectionDialog
+	{
+		private ISectionDialog m_sectionDialog;
+		private Dictionary<CategoryScope, Material> m_categoryScopes;
+
+		/**
+		 * Standard constructor. 
+		 */
+		public NewSectionDialog()
+		{
+			m_sectionDialog = null;
+			m_categoryScopes = new Dictionary<CategoryScope, Material>();
+		}
+
+		// implementation of ISectionDialog
+		public virtual string getType()
+		{
+			BrareRio.Debug.rvt_assert(m_sectionDialog != null);
+			// In release builds, where the assert does nothing, a missing inner dialog yields an
+			// empty string instead of a throw.
+			return m_sectionDialog == null ? "" : m_sectionDialog.getType();
+		}
+
+		public virtual string getTitle()
+		{
+			BrareRio.Debug.rvt_assert(m_sectionDialog != null);
+			return m_sectionDialog == null ? "" : m_sectionDialog.getTitle();
+		}
+
+		public virtual Dictionary<string, double> getUserDimensionsMap()
+		{
+			BrareRio.Debug.rvt_assert(m_sectionDialog != null);
+			return m_sectionDialog == null ? null : m_sectionDialog.getUserDimensionsMap();
+		}
+
+		public virtual UV getReferencePointOffset()
+		{
+			BrareRio.Debug.rvt_assert(m_sectionDialog != null);
+			return m_sectionDialog == null ? null : m_sectionDialog.getReferencePointOffset();
+		}
+
+		public Dictionary<CategoryScope, Material> getCategoryMap()
+		{
+			return m_categoryScopes;
+		}
+
+		public virtual int getFlags()
+		{
+			BrareRio.Debug.rvt_assert(m_sectionDialog != null);
+			return m_sectionDialog == null ? 0 : m_sectionDialog.getFlags();
+		}
+
+		public virtual string getAquaString()
+		{
+			BrareRio.Debug.rvt_assert(m_sectionDialog != null);
+			return m_sectionDialog == null ? null : m_sectionDialog.getAquaString();
+		}
+
+		private ISectionDialog createSectionDialog(SectionTypeDialog.SectionType type)
+		{
+			switch(type)
+			{
+			case SectionTypeDialog.SectionType.ST_COMPOUND:
+				// Compound sections cannot be created yet; only ST_PROFILE returns a dialog.
+				throw new NotImplementedException();
+			case SectionTypeDialog.SectionType.ST_PROFILE:
+				return new ProfileSectionDialog();
+			}
+
+			// Any other enum value, including an undefined cast, ends up here.
+			throw new InvalidOperationException();
+		}
+	}
+
+	class ProfileSectionDialog : ISectionDialog
+	{
+		public virtual unsafe Result exec()
+		{
+			return Module1.ELBENOR_CSimpleProfile_execDialog(m_simpleProfile) == 1;
+		}
+
+		public virtual unsafe Dictionary<string, double> getUserDimensionsMap()
+		{
+			Dictionary<string, double> result = new Dictionary<string, double>();
+
+			result["D"] = m_simpleProfile->m_dD;
+
+			// the aquarius dimension for diameter defines the radius...
+			if(m_simpleProfile->m_bRadius)
+			{
+				// With m_bRadius set, the D value is halved, e.g. 40.0 becomes 20.0.
+				result["D"] = result["D"] * 0.5;
+			}
+
+			result["B"] = m_simpleProfile->m_dB;
+			result["S"] = m_simpleProfile->m_dS;
+			result["T"] = m_simpleProfile->m_dT;
+			result["R1"] = m_simpleProfile->m_dR1;
+			result["R2"] = m_simpleProfile->m_dR2;
+			result["B2"] = m_simpleProfile->m_dB2;
+			result["T2"] = m_simpleProfile->m_dT2;
+
+			return result;
+		}
+
+		public virtual unsafe int getFlags()
+		{
+			// Bit 1 is the only flag reported and it mirrors m_bRadius.
+			return m_simpleProfile->m_bRadius ? 1 : 0;
+		}
+
+		public virtual unsafe string getAquaString()
+		{
+			System.Text.StringBuilder str = new System.Text.StringBuilder();
+
+			// A fixed culture keeps the output independent of the user's locale; the separator is
+			// forced to "." with no grouping.
+			System.Globalization.NumberFormatInfo numberFormatInfo = new System.Globalization.CultureInfo("de-DE", false).NumberFormat;
+			numberFormatInfo.NumberDecimalSeparator = ".";
+			// "F" then prints one decimal, e.g. 1234.56 becomes "1234.6".
+			numberFormatInfo.NumberDecimalDigits = 1;
+			numberFormatInfo.NumberGroupSeparator = "";
+
+			str.Append("PROF TYPE ");
+			str.Append(this.getAquaTypeString());
+
+			BrareRio.Debug.rvt_assert((BrareRio.Utils.Math.isGreater(m_simpleProfile->m_dZ1, 0) || BrareRio.Utils.Math.isGreater(m_simpleProfile->m_dZ2, 0) || BrareRio.Utils.Math.isGreater(m_simpleProfile->m_dZ3, 0)) == true);
+
+			// Only strictly positive Z values are written; zero or negative ones are omitted.
+			if(BrareRio.Utils.Math.isGreater(m_simpleProfile->m_dZ1, 0))
+			{
+				double def = m_simpleProfile->m_dZ1;
+				str.Append(string.Format(" Z1 {0}", def.ToString("F", numberFormatInfo)));
+			}
+			if(BrareRio.Utils.Math.isGreater(m_simpleProfile->m_dZ2, 0))
+			{
+				double dZ2 = m_simpleProfile->m_dZ2;
+				str.Append(string.Format(" Z2 {0}", dZ2.ToString("F", numberFormatInfo)));
+			}
+			if(BrareRio.Utils.Math.isGreater(m_simpleProfile->m_dZ3, 0))
+			{
+				double dZ3 = m_simpleProfile->m_dZ3;
+				str.Append(string.Format(" Z3 {0}", dZ3.ToString("F", numberFormatInfo)));
+			}
+
+			str.Append(" DTYP");
+			// The DTYP suffix is " SP" for radius profiles and " S" otherwise.
+			str.Append(m_simpleProfile->m_bRadius ? " SP" : " S");
+
+			if(m_simpleProfile->m_bBezier)
+			{
+				// call here because we want to write everything to string...
+				foreach(KeyValuePair<string, double> kp in getUserDimensionsMap())
+				{
+					string key = "V" + kp.Key;
+					str.Append(" " + key);
+
+					// Values are scaled by 1000 before printing, e.g. 0.25 is written as "250.0";
+					// D is already halved when m_bRadius is set.
+					double value = kp.Value * 1000;
+
+					str.Append(string.Format(" {0}", value.ToString("F", numberFormatInfo)));
+				}
+			}
+
+			return str.ToString();
+		}
+
+		private unsafe ELBENOR_CSimpleProfile* m_simpleProfile;
+
+		private string getAquaTypeString()
+		{
+			string str = this.getType();
+
+			// Type names are rewritten in turn; each Replace works on the result of the previous
+			// one.
+			str = str.Replace("RD EN10060", "BAR");
+			str = str.Replace("RO EN10210", "WARM");
+			return str.Replace("ROK EN10219", "COLD");
+		}
+	}
+}

@@ -1,0 +1,423 @@
+using System;
+using System.Collections.Generic;
+using Autodesk.Revit.DB;
+
+namespace BrareRio.DBUtils
+{
+	/// <summary>
+	/// Pre-order traversal with one visitor shared by the whole tree.
+	/// </summary>
+	public class ElementTreeDefaultIterator : IElementTreeInternalIterator
+	{
+		public ElementTreeDefaultIterator() { }
+		
+		public virtual void traverse(ElementTreeNode node, IElementTreeNodeVisitor visitor)
+		{
+			visitor.visitElementTreeNode(node);
+			using (IEnumerator<ElementTreeNode> enumerator = node.getChildren().GetEnumerator())
+			{
+				while (enumerator.MoveNext())
+				{
+					this.traverse(enumerator.Current, visitor);
+				}
+			}
+		}
+	}
+	
+	public class TopDownIterator : IElementTreeInternalIterator
+	{
+		public TopDownIterator() { }
+		
+		/// <summary>
+		/// Each child subtree gets a clone of the visitor, so state picked up at one node reaches
+		/// only that node's descendants and never its siblings.
+		/// </summary>
+		public virtual void traverse(ElementTreeNode node, IElementTreeNodeVisitor visitor)
+		{
+			visitor.visitElementTreeNode(node);
+			using (IEnumerator<ElementTreeNode> enumerator = node.getChildren().GetEnumerator())
+			{
+				while (enumerator.MoveNext())
+				{
+					this.traverse(enumerator.Current, visitor.clone());
+				}
+			}
+		}
+	}
+	
+	/// <summary>
+	/// Writes the property to the start nodes only, without descending into children, and then
+	/// reloads every changed external family once.
+	/// </summary>
+	public class PropertyWriter
+	{
+		private Document m_projectDoc;
+		private HashSet<Document> m_modifiedExternalDocuments;
+		
+		public PropertyWriter(Document projectDoc)
+		{
+			this.m_projectDoc = projectDoc;
+			this.m_modifiedExternalDocuments = new HashSet<Document>();
+			if (this.m_projectDoc == null)
+			{
+				throw new ArgumentNullException();
+			}
+		}
+		
+		public void write(IList<ElementTreeNode> startNodes, IElementProperty prop)
+		{
+			if (startNodes != null && prop != null)
+			{
+				using (IEnumerator<ElementTreeNode> enumerator = startNodes.GetEnumerator())
+				{
+					while (enumerator.MoveNext())
+					{
+						this.write_(enumerator.Current, prop);
+					}
+				}
+				this.reloadExternalFamilies();
+				return;
+			}
+			throw new ArgumentNullException();
+		}
+		
+		public void write(ElementTreeNode startNode, IElementProperty prop)
+		{
+			if (startNode != null && prop != null)
+			{
+				this.write_(startNode, prop);
+				this.reloadExternalFamilies();
+				return;
+			}
+			throw new ArgumentNullException();
+		}
+		
+		private void write_(ElementTreeNode startNode, IElementProperty prop)
+		{
+			// A family document is recorded only when the write reports a change and the node
+			// belongs to an external family; the HashSet stops repeat reloads.
+			if (prop.writeProperty(startNode) && startNode.IsExternalElement)
+			{
+				this.m_modifiedExternalDocuments.Add(startNode.getElement().Document);
+			}
+		}
+		
+		private void reloadExternalFamilies()
+		{
+			FamilyDocumentManager familyDocumentManager = new FamilyDocumentManager();
+			foreach (Document current in this.m_modifiedExternalDocuments)
+			{
+				familyDocumentManager.loadFamily(this.m_projectDoc, current);
+			}
+			// Cleared so a later write call does not reload the same families again.
+			this.m_modifiedExternalDocuments.Clear();
+		}
+	}
+	
+	public class TreePropertyWriter : IElementTreeNodeVisitor
+	{
+		private IElementProperty m_prop;
+		private Document m_projectDoc;
+		private readonly ElementTreeDefaultIterator m_iterator;
+		private HashSet<Document> m_modifiedExternalDocuments;
+		
+		public TreePropertyWriter(Document projectDoc)
+		{
+			this.m_projectDoc = projectDoc;
+			this.m_iterator = new ElementTreeDefaultIterator();
+			this.m_modifiedExternalDocuments = new HashSet<Document>();
+			if (this.m_projectDoc == null)
+			{
+				throw new ArgumentNullException();
+			}
+		}
+		
+		public virtual IElementTreeNodeVisitor clone()
+		{
+			// The clone shares the modified-documents set with the original, so changes recorded
+			// in any clone are reloaded by the original.
+			return new TreePropertyWriter(this.m_projectDoc)
+			{
+				m_modifiedExternalDocuments = this.m_modifiedExternalDocuments
+			};
+		}
+		
+		public virtual void visitElementTreeNode(ElementTreeNode node)
+		{
+			if (node == null)
+			{
+				throw new ArgumentNullException();
+			}
+			// m_prop must already be set by write; visiting directly before that throws
+			// NullReferenceException.
+			if (this.m_prop.writeProperty(node) && node.IsExternalElement)
+			{
+				this.m_modifiedExternalDocuments.Add(node.getElement().Document);
+			}
+		}
+		
+		public void write(IList<ElementTreeNode> startNodes, IElementProperty prop)
+		{
+			if (startNodes != null && prop != null)
+			{
+				this.m_prop = prop;
+				using (IEnumerator<ElementTreeNode> enumerator = startNodes.GetEnumerator())
+				{
+					while (enumerator.MoveNext())
+					{
+						this.write_(enumerator.Current);
+					}
+				}
+				this.reloadExternalFamilies();
+				return;
+			}
+			throw new ArgumentNullException();
+		}
+		
+		public void write(ElementTreeNode startNode, IElementProperty prop)
+		{
+			if (startNode != null && prop != null)
+			{
+				this.m_prop = prop;
+				this.m_iterator.traverse(startNode, this);
+				this.reloadExternalFamilies();
+				return;
+			}
+			throw new ArgumentNullException();
+		}
+		
+		private void write_(ElementTreeNode startNode)
+		{
+			this.m_iterator.traverse(startNode, this);
+		}
+		
+		private void reloadExternalFamilies()
+		{
+			FamilyDocumentManager familyDocumentManager = new FamilyDocumentManager();
+			foreach (Document current in this.m_modifiedExternalDocuments)
+			{
+				familyDocumentManager.loadFamily(this.m_projectDoc, current);
+			}
+			this.m_modifiedExternalDocuments.Clear();
+		}
+	}
+	
+	/// <summary>
+	/// Inheriting writer: a node's own valid TProperty replaces the inherited one for that node and
+	/// its subtree. Nodes without one get the nearest ancestor's value; nodes before any such
+	/// ancestor are skipped.
+	/// </summary>
+	public class TopDownPropertyWriter<TProperty> : IElementTreeNodeVisitor where TProperty : class, IElementProperty
+	{
+		private Document m_projectDoc;
+		private TProperty m_effectiveProperty;
+		private readonly TopDownIterator m_iterator;
+		private HashSet<Document> m_modifiedExternalDocuments;
+		
+		public TopDownPropertyWriter(Document projectDoc)
+		{
+			this.m_projectDoc = projectDoc;
+			this.m_effectiveProperty = default(TProperty);
+			this.m_iterator = new TopDownIterator();
+			this.m_modifiedExternalDocuments = new HashSet<Document>();
+			if (this.m_projectDoc == null)
+			{
+				throw new ArgumentNullException();
+			}
+		}
+		
+		public virtual IElementTreeNodeVisitor clone()
+		{
+			return new TopDownPropertyWriter<TProperty>(this.m_projectDoc)
+			{
+				m_effectiveProperty = ((this.m_effectiveProperty != null) ? ((TProperty)((object)this.m_effectiveProperty.clone())) : default(TProperty)),
+				m_modifiedExternalDocuments = this.m_modifiedExternalDocuments
+			};
+		}
+		
+		public virtual void visitElementTreeNode(ElementTreeNode node)
+		{
+			if (node == null)
+			{
+				throw new ArgumentNullException();
+			}
+			IElementProperty property = node.getPropertyHolder().getProperty(typeof(TProperty));
+			if (property != null && property.isPropertyValid())
+			{
+				this.m_effectiveProperty = (TProperty)((object)property.clone());
+			}
+			if (this.m_effectiveProperty != null && this.m_effectiveProperty.writeProperty(node) && node.IsExternalElement)
+			{
+				this.m_modifiedExternalDocuments.Add(node.getElement().Document);
+			}
+		}
+		
+		/// <summary>
+		/// Callers must pass a non-null startNode; it is not checked here.
+		/// </summary>
+		public void write(ElementTreeNode startNode)
+		{
+			FamilyDocumentManager familyDocumentManager = new FamilyDocumentManager();
+			this.m_iterator.traverse(startNode, this);
+			foreach (Document current in this.m_modifiedExternalDocuments)
+			{
+				familyDocumentManager.loadFamily(this.m_projectDoc, current);
+			}
+			this.m_modifiedExternalDocuments.Clear();
+		}
+	}
+	
+	public sealed class ElementTreeNodeParameterFilter : IElementTreeNodeFilter
+	{
+		private ElementParameterFilter m_revitFilter;
+		private BuiltInParameter m_revitParam;
+		
+		public ElementTreeNodeParameterFilter(ElementParameterFilter revitFilter, BuiltInParameter param)
+		{
+			this.m_revitFilter = revitFilter;
+			this.m_revitParam = param;
+		}
+		
+		public bool canBeAppliedToElement(ElementTreeNode node)
+		{
+			if (node == null)
+			{
+				throw new ArgumentNullException();
+			}
+			if (node.getElement() == null)
+			{
+				return false;
+			}
+			// The filter applies only to elements that have the given built-in parameter.
+			return global::BrareRio.DBUtils.Parameters.hasParameter(node.getElement(), this.m_revitParam);
+		}
+		
+		public bool matchesElement(ElementTreeNode node)
+		{
+			if (!this.canBeAppliedToElement(node))
+			{
+				return false;
+			}
+			this.m_revitFilter.GetRules();
+			return this.m_revitFilter.PassesFilter(node.getElement());
+		}
+	}
+	
+	public class ElementTreeNodeFilterManager
+	{
+		private readonly HashSet<IElementTreeNodeFilter> m_filters;
+		private ElementTreeNodeFilterManager.FilterFlags m_flags;
+		
+		public ElementTreeNodeFilterManager()
+		{
+			this.m_filters = new HashSet<IElementTreeNodeFilter>();
+			this.m_flags = ElementTreeNodeFilterManager.FilterFlags.None;
+		}
+		
+		public void addFilter(IElementTreeNodeFilter filter)
+		{
+			if (filter != null)
+			{
+				this.m_filters.Add(filter);
+			}
+		}
+		
+		public void removeFilter(IElementTreeNodeFilter filter)
+		{
+			this.m_filters.Remove(filter);
+		}
+		
+		public void removeAllFilters()
+		{
+			this.m_filters.Clear();
+		}
+		
+		public IList<ElementTreeNode> applyFilters(IList<ElementTreeNode> inputNodes)
+		{
+			// Filters a cloned tree, so the caller's input tree stays unchanged.
+			global::System.Collections.Generic.IList<BrareRio.DBUtils.ElementTreeNode> result = global::Module1.CloneElementTree(inputNodes);
+			if (this.m_filters.Count > 0)
+			{
+				// Walks backwards so that removing an item does not shift indices still to be
+				// visited.
+				for (int i = result.Count - 1; i >= 0; i--)
+				{
+					ElementTreeNode item = result[i];
+					if (!this.applyFiltersRecursively(item))
+					{
+						result.Remove(item);
+					}
+				}
+			}
+			return result;
+		}
+		
+		public void setFlags(ElementTreeNodeFilterManager.FilterFlags flags)
+		{
+			this.m_flags = flags;
+		}
+		
+		/// <summary>
+		/// A node is kept only if every filter that applies to it matches. Its children are then
+		/// filtered the same way. An empty filter set keeps everything.
+		/// </summary>
+		private bool applyFiltersRecursively(ElementTreeNode node)
+		{
+			bool anyApplicable = false;
+			foreach (IElementTreeNodeFilter filter in this.m_filters)
+			{
+				if (filter.canBeAppliedToElement(node))
+				{
+					anyApplicable = true;
+					break;
+				}
+			}
+			// With Remove_Unappliable set, a node that no filter applies to is dropped along with
+			// its subtree.
+			if (!anyApplicable && (this.m_flags & ElementTreeNodeFilterManager.FilterFlags.Remove_Unappliable) == ElementTreeNodeFilterManager.FilterFlags.Remove_Unappliable)
+			{
+				return false;
+			}
+			using (HashSet<IElementTreeNodeFilter>.Enumerator enumerator2 = this.m_filters.GetEnumerator())
+			{
+				while (enumerator2.MoveNext())
+				{
+					IElementTreeNodeFilter current = enumerator2.Current;
+					if (current.canBeAppliedToElement(node) && !current.matchesElement(node))
+					{
+						return false;
+					}
+				}
+			}
+			IList<ElementTreeNode> children = node.getChildren();
+			if (children.Count > 0)
+			{
+				for (int i = children.Count - 1; i >= 0; i--)
+				{
+					ElementTreeNode elementTreeNode = children[i];
+					if (!this.applyFiltersRecursively(elementTreeNode))
+					{
+						node.removeChild(elementTreeNode);
+					}
+				}
+				// Remove_Childless drops only a node that had children and lost all of them; a
+				// node that never had children is kept.
+				if ((this.m_flags & ElementTreeNodeFilterManager.FilterFlags.Remove_Childless) == ElementTreeNodeFilterManager.FilterFlags.Remove_Childless && children.Count <= 0)
+				{
+					return false;
+				}
+			}
+			return true;
+		}
+		
+		/// <summary>
+		/// Bit flags that can be combined, e.g. 3 sets both removals.
+		/// </summary>
+		public enum FilterFlags
+		{
+			Remove_Unappliable = 2,
+			Remove_Childless = 1,
+			None = 0
+		}
+	}
+}
