@@ -1,7 +1,18 @@
+using System.Collections.Generic;
 using Autodesk.Revit.DB;
 
-internal class Module1
+internal partial class Module1
 {
+	private static readonly Dictionary<int, int> s_controls = new Dictionary<int, int>();
+
+	/// <summary>
+	/// Sets a control value of the toolbox library; control 108 is the language code.
+	/// </summary>
+	internal static void sof_put_ctrl(int control, int value)
+	{
+		s_controls[control] = value;
+	}
+
 	/// <summary>
 	/// Returns false only for the listed values; every other value, including any not named in
 	/// BuiltInCategory, falls to the default and is accepted.

@@ -52,11 +52,8 @@ namespace Bimtools.Loader
                 "melvoza_bimtools.resources.dll");
 
 
-            // The resource base name uses the "BIMTools" capitalisation, while the generated
-            // Resources class and the embedded image names use "Bimtools". Lookups by GetString
-            // depend on the base name matching the embedded resource exactly.
             m_resourceProvider = ResourceProvider.create(
-                "BIMTools.Loader.Properties.Resources",
+                "Bimtools.Loader.Properties.Resources",
                 Assembly.GetExecutingAssembly());
 
             // register assembly resolver

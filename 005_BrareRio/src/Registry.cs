@@ -120,7 +120,7 @@ namespace BrareRio
                     }
                     else if (key.GetValueKind("Experimental") == Microsoft.Win32.RegistryValueKind.DWord)
                     {
-                        uint value = (uint)key.GetValue("Experimental");
+                        int value = (int)key.GetValue("Experimental");
                         return value == 1;
                     }
                     else

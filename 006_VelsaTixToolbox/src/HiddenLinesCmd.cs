@@ -47,7 +47,7 @@ namespace VelsaTix.Toolbox
 
             // The PDF is opened by the shell with whatever application is associated with .pdf
             // files.
-            System.Diagnostics.Process.Start(path);
+            Tools.openFile(path);
             return Result.Succeeded;
         }
     }

@@ -67,6 +67,43 @@ namespace VelsaTix
     }
 
     /// <summary>
+    /// Shows the toggle button in its "on" state while the document has categories overridden,
+    /// and in its "off" state otherwise.
+    /// </summary>
+    public void refreshOverrideVisibilityButton(UIApplication uiApp, Document doc)
+    {
+      SplitButton splitButton = getOverrideVisibilitySplitButton(uiApp);
+      if (splitButton == null)
+        return;
+
+      bool overridden = false;
+      if (doc != null && doc.ProjectInformation != null)
+      {
+        Autodesk.Revit.DB.ExtensibleStorage.Entity entity = doc.ProjectInformation.GetEntity(
+          BrareRio.SchemaProvider.instance().getSchema(BrareRio.SchemaProvider.Schema.OverrideVisibility));
+        overridden = entity.IsValid() && entity.Get<IDictionary<string, string>>("View2Categories").Count > 0;
+      }
+
+      string state = overridden ? "on" : "off";
+      foreach (PushButton button in splitButton.GetItems())
+      {
+        if (button.Name == "Override_Visibility_Toggle_Button")
+        {
+          button.Image = readImage(string.Format("override_visibility_{0}_16.png", state));
+          button.LargeImage = readImage(string.Format("override_visibility_{0}_32.png", state));
+          splitButton.CurrentButton = button;
+        }
+      }
+    }
+
+    private System.Drawing.Image readImage(string fileName)
+    {
+      using (Stream stream = File.OpenRead(Path.Combine(getImagePath(), fileName)))
+      using (System.Drawing.Image image = System.Drawing.Image.FromStream(stream))
+        return new System.Drawing.Bitmap(image);
+    }
+
+    /// <summary>
     /// Returns null when no panel named "BiMTOOLS" exists or it holds no item with the split
     /// button's name.
     /// </summary>

@@ -1,0 +1,112 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Toolbox.Tests
+{
+    /// <summary>Starts the add-in and runs its commands the way RevitHost does.</summary>
+    public sealed class Host
+    {
+        private static Host s_started;
+
+        public readonly Autodesk.Revit.ApplicationServices.Application Application = new Autodesk.Revit.ApplicationServices.Application();
+        public readonly Ribbon Ribbon = new Ribbon();
+        public readonly UIControlledApplication Controlled;
+        public readonly string Folder = Path.GetDirectoryName(typeof(Host).Assembly.Location);
+        public Document Document;
+        public UIApplication UIApplication;
+
+        private Host()
+        {
+            Controlled = new UIControlledApplication(Ribbon, Application);
+            IExternalApplication loader = (IExternalApplication)create("bravezo.dll", "Bimtools.Loader.BimtoolsLoader");
+            StartupResult = loader.OnStartup(Controlled);
+        }
+
+        public Result StartupResult { get; private set; }
+
+        /// <summary>The add-in started once for the test run.</summary>
+        public static Host Started { get { return s_started ?? (s_started = new Host()); } }
+
+        /// <summary>Opens a model file of tests/models, or a model given as XML text, and tells the add-in.</summary>
+        public Document open(string model)
+        {
+            string path = Path.Combine(Path.GetTempPath(), "toolbox_test_" + Guid.NewGuid().ToString("N") + ".xml");
+            if (model.TrimStart().StartsWith("<"))
+                File.WriteAllText(path, model);
+            else
+                File.Copy(Path.Combine(Folder, "..", "tests", "models", model), path);
+            Document = Application.OpenDocumentFile(path);
+            UIApplication = new UIApplication(Ribbon, Application) { ActiveUIDocument = new UIDocument(Document) };
+            Controlled.RaiseViewActivated(UIApplication, Document, null, Document.ActiveView);
+            return Document;
+        }
+
+        /// <summary>Runs the command of the ribbon button with that name; picks are read from the given lines.</summary>
+        public Result run(string buttonName, string input = "")
+        {
+            PushButton button = Ribbon.Panels.SelectMany(p => p.Value.GetItems())
+                .SelectMany(i => i is PulldownButton ? ((PulldownButton)i).GetItems().Cast<RibbonItem>() : new[] { i })
+                .OfType<PushButton>().Single(b => b.Name == buttonName);
+            return execute((IExternalCommand)create(button.AssemblyName, button.ClassName), input);
+        }
+
+        public Result execute(IExternalCommand command, string input = "")
+        {
+            TextReader stdin = Console.In;
+            Console.SetIn(new StringReader(input));
+            try
+            {
+                string message = "";
+                return command.Execute(new ExternalCommandData(UIApplication), ref message, new ElementSet());
+            }
+            finally
+            {
+                Console.SetIn(stdin);
+            }
+        }
+
+        private object create(string assembly, string className)
+        {
+            Assembly loaded = Assembly.LoadFrom(Path.Combine(Folder, Path.GetFileName(assembly)));
+            return Activator.CreateInstance(loaded.GetType(className, true), true);
+        }
+    }
+
+    /// <summary>Answers the modal dialogs shown while it is alive, from a timer, as a user would click.</summary>
+    public sealed class Dialogs : IDisposable
+    {
+        private readonly Timer m_timer = new Timer { Interval = 100 };
+
+        /// <summary>The titles of the dialogs answered.</summary>
+        public readonly System.Collections.Generic.List<string> Seen = new System.Collections.Generic.List<string>();
+
+        /// <summary>
+        /// Each time a dialog is open, hands it to the answer, which may set its fields and returns
+        /// the button to click: its AcceptButton or CancelButton.
+        /// </summary>
+        public Dialogs(Func<Form, IButtonControl> answer)
+        {
+            m_timer.Tick += (s, e) =>
+            {
+                Form form = System.Windows.Forms.Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+                if (form == null)
+                    return;
+                Seen.Add(form.Text);
+                answer(form).PerformClick();
+            };
+            m_timer.Start();
+        }
+
+        public void Dispose() { m_timer.Dispose(); }
+
+        public static IButtonControl ok(Form form) { return form.AcceptButton; }
+        public static IButtonControl cancel(Form form) { return form.CancelButton; }
+    }
+}

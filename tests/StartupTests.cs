@@ -1,0 +1,145 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Autodesk.Revit.UI;
+using Xunit;
+
+namespace Toolbox.Tests
+{
+    public class StartupTests
+    {
+        private const string Model = "<model><element id='1' class='ProjectInfo' category='OST_ProjectInformation' name='Project'/>"
+            + "<element id='2' class='ViewPlan' category='OST_Views' name='Level 0'/><element id='3' class='Wall' category='OST_Walls' name='W1'/>"
+            + "<element id='4' class='Wall' category='OST_Walls' name='W2'/></model>";
+
+        [Fact]
+        public void StartupBuildsTheRibbonWithEveryButton()
+        {
+            Host host = Host.Started;
+            Assert.Equal(Result.Succeeded, host.StartupResult);
+            Assert.Equal(new[] { "BiMTOOLS" }, host.Ribbon.Tabs);
+            RibbonPanel panel = host.Ribbon.GetRibbonPanels("BiMTOOLS").Single();
+            Assert.Equal("BiMTOOLS", panel.Title);
+            string[] items = panel.GetItems()
+                .SelectMany(i => new[] { i }.Concat(i is PulldownButton ? ((PulldownButton)i).GetItems() : Enumerable.Empty<RibbonItem>()))
+                .Select(i => i.Name + "=" + i.ItemText).ToArray();
+            Assert.Equal(new[] {
+                "PushButtonChangeFont=Change Font", "PushButtonListOfCoordinates=List Of Coordinates", "PushButtonSectionView=Section view",
+                "PushButtonPositioning=Positioning", "PushButtonFamilyGenerator=Family Generator", "PushButtonDimensioning=Dimensioning",
+                "Override_Visibility_SplitButton=Override Visibility", "Override_Visibility_Toggle_Button=Override Visibility",
+                "PushButtonOverrideVisibility=Configuration", "PushButtonElementTagging=Element Tagging", "AltitudesOfOpenings=Altitudes of openings",
+                "PushButtonFormwork=Formwork Areas", "ZALLALIN_BiMTOOLS_PushButtonHiddenLines=Generate Hidden Lines", "Other Commands=Options",
+                "User Settings=Settings", "PushButtonShowHelp=BiMTOOLS Hilfe" }, items);
+            PushButton help = ((PulldownButton)panel.GetItems().Last()).GetItems().Last();
+            Assert.Equal("Show Help Cmd Tooltip", help.ToolTip);
+            Assert.Equal(32, help.LargeImage.Width);
+            Assert.Equal(Path.Combine(host.Folder, "melvoza_bimtools.dll"), help.AssemblyName);
+        }
+
+        [Fact]
+        public void ExperimentalModeIsReadAsStringOrDword()
+        {
+            const string key = @"Software\BrareRio\ToolboxTests";
+            try
+            {
+                using (Microsoft.Win32.RegistryKey k = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(key))
+                {
+                    Assert.False(BrareRio.Registry.isExperimentalModeEnabled(key));
+                    k.SetValue("Experimental", 1, Microsoft.Win32.RegistryValueKind.DWord);
+                    Assert.True(BrareRio.Registry.isExperimentalModeEnabled(key));
+                    k.SetValue("Experimental", "1");
+                    Assert.True(BrareRio.Registry.isExperimentalModeEnabled(key));
+                    k.SetValue("Experimental", "0");
+                    Assert.False(BrareRio.Registry.isExperimentalModeEnabled(key));
+                }
+            }
+            finally
+            {
+                Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(key, false);
+            }
+        }
+
+        [Fact]
+        public void ResourcesAreFoundUnderTheGeneratedBaseName()
+        {
+            BrareRio.ResourceProvider loader = BrareRio.ResourceProvider.create("Bimtools.Loader.Properties.Resources",
+                System.Reflection.Assembly.LoadFrom(Path.Combine(Host.Started.Folder, "bravezo.dll")));
+            Assert.Equal("Generate Hidden Lines", loader.GetString("HIDDEN_LINES_CMD_NAME"));
+            Assert.Null(loader.GetString("NO_SUCH_KEY"));
+            Assert.Equal("fallback", loader.GetString("NO_SUCH_KEY", "fallback"));
+        }
+
+        [Theory]
+        [InlineData("de-AT", "0")]
+        [InlineData("en-US", "1")]
+        [InlineData("fr-FR", "3")]
+        [InlineData("it-IT", "x")]
+        public void LanguageCodeFallsBackToTheDefault(string culture, string code)
+        {
+            Assert.Equal(code, BrareRio.ResourceHelper.getBrarerioLanguageForCulture(new CultureInfo(culture), "x"));
+        }
+
+        [Theory]
+        [InlineData("ZALLALIN_BiMTOOLS_PushButtonHiddenLines", "de-DE", "content/hidden_lines/HiddenLine_0.pdf")]
+        [InlineData("ZALLALIN_BiMTOOLS_PushButtonHiddenLines", "fr-FR", "content/hidden_lines/HiddenLine_1.pdf")]
+        [InlineData("PushButtonShowHelp", "de-DE", "BiMTOOLS_0.pdf")]
+        [InlineData("PushButtonShowHelp", "en-GB", "BiMTOOLS_1.pdf")]
+        public void ManualCommandsOpenTheManualOfTheLanguage(string button, string culture, string manual)
+        {
+            string opened = runWithCulture(button, culture, Result.Succeeded);
+            Assert.Equal(Path.Combine(Host.Started.Folder, manual), opened);
+        }
+
+        [Fact]
+        public void MissingManualsAreReported()
+        {
+            // The help manual of a language without one is missing: reported in a task dialog.
+            Assert.Null(runWithCulture("PushButtonShowHelp", "fr-FR", Result.Failed));
+
+            // A missing hidden lines manual is reported in a message box.
+            string pdf = Path.Combine(Host.Started.Folder, "content", "hidden_lines", "HiddenLine_1.pdf");
+            File.Move(pdf, pdf + ".away");
+            try
+            {
+                using (Dialogs dialogs = new Dialogs(Dialogs.ok))
+                {
+                    Assert.Null(runWithCulture("ZALLALIN_BiMTOOLS_PushButtonHiddenLines", "en-US", Result.Failed));
+                    Assert.Equal(new[] { "Error" }, dialogs.Seen);
+                }
+            }
+            finally
+            {
+                File.Move(pdf + ".away", pdf);
+            }
+        }
+
+        /// <summary>Runs the command with a stand-in for the desktop's file opener; returns the file it was asked to open.</summary>
+        private static string runWithCulture(string button, string culture, Result expected)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "toolbox_open_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string opener = Path.Combine(dir, "xdg-open");
+            File.WriteAllText(opener, "#!/bin/sh\nprintf '%s' \"$1\" > \"$0.log\"\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + opener).WaitForExit();
+            string path = Environment.GetEnvironmentVariable("PATH");
+            CultureInfo old = Thread.CurrentThread.CurrentUICulture;
+            try
+            {
+                Environment.SetEnvironmentVariable("PATH", dir + ":" + path);
+                Thread.CurrentThread.CurrentUICulture = new CultureInfo(culture);
+                Host.Started.open(Model);
+                Assert.Equal(expected, Host.Started.run(button));
+                for (int i = 0; i < 50 && !File.Exists(opener + ".log"); i++)
+                    Thread.Sleep(100);
+                return File.Exists(opener + ".log") ? File.ReadAllText(opener + ".log") : null;
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentUICulture = old;
+                Environment.SetEnvironmentVariable("PATH", path);
+            }
+        }
+    }
+}
