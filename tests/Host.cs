@@ -72,6 +72,33 @@ namespace Toolbox.Tests
             }
         }
 
+        /// <summary>Sets the user's language setting until disposed, then puts the old one back.</summary>
+        public static IDisposable language(string code)
+        {
+            object old = setLanguage(code);
+            return new Restore(() => setLanguage(old));
+        }
+
+        private static object setLanguage(object code)
+        {
+            using (Microsoft.Win32.RegistryKey k = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\BrareRio\BiMTOOLS\2014\General\Konfiguration"))
+            {
+                object old = k.GetValue("Language");
+                if (code == null)
+                    k.DeleteValue("Language", false);
+                else
+                    k.SetValue("Language", code);
+                return old;
+            }
+        }
+
+        private sealed class Restore : IDisposable
+        {
+            private readonly Action m_action;
+            public Restore(Action action) { m_action = action; }
+            public void Dispose() { m_action(); }
+        }
+
         private object create(string assembly, string className)
         {
             Assembly loaded = Assembly.LoadFrom(Path.Combine(Folder, Path.GetFileName(assembly)));

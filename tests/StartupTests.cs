@@ -10,7 +10,7 @@ namespace Toolbox.Tests
 {
     public class StartupTests
     {
-        private const string Model = "<model><element id='1' class='ProjectInfo' category='OST_ProjectInformation' name='Project'/>"
+        internal const string Model = "<model><element id='1' class='ProjectInfo' category='OST_ProjectInformation' name='Project'/>"
             + "<element id='2' class='ViewPlan' category='OST_Views' name='Level 0'/><element id='3' class='Wall' category='OST_Walls' name='W1'/>"
             + "<element id='4' class='Wall' category='OST_Walls' name='W2'/></model>";
 
@@ -73,7 +73,8 @@ namespace Toolbox.Tests
 
         [Theory]
         [InlineData("de-AT", "0")]
-        [InlineData("en-US", "1")]
+        [InlineData("en-AU", "1")]
+        [InlineData("en-US", "2")]
         [InlineData("fr-FR", "3")]
         [InlineData("it-IT", "x")]
         public void LanguageCodeFallsBackToTheDefault(string culture, string code)
@@ -82,13 +83,13 @@ namespace Toolbox.Tests
         }
 
         [Theory]
-        [InlineData("ZALLALIN_BiMTOOLS_PushButtonHiddenLines", "de-DE", "content/hidden_lines/HiddenLine_0.pdf")]
-        [InlineData("ZALLALIN_BiMTOOLS_PushButtonHiddenLines", "fr-FR", "content/hidden_lines/HiddenLine_1.pdf")]
-        [InlineData("PushButtonShowHelp", "de-DE", "BiMTOOLS_0.pdf")]
-        [InlineData("PushButtonShowHelp", "en-GB", "BiMTOOLS_1.pdf")]
-        public void ManualCommandsOpenTheManualOfTheLanguage(string button, string culture, string manual)
+        [InlineData("ZALLALIN_BiMTOOLS_PushButtonHiddenLines", "0", "content/hidden_lines/HiddenLine_0.pdf")]
+        [InlineData("ZALLALIN_BiMTOOLS_PushButtonHiddenLines", "2", "content/hidden_lines/HiddenLine_1.pdf")]
+        [InlineData("PushButtonShowHelp", "0", "BiMTOOLS_0.pdf")]
+        [InlineData("PushButtonShowHelp", "1", "BiMTOOLS_1.pdf")]
+        public void ManualCommandsOpenTheManualOfTheLanguage(string button, string language, string manual)
         {
-            string opened = runWithCulture(button, culture, Result.Succeeded);
+            string opened = runOpening(button, language, Result.Succeeded);
             Assert.Equal(Path.Combine(Host.Started.Folder, manual), opened);
         }
 
@@ -96,7 +97,7 @@ namespace Toolbox.Tests
         public void MissingManualsAreReported()
         {
             // The help manual of a language without one is missing: reported in a task dialog.
-            Assert.Null(runWithCulture("PushButtonShowHelp", "fr-FR", Result.Failed));
+            Assert.Null(runOpening("PushButtonShowHelp", "3", Result.Failed));
 
             // A missing hidden lines manual is reported in a message box.
             string pdf = Path.Combine(Host.Started.Folder, "content", "hidden_lines", "HiddenLine_1.pdf");
@@ -105,7 +106,7 @@ namespace Toolbox.Tests
             {
                 using (Dialogs dialogs = new Dialogs(Dialogs.ok))
                 {
-                    Assert.Null(runWithCulture("ZALLALIN_BiMTOOLS_PushButtonHiddenLines", "en-US", Result.Failed));
+                    Assert.Null(runOpening("ZALLALIN_BiMTOOLS_PushButtonHiddenLines", "1", Result.Failed));
                     Assert.Equal(new[] { "Error" }, dialogs.Seen);
                 }
             }
@@ -115,8 +116,11 @@ namespace Toolbox.Tests
             }
         }
 
-        /// <summary>Runs the command with a stand-in for the desktop's file opener; returns the file it was asked to open.</summary>
-        private static string runWithCulture(string button, string culture, Result expected)
+        /// <summary>
+        /// Runs the command in the language, with a stand-in for the desktop's file opener;
+        /// returns the file it was asked to open.
+        /// </summary>
+        internal static string runOpening(string button, string language, Result expected)
         {
             string dir = Path.Combine(Path.GetTempPath(), "toolbox_open_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
@@ -124,20 +128,20 @@ namespace Toolbox.Tests
             File.WriteAllText(opener, "#!/bin/sh\nprintf '%s' \"$1\" > \"$0.log\"\n");
             System.Diagnostics.Process.Start("chmod", "+x " + opener).WaitForExit();
             string path = Environment.GetEnvironmentVariable("PATH");
-            CultureInfo old = Thread.CurrentThread.CurrentUICulture;
             try
             {
                 Environment.SetEnvironmentVariable("PATH", dir + ":" + path);
-                Thread.CurrentThread.CurrentUICulture = new CultureInfo(culture);
-                Host.Started.open(Model);
-                Assert.Equal(expected, Host.Started.run(button));
+                using (language == null ? null : Host.language(language))
+                {
+                    Host.Started.open(Model);
+                    Assert.Equal(expected, Host.Started.run(button));
+                }
                 for (int i = 0; i < 50 && !File.Exists(opener + ".log"); i++)
                     Thread.Sleep(100);
                 return File.Exists(opener + ".log") ? File.ReadAllText(opener + ".log") : null;
             }
             finally
             {
-                Thread.CurrentThread.CurrentUICulture = old;
                 Environment.SetEnvironmentVariable("PATH", path);
             }
         }

@@ -5,6 +5,8 @@ namespace BrareRio
 {
     public static class Registry
     {
+        private const string LanguageKey = "Software\\BrareRio\\BiMTOOLS\\2014\\General\\Konfiguration";
+
         [DllImport("advapi32.dll", EntryPoint = "RegOpenKeyEx")]
         private static extern int RegOpenKeyEx_DllImport(UIntPtr hKey, String subKey, uint options, int sam, out IntPtr phkResult);
 
@@ -73,7 +75,7 @@ namespace BrareRio
             {
                 // The language setting lives in the current user's hive; a missing key or value
                 // falls back to "1".
-                Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Software\\BrareRio\\BiMTOOLS\\2014\\General\\Konfiguration");
+                Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(LanguageKey);
                 if (key != null && key.GetValue("Language") != null)
                 {
                     return key.GetValue("Language").ToString();
@@ -88,6 +90,17 @@ namespace BrareRio
             {
                 Debug.rvt_assert(false, e.Message);
                 return "1"; // BrareRio English by default
+            }
+        }
+
+        /// <summary>
+        /// Stores the language setting that readBrarerioLanguage reads.
+        /// </summary>
+        public static void writeBrarerioLanguage(string language)
+        {
+            using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(LanguageKey))
+            {
+                key.SetValue("Language", language);
             }
         }
 

@@ -47,24 +47,42 @@ namespace BrareRio
             }
         }
 
+        /// <summary>The add-in's language codes and their cultures.</summary>
+        private static readonly string[,] s_languages = { { "0", "de-DE" }, { "1", "en-GB" }, { "2", "en-US" }, { "3", "fr-FR" } };
+
+        /// <summary>The culture of the language the user set, or the user interface culture for an unknown setting.</summary>
         public static CultureInfo getCurrentCulture()
         {
+            return getCultureForBrarerioLanguage(Registry.readBrarerioLanguage());
+        }
+
+        public static CultureInfo getCultureForBrarerioLanguage(string code)
+        {
+            for (int i = 0; i < s_languages.GetLength(0); i++)
+            {
+                if (s_languages[i, 0] == code)
+                    return new CultureInfo(s_languages[i, 1]);
+            }
             return CultureInfo.CurrentUICulture;
         }
 
         /// <summary>
-        /// The add-in's language code for a culture: "0" German, "1" English, "3" French, and the
-        /// given default for any other language.
+        /// The add-in's language code for a culture: the code of the same culture, else of the
+        /// first one of the same language, else the given default.
         /// </summary>
         public static string getBrarerioLanguageForCulture(CultureInfo culture, string defaultCode)
         {
-            switch (culture.TwoLetterISOLanguageName)
+            for (int i = 0; i < s_languages.GetLength(0); i++)
             {
-                case "de": return "0";
-                case "en": return "1";
-                case "fr": return "3";
-                default: return defaultCode;
+                if (s_languages[i, 1] == culture.Name)
+                    return s_languages[i, 0];
             }
+            for (int i = 0; i < s_languages.GetLength(0); i++)
+            {
+                if (s_languages[i, 1].StartsWith(culture.TwoLetterISOLanguageName + "-"))
+                    return s_languages[i, 0];
+            }
+            return defaultCode;
         }
     }
 
