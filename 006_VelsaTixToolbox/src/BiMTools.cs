@@ -93,7 +93,7 @@ namespace VelsaTix.Toolbox.Commands
 					{
 						BrareRio.Debug.rvt_assert( false );
 					}
-					else if( element is Opening )
+					else if( element is Autodesk.Revit.DB.Opening )
 					{
 						BrareRio.UI.Qt.MessageBox.critical( rm.GetString( "INVALID_ELEMENT" ), rm.GetString( "ELEMENT_MUST_NOT_BE_OPENING" ) );
 						validElement = false;

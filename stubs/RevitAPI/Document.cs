@@ -49,7 +49,7 @@ namespace Autodesk.Revit.DB
 
     public class ViewPlan : View { }
     public class View3D : View { }
-    public class ViewSection : View { }
+    public partial class ViewSection : View { }
 
     public enum TransactionStatus { Uninitialized, Started, RolledBack, Committed, Pending, Error, Proceed }
 
@@ -369,7 +369,7 @@ namespace Autodesk.Revit.Creation
         public DB.ElementSet NewElementSet() { return new DB.ElementSet(); }
     }
 
-    public class Document
+    public partial class Document
     {
         internal Document(DB.Document document) { m_document = document; }
         internal readonly DB.Document m_document;

@@ -148,6 +148,13 @@ namespace Autodesk.Revit.DB
             return new Transform(XYZ.Zero, rotate(XYZ.BasisX), rotate(XYZ.BasisY), rotate(XYZ.BasisZ));
         }
 
+        public static Transform CreateReflection(Plane plane)
+        {
+            XYZ n = plane.Normal.Normalize();
+            Func<XYZ, XYZ> reflect = v => v - n * (2 * n.DotProduct(v));
+            return new Transform(n * (2 * n.DotProduct(plane.Origin)), reflect(XYZ.BasisX), reflect(XYZ.BasisY), reflect(XYZ.BasisZ));
+        }
+
         public static Transform CreateRotationAtPoint(XYZ axis, double angle, XYZ origin)
         {
             return CreateTranslation(origin).Multiply(CreateRotation(axis, angle)).Multiply(CreateTranslation(-origin));
@@ -157,9 +164,11 @@ namespace Autodesk.Revit.DB
     public class BoundingBoxXYZ
     {
         public BoundingBoxXYZ() { Min = XYZ.Zero; Max = XYZ.Zero; Transform = Transform.Identity; Enabled = true; }
+        private Transform m_transform;
         public XYZ Min { get; set; }
         public XYZ Max { get; set; }
-        public Transform Transform { get; set; }
+        /// <summary>A copy, as the host gives: changing it leaves the box as it is.</summary>
+        public Transform Transform { get { return new Transform(m_transform); } set { m_transform = new Transform(value); } }
         public bool Enabled { get; set; }
     }
 

@@ -137,7 +137,17 @@ namespace Autodesk.Revit.DB
 
         internal static BoundingBoxXYZ box(XElement xml)
         {
-            return new BoundingBoxXYZ { Min = point(xml, "min"), Max = point(xml, "max") };
+            BoundingBoxXYZ box = new BoundingBoxXYZ { Min = point(xml, "min"), Max = point(xml, "max") };
+            if (xml.Attribute("origin") != null)
+            {
+                Transform t = Transform.Identity;
+                t.Origin = point(xml, "origin");
+                t.BasisX = point(xml, "basisX");
+                t.BasisY = point(xml, "basisY");
+                t.BasisZ = point(xml, "basisZ");
+                box.Transform = t;
+            }
+            return box;
         }
 
         internal static XElement box(string name, BoundingBoxXYZ box)

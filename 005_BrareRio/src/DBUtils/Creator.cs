@@ -19,7 +19,7 @@ namespace BrareRio.DBUtils
         /// If no transaction is specified (a null pointer is passed), the constructor will generate
         /// a new transaction object, attach it with m_document, and start it.
         /// </param>
-        public Creator(UIApplication uiApp, Transaction trans)
+        public Creator(UIApplication uiApp, Autodesk.Revit.DB.Transaction trans)
         {
             if (uiApp == null)
             {
@@ -33,7 +33,7 @@ namespace BrareRio.DBUtils
             }
             else
             {
-                m_trans = new Transaction(m_document);
+                m_trans = new Autodesk.Revit.DB.Transaction(m_document);
             }
             if (!m_trans.HasStarted())
             {
@@ -92,6 +92,6 @@ namespace BrareRio.DBUtils
 
         private Autodesk.Revit.Creation.Document m_creation;
         private Document m_document;
-        private Transaction m_trans;
+        private Autodesk.Revit.DB.Transaction m_trans;
     }
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
 using BrareRio.Utils;
-using BrareRio.BimTools;
 
 namespace BrareRio.DBUtils {
   /// <summary>

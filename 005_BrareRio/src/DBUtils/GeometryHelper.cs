@@ -127,7 +127,7 @@ namespace BrareRio.DBUtils
             XYZ result = pt + ((d - k) / n) * direction;
 
             // debug
-            BrareRio.Utils.Debug.rvt_assert(GeometryHelper.liesInPlane(plane, result));
+            BrareRio.Debug.rvt_assert(GeometryHelper.liesInPlane(plane, result));
             return result;
         }
 
