@@ -106,6 +106,40 @@ namespace Toolbox.Tests
         }
     }
 
+    /// <summary>
+    /// Puts a stand-in for the desktop's file opener first on the PATH while it is alive; it
+    /// notes the file it is asked to open.
+    /// </summary>
+    public sealed class Opener : IDisposable
+    {
+        private readonly string m_path = Environment.GetEnvironmentVariable("PATH");
+        private readonly string m_log;
+
+        public Opener()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "toolbox_open_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string opener = Path.Combine(dir, "xdg-open");
+            File.WriteAllText(opener, "#!/bin/sh\nprintf '%s' \"$1\" > \"$0.log\"\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + opener).WaitForExit();
+            m_log = opener + ".log";
+            Environment.SetEnvironmentVariable("PATH", dir + ":" + m_path);
+        }
+
+        /// <summary>The file opened, or null when none was.</summary>
+        public string Opened
+        {
+            get
+            {
+                for (int i = 0; i < 50 && !File.Exists(m_log); i++)
+                    System.Threading.Thread.Sleep(100);
+                return File.Exists(m_log) ? File.ReadAllText(m_log) : null;
+            }
+        }
+
+        public void Dispose() { Environment.SetEnvironmentVariable("PATH", m_path); }
+    }
+
     /// <summary>Answers the modal dialogs shown while it is alive, from a timer, as a user would click.</summary>
     public sealed class Dialogs : IDisposable
     {

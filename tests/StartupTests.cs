@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using Autodesk.Revit.UI;
 using Xunit;
 
@@ -117,32 +116,18 @@ namespace Toolbox.Tests
         }
 
         /// <summary>
-        /// Runs the command in the language, with a stand-in for the desktop's file opener;
-        /// returns the file it was asked to open.
+        /// Runs the command in the language (null: as it is set); returns the file it opened.
         /// </summary>
         internal static string runOpening(string button, string language, Result expected)
         {
-            string dir = Path.Combine(Path.GetTempPath(), "toolbox_open_" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            string opener = Path.Combine(dir, "xdg-open");
-            File.WriteAllText(opener, "#!/bin/sh\nprintf '%s' \"$1\" > \"$0.log\"\n");
-            System.Diagnostics.Process.Start("chmod", "+x " + opener).WaitForExit();
-            string path = Environment.GetEnvironmentVariable("PATH");
-            try
+            using (Opener opener = new Opener())
             {
-                Environment.SetEnvironmentVariable("PATH", dir + ":" + path);
                 using (language == null ? null : Host.language(language))
                 {
                     Host.Started.open(Model);
                     Assert.Equal(expected, Host.Started.run(button));
                 }
-                for (int i = 0; i < 50 && !File.Exists(opener + ".log"); i++)
-                    Thread.Sleep(100);
-                return File.Exists(opener + ".log") ? File.ReadAllText(opener + ".log") : null;
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("PATH", path);
+                return opener.Opened;
             }
         }
     }

@@ -88,13 +88,8 @@ namespace VelsaTix.Toolbox
         {
             try
             {
-                System.Diagnostics.Process excelProc = new Process();
-                ProcessStartInfo startInfo = new ProcessStartInfo();
-                // The file is started through the shell, so it opens in the application registered
-                // for its extension.
-                startInfo.FileName = filename; // with the file name extension included, i.e. C:\blah.xls
-                excelProc.StartInfo = startInfo;
-                excelProc.Start();
+                // The file opens in the application registered for its extension.
+                BrareRio.Tools.openFile(filename); // with the file name extension included, i.e. C:\blah.xls
             }
             catch (Exception e)
             {
@@ -136,10 +131,6 @@ namespace VelsaTix.Toolbox
                         Parameters.readParameter(basePoint, BuiltInParameter.BASEPOINT_ELEVATION_PARAM, out posElevation);
                         double posAngle;
                         Parameters.readParameter(basePoint, BuiltInParameter.BASEPOINT_ANGLETONORTH_PARAM, out posAngle);
-                        // The angle-to-north parameter is converted from degrees to radians here.
-                        // For example, 90 becomes about 1.5708.
-                        posAngle = posAngle * Math.PI / 180.0;
-
                         // Vorzeichen wichtig !!!
                         Transform rotationTransform = Transform.CreateRotation(XYZ.BasisZ, -posAngle);
 
@@ -166,7 +157,7 @@ namespace VelsaTix.Toolbox
                 sfd.Title = provider.GetString("COORDINATE_LIST_SAVE_DIALOG_TITLE");
                 sfd.InitialDirectory = initialDirectory;
                 sfd.FileName = provider.GetString("Filename");
-                sfd.Filter = provider.GetString("Filter");
+                sfd.Filter = provider.GetString("List_Of_Coordinates");
                 sfd.FilterIndex = 1;
                 sfd.RestoreDirectory = true;
 

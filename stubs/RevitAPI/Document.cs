@@ -34,6 +34,9 @@ namespace Autodesk.Revit.DB
                 CropBox = ModelFile.box(crop);
                 CropBoxActive = true;
             }
+            // <hidden>ids</hidden>: the elements the view does not show.
+            foreach (string id in ((string)xml.Element("hidden") ?? "").Split(new[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries))
+                m_hidden.Add(new ElementId(int.Parse(id, System.Globalization.CultureInfo.InvariantCulture)));
         }
 
         internal override void writeXml(XElement xml)
@@ -44,6 +47,8 @@ namespace Autodesk.Revit.DB
             xml.SetAttributeValue("origin", ModelFile.format(Origin));
             if (CropBox != null)
                 xml.Add(ModelFile.box("cropBox", CropBox));
+            if (m_hidden.Count > 0)
+                xml.Add(new XElement("hidden", string.Join(" ", m_hidden)));
         }
     }
 

@@ -8,6 +8,7 @@
 //       <location point="10 5 0" rotation="0"/>
 //       <box min="0 0 0" max="1 1 1"/>                     (geometry, see Geometry.cs)
 //     </element>
+//     <element id="5" class="ViewPlan" name="Level 1"><hidden>4</hidden></element>   (elements the view does not show)
 //     <selection>3</selection>
 //     <activeView>5</activeView>
 //   </model>
