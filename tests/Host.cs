@@ -34,14 +34,11 @@ namespace Toolbox.Tests
         /// <summary>The add-in started once for the test run.</summary>
         public static Host Started { get { return s_started ?? (s_started = new Host()); } }
 
-        /// <summary>Opens a model file of tests/models, or a model given as XML text, and tells the add-in.</summary>
+        /// <summary>Opens a model given as XML text, and tells the add-in.</summary>
         public Document open(string model)
         {
             string path = Path.Combine(Path.GetTempPath(), "toolbox_test_" + Guid.NewGuid().ToString("N") + ".xml");
-            if (model.TrimStart().StartsWith("<"))
-                File.WriteAllText(path, model);
-            else
-                File.Copy(Path.Combine(Folder, "..", "tests", "models", model), path);
+            File.WriteAllText(path, model);
             Document = Application.OpenDocumentFile(path);
             UIApplication = new UIApplication(Ribbon, Application) { ActiveUIDocument = new UIDocument(Document) };
             Controlled.RaiseViewActivated(UIApplication, Document, null, Document.ActiveView);
