@@ -117,7 +117,7 @@ namespace Toolbox.Tests
             string dir = Path.Combine(Path.GetTempPath(), "toolbox_open_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             string opener = Path.Combine(dir, "xdg-open");
-            File.WriteAllText(opener, "#!/bin/sh\nprintf '%s' \"$1\" > \"$0.log\"\n");
+            File.WriteAllText(opener, "#!/bin/sh\nprintf '%s' \"$1\" > \"$0.tmp\" && mv \"$0.tmp\" \"$0.log\"\n");
             System.Diagnostics.Process.Start("chmod", "+x " + opener).WaitForExit();
             m_log = opener + ".log";
             Environment.SetEnvironmentVariable("PATH", dir + ":" + m_path);
