@@ -42,9 +42,15 @@ namespace BrareRio
             {
                 if (stream == null)
                     throw new ArgumentException("No embedded image " + manifestName + " in " + assembly.GetName().Name + ".");
-                using (System.Drawing.Image image = System.Drawing.Image.FromStream(stream))
-                    return new System.Drawing.Bitmap(image);
+                return readImage(stream);
             }
+        }
+
+        /// <summary>Reads an image into memory, so that the stream may be closed.</summary>
+        public static System.Drawing.Image readImage(Stream stream)
+        {
+            using (System.Drawing.Image image = System.Drawing.Image.FromStream(stream))
+                return new System.Drawing.Bitmap(image);
         }
 
         /// <summary>The add-in's language codes and their cultures.</summary>

@@ -99,8 +99,7 @@ namespace VelsaTix
     private System.Drawing.Image readImage(string fileName)
     {
       using (Stream stream = File.OpenRead(Path.Combine(getImagePath(), fileName)))
-      using (System.Drawing.Image image = System.Drawing.Image.FromStream(stream))
-        return new System.Drawing.Bitmap(image);
+        return BrareRio.ResourceHelper.readImage(stream);
     }
 
     /// <summary>
