@@ -52,13 +52,13 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public class ViewPlan : View { }
-    public class View3D : View { }
+    public partial class ViewPlan : View { }
+    public partial class View3D : View { }
     public partial class ViewSection : View { }
 
     public enum TransactionStatus { Uninitialized, Started, RolledBack, Committed, Pending, Error, Proceed }
 
-    public class Transaction : IDisposable
+    public partial class Transaction : IDisposable
     {
         private readonly Document m_document;
         private string m_name;
@@ -112,7 +112,7 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public class SubTransaction : IDisposable
+    public partial class SubTransaction : IDisposable
     {
         private readonly Document m_document;
         private int m_mark = -1;
@@ -272,7 +272,7 @@ namespace Autodesk.Revit.DB
         partial void runUpdaters(IList<ElementId> added, IList<ElementId> modified);
     }
 
-    public class ElementFilter
+    public partial class ElementFilter
     {
         private readonly Func<Element, bool> m_test;
         internal ElementFilter(Func<Element, bool> test) { m_test = test; }
@@ -280,7 +280,7 @@ namespace Autodesk.Revit.DB
         public bool PassesFilter(Document document, ElementId id) { return m_test(document.GetElement(id)); }
     }
 
-    public class ElementCategoryFilter : ElementFilter
+    public partial class ElementCategoryFilter : ElementFilter
     {
         public ElementCategoryFilter(BuiltInCategory category) : this(category, false) { }
         public ElementCategoryFilter(BuiltInCategory category, bool inverted)
@@ -289,29 +289,29 @@ namespace Autodesk.Revit.DB
             : base(e => e.Category != null && e.Category.Id.IntegerValue == categoryId.IntegerValue) { }
     }
 
-    public class ElementClassFilter : ElementFilter
+    public partial class ElementClassFilter : ElementFilter
     {
         public ElementClassFilter(Type type) : base(e => type.IsInstanceOfType(e)) { }
     }
 
-    public class ElementIsElementTypeFilter : ElementFilter
+    public partial class ElementIsElementTypeFilter : ElementFilter
     {
         public ElementIsElementTypeFilter(bool inverted) : base(e => (e is ElementType) != inverted) { }
     }
 
-    public class LogicalOrFilter : ElementFilter
+    public partial class LogicalOrFilter : ElementFilter
     {
         public LogicalOrFilter(IList<ElementFilter> filters) : base(e => filters.Any(f => f.PassesFilter(e))) { }
         public LogicalOrFilter(ElementFilter a, ElementFilter b) : base(e => a.PassesFilter(e) || b.PassesFilter(e)) { }
     }
 
-    public class LogicalAndFilter : ElementFilter
+    public partial class LogicalAndFilter : ElementFilter
     {
         public LogicalAndFilter(IList<ElementFilter> filters) : base(e => filters.All(f => f.PassesFilter(e))) { }
         public LogicalAndFilter(ElementFilter a, ElementFilter b) : base(e => a.PassesFilter(e) && b.PassesFilter(e)) { }
     }
 
-    public class FilteredElementCollector : IEnumerable<Element>
+    public partial class FilteredElementCollector : IEnumerable<Element>
     {
         private IEnumerable<Element> m_elements;
 
@@ -348,7 +348,7 @@ namespace Autodesk.Revit.DB
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }
 
-    public class FilteredElementIterator : IEnumerator<Element>
+    public partial class FilteredElementIterator : IEnumerator<Element>
     {
         private readonly List<Element> m_items;
         private int m_index = -1;
@@ -369,7 +369,7 @@ namespace Autodesk.Revit.DB
 
 namespace Autodesk.Revit.Creation
 {
-    public class Application
+    public partial class Application
     {
         public DB.ElementSet NewElementSet() { return new DB.ElementSet(); }
     }
@@ -383,7 +383,7 @@ namespace Autodesk.Revit.Creation
 
 namespace Autodesk.Revit.ApplicationServices
 {
-    public class Application
+    public partial class Application
     {
         public Application() { Create = new Creation.Application(); }
         public Creation.Application Create { get; private set; }

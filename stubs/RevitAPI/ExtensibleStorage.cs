@@ -17,7 +17,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
 {
     public enum AccessLevel { Public, Vendor, Application }
 
-    public class Field
+    public partial class Field
     {
         internal Field(Schema schema, string name, Type valueType, Type keyType, bool isArray)
         {
@@ -33,7 +33,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
         public UnitType UnitType { get; internal set; } = UnitType.UT_Undefined;
     }
 
-    public class Schema
+    public partial class Schema
     {
         private static readonly Dictionary<Guid, Schema> s_schemas = new Dictionary<Guid, Schema>();
         internal readonly List<Field> m_fields = new List<Field>();
@@ -69,7 +69,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
         }
     }
 
-    public class FieldBuilder
+    public partial class FieldBuilder
     {
         private readonly Field m_field;
         internal FieldBuilder(Field field) { m_field = field; }
@@ -77,7 +77,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
         public FieldBuilder SetUnitType(UnitType unitType) { m_field.UnitType = unitType; return this; }
     }
 
-    public class SchemaBuilder
+    public partial class SchemaBuilder
     {
         private readonly Schema m_schema;
         public SchemaBuilder(Guid guid) { m_schema = new Schema(guid); }
@@ -99,7 +99,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
         }
     }
 
-    public class Entity
+    public partial class Entity
     {
         private readonly Dictionary<string, object> m_values = new Dictionary<string, object>();
 

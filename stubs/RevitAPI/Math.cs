@@ -4,7 +4,7 @@ using System;
 
 namespace Autodesk.Revit.DB
 {
-    public class XYZ
+    public partial class XYZ
     {
         public XYZ() : this(0, 0, 0) { }
         public XYZ(double x, double y, double z) { X = x; Y = y; Z = z; }
@@ -64,7 +64,7 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public class UV
+    public partial class UV
     {
         public UV() : this(0, 0) { }
         public UV(double u, double v) { U = u; V = v; }
@@ -77,7 +77,7 @@ namespace Autodesk.Revit.DB
         public static UV operator -(UV a, UV b) { return new UV(a.U - b.U, a.V - b.V); }
     }
 
-    public class Transform
+    public partial class Transform
     {
         public Transform(Transform other)
         {
@@ -161,7 +161,7 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public class BoundingBoxXYZ
+    public partial class BoundingBoxXYZ
     {
         public BoundingBoxXYZ() { Min = XYZ.Zero; Max = XYZ.Zero; Transform = Transform.Identity; Enabled = true; }
         private Transform m_transform;
@@ -172,7 +172,7 @@ namespace Autodesk.Revit.DB
         public bool Enabled { get; set; }
     }
 
-    public class BoundingBoxUV
+    public partial class BoundingBoxUV
     {
         public BoundingBoxUV(double minU, double minV, double maxU, double maxV) { Min = new UV(minU, minV); Max = new UV(maxU, maxV); }
         public UV Min { get; set; }

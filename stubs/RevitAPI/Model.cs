@@ -10,7 +10,7 @@ using System.Xml.Linq;
 
 namespace Autodesk.Revit.DB
 {
-    public class ElementId : IComparable<ElementId>
+    public partial class ElementId : IComparable<ElementId>
     {
         public ElementId(int id) { IntegerValue = id; }
         public ElementId(BuiltInCategory category) { IntegerValue = (int)category; }
@@ -43,7 +43,7 @@ namespace Autodesk.Revit.DB
         OST_DoorTags = -2000460, OST_WindowTags = -2000480
     }
 
-    public class Category
+    public partial class Category
     {
         internal Category(BuiltInCategory category)
         {
@@ -61,7 +61,7 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public class CategorySet : IEnumerable
+    public partial class CategorySet : IEnumerable
     {
         private readonly List<Category> m_items = new List<Category>();
         public bool Insert(Category category) { if (m_items.Contains(category)) return false; m_items.Add(category); return true; }
@@ -94,14 +94,14 @@ namespace Autodesk.Revit.DB
 
     public enum BuiltInParameterGroup { INVALID = -1, PG_QUANTITIES = -5000160, PG_MATERIALS = -5000120, PG_DATA = -5000100, PG_IDENTITY_DATA = -5000101 }
 
-    public abstract class Definition
+    public abstract partial class Definition
     {
         public abstract string Name { get; }
         public ParameterType ParameterType { get; internal set; }
         public BuiltInParameterGroup ParameterGroup { get; internal set; }
     }
 
-    public class InternalDefinition : Definition
+    public partial class InternalDefinition : Definition
     {
         private readonly string m_name;
         internal InternalDefinition(string name) { m_name = name; }
@@ -109,7 +109,7 @@ namespace Autodesk.Revit.DB
         public BuiltInParameter BuiltInParameter { get; internal set; } = BuiltInParameter.INVALID;
     }
 
-    public class Parameter
+    public partial class Parameter
     {
         private object m_value;
 
@@ -166,7 +166,7 @@ namespace Autodesk.Revit.DB
         internal object RawValue { get { return m_value; } }
     }
 
-    public class ParameterSet : IEnumerable
+    public partial class ParameterSet : IEnumerable
     {
         private readonly List<Parameter> m_items;
         internal ParameterSet(IEnumerable<Parameter> items) { m_items = items.ToList(); }
@@ -284,25 +284,25 @@ namespace Autodesk.Revit.DB
         internal virtual void writeXml(XElement xml) { }
     }
 
-    public class ElementType : Element
+    public partial class ElementType : Element
     {
         public string FamilyName { get; internal set; } = "";
     }
 
-    public class ProjectInfo : Element { }
-    public class Material : Element { }
-    public class Wall : Element { }
-    public class Floor : Element { }
-    public class Opening : Element { }
+    public partial class ProjectInfo : Element { }
+    public partial class Material : Element { }
+    public partial class Wall : Element { }
+    public partial class Floor : Element { }
+    public partial class Opening : Element { }
 
-    public class Level : Element
+    public partial class Level : Element
     {
         public double Elevation { get; internal set; }
         internal override void readXml(XElement xml) { Elevation = ModelFile.number(xml, "elevation", 0); }
         internal override void writeXml(XElement xml) { xml.SetAttributeValue("elevation", ModelFile.format(Elevation)); }
     }
 
-    public class Family : Element
+    public partial class Family : Element
     {
         public FamilySymbolSet Symbols
         {
@@ -310,7 +310,7 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public class FamilySymbolSet : IEnumerable
+    public partial class FamilySymbolSet : IEnumerable
     {
         private readonly List<FamilySymbol> m_items;
         internal FamilySymbolSet(IEnumerable<FamilySymbol> items) { m_items = items.ToList(); }
@@ -319,7 +319,7 @@ namespace Autodesk.Revit.DB
         public IEnumerator GetEnumerator() { return m_items.GetEnumerator(); }
     }
 
-    public class FamilySymbol : ElementType
+    public partial class FamilySymbol : ElementType
     {
         private ElementId m_familyId = ElementId.InvalidElementId;
         public Family Family { get { return Document.GetElement(m_familyId) as Family; } }
@@ -332,21 +332,21 @@ namespace Autodesk.Revit.DB
         internal override void writeXml(XElement xml) { if (m_familyId.IntegerValue >= 0) xml.SetAttributeValue("family", m_familyId); }
     }
 
-    public class IndependentTag : Element
+    public partial class IndependentTag : Element
     {
         public ElementId TaggedLocalElementId { get; internal set; } = ElementId.InvalidElementId;
     }
 
-    public abstract class Location { }
+    public abstract partial class Location { }
 
-    public class LocationPoint : Location
+    public partial class LocationPoint : Location
     {
         internal LocationPoint(XYZ point, double rotation) { Point = point; Rotation = rotation; }
         public XYZ Point { get; internal set; }
         public double Rotation { get; internal set; }
     }
 
-    public class FamilyInstance : Element
+    public partial class FamilyInstance : Element
     {
         public FamilySymbol Symbol { get { return Document.GetElement(GetTypeId()) as FamilySymbol; } }
         public Element Host { get; internal set; }
@@ -393,7 +393,7 @@ namespace Autodesk.Revit.DB
     }
 
     /// <summary>The project base point or the survey point; its position comes from its parameters.</summary>
-    public class BasePoint : Element
+    public partial class BasePoint : Element
     {
         public bool IsShared { get; internal set; }
         internal override void readXml(XElement xml) { IsShared = (string)xml.Attribute("shared") == "true"; }
@@ -404,7 +404,7 @@ namespace Autodesk.Revit.DB
     public enum ViewFamily { Invalid, ThreeDimensional, FloorPlan, CeilingPlan, Elevation, Section, Detail, StructuralPlan }
     public enum ViewDetailLevel { Undefined, Coarse, Medium, Fine }
 
-    public class ViewFamilyType : ElementType
+    public partial class ViewFamilyType : ElementType
     {
         public ViewFamily ViewFamily { get; internal set; }
         internal override void readXml(XElement xml)
@@ -416,7 +416,7 @@ namespace Autodesk.Revit.DB
         internal override void writeXml(XElement xml) { xml.SetAttributeValue("viewFamily", ViewFamily); }
     }
 
-    public class ElementSet : IEnumerable
+    public partial class ElementSet : IEnumerable
     {
         private readonly List<Element> m_items = new List<Element>();
         public bool Insert(Element element) { if (Contains(element)) return false; m_items.Add(element); return true; }
@@ -429,7 +429,7 @@ namespace Autodesk.Revit.DB
         public ElementSetIterator ForwardIterator() { return new ElementSetIterator(m_items); }
     }
 
-    public class ElementSetIterator : IEnumerator
+    public partial class ElementSetIterator : IEnumerator
     {
         private readonly List<Element> m_items;
         private int m_index = -1;

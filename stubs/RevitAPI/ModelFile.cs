@@ -20,7 +20,7 @@ using System.Xml.Linq;
 
 namespace Autodesk.Revit.DB
 {
-    public static class ModelFile
+    public static partial class ModelFile
     {
         public static Document load(ApplicationServices.Application application, string fileName)
         {

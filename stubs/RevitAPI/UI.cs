@@ -23,7 +23,7 @@ namespace Autodesk.Revit.UI
     }
 
     /// <summary>The tabs and panels an add-in created; shared by the start-up and the command applications.</summary>
-    public class Ribbon
+    public partial class Ribbon
     {
         public readonly List<string> Tabs = new List<string>();
         public readonly List<KeyValuePair<string, RibbonPanel>> Panels = new List<KeyValuePair<string, RibbonPanel>>();
@@ -34,7 +34,7 @@ namespace Autodesk.Revit.UI
         }
     }
 
-    public class UIControlledApplication
+    public partial class UIControlledApplication
     {
         public UIControlledApplication(Ribbon ribbon, ApplicationServices.Application application)
         {
@@ -86,7 +86,7 @@ namespace Autodesk.Revit.UI
         }
     }
 
-    public class UIApplication
+    public partial class UIApplication
     {
         private readonly Ribbon m_ribbon;
 
@@ -105,7 +105,7 @@ namespace Autodesk.Revit.UI
         }
     }
 
-    public class UIDocument
+    public partial class UIDocument
     {
         public UIDocument(Document document)
         {
@@ -128,13 +128,13 @@ namespace Autodesk.Revit.UI
         }
     }
 
-    public class ExternalCommandData
+    public partial class ExternalCommandData
     {
         public ExternalCommandData(UIApplication application) { Application = application; }
         public UIApplication Application { get; private set; }
     }
 
-    public class RibbonItemData
+    public partial class RibbonItemData
     {
         protected RibbonItemData(string name, string text) { Name = name; Text = text; }
         public string Name { get; private set; }
@@ -144,12 +144,12 @@ namespace Autodesk.Revit.UI
         public System.Drawing.Image LargeImage { get; set; }
     }
 
-    public class ButtonData : RibbonItemData
+    public partial class ButtonData : RibbonItemData
     {
         protected ButtonData(string name, string text) : base(name, text) { }
     }
 
-    public class PushButtonData : ButtonData
+    public partial class PushButtonData : ButtonData
     {
         public PushButtonData(string name, string text, string assemblyName, string className) : base(name, text)
         {
@@ -160,17 +160,17 @@ namespace Autodesk.Revit.UI
         public string ClassName { get; set; }
     }
 
-    public class PulldownButtonData : ButtonData
+    public partial class PulldownButtonData : ButtonData
     {
         public PulldownButtonData(string name, string text) : base(name, text) { }
     }
 
-    public class SplitButtonData : PulldownButtonData
+    public partial class SplitButtonData : PulldownButtonData
     {
         public SplitButtonData(string name, string text) : base(name, text) { }
     }
 
-    public class RibbonItem
+    public partial class RibbonItem
     {
         internal RibbonItem(RibbonItemData data)
         {
@@ -188,7 +188,7 @@ namespace Autodesk.Revit.UI
         public bool Enabled { get; set; } = true;
     }
 
-    public class PushButton : RibbonItem
+    public partial class PushButton : RibbonItem
     {
         internal PushButton(PushButtonData data) : base(data)
         {
@@ -199,7 +199,7 @@ namespace Autodesk.Revit.UI
         public string ClassName { get; private set; }
     }
 
-    public class PulldownButton : RibbonItem
+    public partial class PulldownButton : RibbonItem
     {
         private readonly List<PushButton> m_buttons = new List<PushButton>();
         internal PulldownButton(PulldownButtonData data) : base(data) { }
@@ -214,7 +214,7 @@ namespace Autodesk.Revit.UI
         public IList<PushButton> GetItems() { return m_buttons.ToList(); }
     }
 
-    public class SplitButton : PulldownButton
+    public partial class SplitButton : PulldownButton
     {
         internal SplitButton(SplitButtonData data) : base(data) { }
         public bool IsSynchronizedWithCurrentItem { get; set; } = true;
@@ -228,12 +228,12 @@ namespace Autodesk.Revit.UI
     }
 
     /// <summary>A separator between two ribbon items.</summary>
-    public class RibbonSeparator : RibbonItem
+    public partial class RibbonSeparator : RibbonItem
     {
         internal RibbonSeparator() : base(new PulldownButtonData("", "")) { }
     }
 
-    public class RibbonPanel
+    public partial class RibbonPanel
     {
         private readonly List<RibbonItem> m_items = new List<RibbonItem>();
 
@@ -275,7 +275,7 @@ namespace Autodesk.Revit.UI
     public enum TaskDialogResult { None = 0, Ok = 1, Cancel = 2, Retry = 4, Yes = 6, No = 7, Close = 8 }
 
     /// <summary>Prints the dialog to the console and answers with its first button.</summary>
-    public class TaskDialog
+    public partial class TaskDialog
     {
         public TaskDialog(string title) { Title = title; }
         public string Title { get; set; }
@@ -304,7 +304,7 @@ namespace Autodesk.Revit.UI
 
 namespace Autodesk.Revit.UI.Events
 {
-    public class ViewActivatedEventArgs : EventArgs
+    public partial class ViewActivatedEventArgs : EventArgs
     {
         public ViewActivatedEventArgs(Document document, View previous, View current)
         {
@@ -327,7 +327,7 @@ namespace Autodesk.Revit.UI.Selection
     /// element id ("12"), or for a face or an edge the id and the index of that face or edge in
     /// the element's geometry ("12 3"), or for a point three coordinates in feet ("1 2 0").
     /// </summary>
-    public class Selection
+    public partial class Selection
     {
         private readonly Document m_document;
         internal Selection(Document document) { m_document = document; }
@@ -403,5 +403,5 @@ namespace Autodesk.Revit.UI.Selection
         }
     }
 
-    public class SelElementSet : ElementSet { }
+    public partial class SelElementSet : ElementSet { }
 }
