@@ -24,7 +24,7 @@ namespace Toolbox.Tests
 
         private Host()
         {
-            Controlled = new UIControlledApplication(Ribbon, Application);
+            Controlled = new UIControlledApplication(Ribbon, Application) { ActiveAddInId = new AddInId(new Guid("2C6F7B7E-5D0A-4C8E-9E33-7B1F0B9A4D21")) };
             IExternalApplication loader = (IExternalApplication)create("bravezo.dll", "Bimtools.Loader.BimtoolsLoader");
             StartupResult = loader.OnStartup(Controlled);
         }

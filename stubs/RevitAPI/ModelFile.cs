@@ -51,6 +51,7 @@ namespace Autodesk.Revit.DB
                     ExtensibleStorage.Entity.read(element, e);
                 element.readXml(xml);
                 element.readGeometry(xml);
+                Structure.AnalyticalModel.read(element, xml);
             }
             foreach (FamilyInstance instance in document.elements.OfType<FamilyInstance>().Where(i => i.m_hostId != null))
                 instance.Host = document.GetElement(instance.m_hostId);
@@ -82,6 +83,7 @@ namespace Autodesk.Revit.DB
                     xml.Add(e.write());
                 element.writeXml(xml);
                 element.writeGeometry(xml);
+                Structure.AnalyticalModel.write(element, xml);
                 root.Add(xml);
             }
             if (document.SelectedIds.Count > 0)

@@ -2,7 +2,8 @@
 // loads the add-in named in Toolbox.addin beside it, starts it, prints the ribbon it was given,
 // opens the model file, tells the add-in that the document is open, runs each ribbon button (or
 // external command of the manifest) named on the command line the way a click does, prints each
-// result, and saves the model.
+// result, makes the parameter edits named there as a user does in an element's properties, and
+// saves the model.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -21,7 +22,7 @@ namespace RevitHost
         {
             if (args.Length < 1)
             {
-                Console.WriteLine("usage: RevitHost <model.xml> [button or command name ...]");
+                Console.WriteLine("usage: RevitHost <model.xml> [button or command name, or edit:<id>:<parameter>=<value> ...]");
                 return 2;
             }
             string folder = Path.GetDirectoryName(typeof(Program).Assembly.Location);
@@ -34,6 +35,7 @@ namespace RevitHost
             foreach (XElement addIn in manifest.Elements("AddIn").Where(a => (string)a.Attribute("Type") == "Application"))
             {
                 IExternalApplication app = (IExternalApplication)create(folder, addIn.Element("Assembly").Value, addIn.Element("FullClassName").Value);
+                controlled.ActiveAddInId = new AddInId(new Guid(addIn.Element("AddInId").Value));
                 Console.WriteLine("[Host] OnStartup {0}: {1}", addIn.Element("Name").Value, app.OnStartup(controlled));
                 started.Add(app);
             }
@@ -47,6 +49,11 @@ namespace RevitHost
             int failures = 0;
             foreach (string name in args.Skip(1))
             {
+                if (name.StartsWith("edit:"))
+                {
+                    edit(document, name.Substring(5));
+                    continue;
+                }
                 string assembly, className;
                 if (!findCommand(ribbon, manifest, name, out assembly, out className))
                 {
@@ -67,6 +74,27 @@ namespace RevitHost
             foreach (IExternalApplication app in started)
                 app.OnShutdown(controlled);
             return failures == 0 ? 0 : 1;
+        }
+
+        /// <summary>A user's edit in the properties of an element, "id:parameter=value", committed as one transaction.</summary>
+        private static void edit(Document document, string text)
+        {
+            string[] parts = text.Split(new[] { ':', '=' }, 3);
+            Element element = document.GetElement(new ElementId(int.Parse(parts[0])));
+            Parameter parameter = element.LookupParameter(parts[1]);
+            using (Transaction transaction = new Transaction(document, "Edit " + parts[1]))
+            {
+                transaction.Start();
+                switch (parameter.StorageType)
+                {
+                    case StorageType.Double: parameter.Set(double.Parse(parts[2], System.Globalization.CultureInfo.InvariantCulture)); break;
+                    case StorageType.Integer: parameter.Set(int.Parse(parts[2])); break;
+                    case StorageType.ElementId: parameter.Set(new ElementId(int.Parse(parts[2]))); break;
+                    default: parameter.Set(parts[2]); break;
+                }
+                transaction.Commit();
+            }
+            Console.WriteLine("[Host] edit {0}: {1} = {2}", element.Id, parts[1], parts[2]);
         }
 
         /// <summary>Loads the assembly, by path as a button names it or beside the host, and creates the class.</summary>

@@ -1,0 +1,15 @@
+using Autodesk.Revit.UI;
+
+namespace VelsaTix.Toolbox
+{
+    /// <summary>
+    /// Registers the toolbox's updaters once the loader has loaded this assembly.
+    /// </summary>
+    public class AssemblyInitializer : BrareRio.AssemblyInitializerBase
+    {
+        protected override void subOnAssemblyLoaded(UIControlledApplication application)
+        {
+            BrareRio.Toolbox.Commands.ChangeAnalyticalProjectionCmd.registerUpdater(application.ActiveAddInId);
+        }
+    }
+}
