@@ -17,7 +17,13 @@ namespace Autodesk.Revit.DB
         public XYZ Origin { get; internal set; } = XYZ.Zero;
         public int Scale { get; set; } = 100;
         public bool IsTemplate { get { return false; } }
-        public BoundingBoxXYZ CropBox { get; set; }
+        /// <summary>A copy, as the host gives: changing it leaves the view as it is.</summary>
+        public BoundingBoxXYZ CropBox
+        {
+            get { return m_cropBox == null ? null : new BoundingBoxXYZ { Min = m_cropBox.Min, Max = m_cropBox.Max, Transform = m_cropBox.Transform, Enabled = m_cropBox.Enabled }; }
+            set { m_cropBox = value; }
+        }
+        private BoundingBoxXYZ m_cropBox;
         public bool CropBoxActive { get; set; }
 
         internal override void readXml(XElement xml)
@@ -28,6 +34,8 @@ namespace Autodesk.Revit.DB
             if (xml.Attribute("viewDirection") != null) ViewDirection = ModelFile.point(xml, "viewDirection");
             if (xml.Attribute("upDirection") != null) UpDirection = ModelFile.point(xml, "upDirection");
             if (xml.Attribute("origin") != null) Origin = ModelFile.point(xml, "origin");
+            Scale = (int)ModelFile.number(xml, "scale", Scale);
+            m_sketchPlane = Document.GetElement(new ElementId((int)ModelFile.number(xml, "sketchPlane", -1))) as SketchPlane;
             XElement crop = xml.Element("cropBox");
             if (crop != null)
             {
@@ -45,6 +53,8 @@ namespace Autodesk.Revit.DB
             xml.SetAttributeValue("viewDirection", ModelFile.format(ViewDirection));
             xml.SetAttributeValue("upDirection", ModelFile.format(UpDirection));
             xml.SetAttributeValue("origin", ModelFile.format(Origin));
+            xml.SetAttributeValue("scale", Scale);
+            if (m_sketchPlane != null) xml.SetAttributeValue("sketchPlane", m_sketchPlane.Id);
             if (CropBox != null)
                 xml.Add(ModelFile.box("cropBox", CropBox));
             if (m_hidden.Count > 0)

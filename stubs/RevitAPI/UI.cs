@@ -379,8 +379,10 @@ namespace Autodesk.Revit.UI.Selection
             }
         }
 
+        /// <summary>A point on the active view's work plane; a view without one is refused.</summary>
         public XYZ PickPoint(string statusPrompt)
         {
+            m_document.ActiveView.onWorkPlane(XYZ.Zero);
             while (true)
             {
                 string[] words = readPick(statusPrompt + " (point)");
@@ -388,7 +390,7 @@ namespace Autodesk.Revit.UI.Selection
                 if (words.Length == 3 && double.TryParse(words[0], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out x)
                     && double.TryParse(words[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out y)
                     && double.TryParse(words[2], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out z))
-                    return new XYZ(x, y, z);
+                    return m_document.ActiveView.onWorkPlane(new XYZ(x, y, z));
                 Console.WriteLine("[Pick] give three coordinates");
             }
         }

@@ -14,5 +14,16 @@ namespace BrareRio.DBUtils
 
 			return doc.GetElement(id);
 		}
+
+		/// <summary>
+		/// The element with the unique id, or null when it names no element of that type.
+		/// </summary>
+		public static T getElement<T>(this Document doc, string uniqueId) where T : Element
+		{
+			if (doc == null || uniqueId == null)
+				return null;
+
+			return doc.GetElement(uniqueId) as T;
+		}
 	}
 }

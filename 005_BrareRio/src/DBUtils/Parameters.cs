@@ -25,6 +25,22 @@ namespace BrareRio.DBUtils
         }
 
         /// <summary>
+        /// Reads an integer parameter of the element. Returns false, with value 0, when the element
+        /// has no such parameter or it does not hold an integer.
+        /// </summary>
+        public static bool readParameter(Element element, BuiltInParameter parameterId, out int value)
+        {
+            value = 0;
+            Parameter parameter = element.get_Parameter(parameterId);
+            if (parameter == null || parameter.StorageType != StorageType.Integer)
+            {
+                return false;
+            }
+            value = parameter.AsInteger();
+            return true;
+        }
+
+        /// <summary>
         /// Reads a string parameter of the element. Returns false, with an empty value, when the
         /// element has no such parameter or it does not hold a string.
         /// </summary>

@@ -10,6 +10,7 @@ using BrareRio;
 using BrareRio.DBUtils;
 using BrareRio.UI.Qt;
 using VelsaTix.Toolbox;
+using Result = Autodesk.Revit.UI.Result;
 
 namespace VelsaTix.Toolbox.Dimensioning
 {
@@ -96,6 +97,17 @@ namespace VelsaTix.Toolbox.Dimensioning
          {
             MessageBox.critical(rp.GetString("ERROR"), rp.GetString("DIMENSIONING_NO_ELEMENTS"));
             return Result.Failed;
+         }
+
+         // A first run writes the predefined dimensions and presets.
+         Directory.CreateDirectory(VelsaTix.Plugin.instance().getUserAppDataPath());
+         if (!File.Exists(getDimensionConfigFilePath()))
+         {
+            VelsaTix.Toolbox.Dimensioning.Dimension.createDimensionXMLFile();
+         }
+         if (!File.Exists(getDimensionSetConfigFilePath()))
+         {
+            DimensionSet.createDimensionSetXMLFile();
          }
 
          IList<DimensionConfigurationData> dimensions = VelsaTix.Toolbox.Dimensioning.Dimension.readDimensionXMLFile();

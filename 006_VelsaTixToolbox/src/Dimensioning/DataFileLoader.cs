@@ -27,6 +27,21 @@ namespace VelsaTix.Toolbox.Dimensioning
 
 	#endregion
 
+	#region DimensionConfigurationData
+
+	/// <summary>
+	/// A named dimension made of the sub-dimensions whose references go into its one chain.
+	/// </summary>
+	[Serializable]
+	public struct DimensionConfigurationData
+	{
+		public string Name;
+
+		public List<SubDimension> SubDimensions;
+	}
+
+	#endregion
+
 	#region DimensionsSetCommandData
 
 	/// <summary>
