@@ -333,7 +333,7 @@ namespace Autodesk.Revit.DB
             View view = document.GetElement(viewId) as View;
             if (view == null)
                 throw new Exceptions.ArgumentException("The id is not the id of a view.");
-            m_elements = document.elements.Where(e => !(e is ElementType) && !(e is View) && !(e is ProjectInfo) && !(e is Family)
+            m_elements = document.elements.Where(e => !(e is ElementType) && !(e is View) && !(e is ProjectInfo) && !(e is Family) && !(e is SketchPlane)
                 && !view.m_hidden.Contains(e.Id)).ToList();
         }
 
