@@ -24,14 +24,17 @@ namespace Autodesk.Revit.DB
     {
         public static Document load(ApplicationServices.Application application, string fileName)
         {
-            XElement root = XDocument.Load(fileName).Root;
-            Document document = new Document(application, System.IO.Path.GetFullPath(fileName));
+            return read(new Document(application, System.IO.Path.GetFullPath(fileName)), XDocument.Load(fileName).Root);
+        }
+
+        internal static Document read(Document document, XElement root)
+        {
             foreach (XElement xml in root.Elements("element"))
             {
                 string className = (string)xml.Attribute("class") ?? "Element";
                 Type type = typeof(Element).Assembly.GetType("Autodesk.Revit.DB." + className);
                 if (type == null || !typeof(Element).IsAssignableFrom(type))
-                    throw new FormatException("Unknown element class " + className + " in " + fileName);
+                    throw new FormatException("Unknown element class " + className + " in " + document.PathName);
                 Element element = (Element)Activator.CreateInstance(type, true);
                 BuiltInCategory category = BuiltInCategory.INVALID;
                 if (xml.Attribute("category") != null && !Enum.TryParse((string)xml.Attribute("category"), out category))
@@ -61,10 +64,13 @@ namespace Autodesk.Revit.DB
             document.ActiveView = active != null
                 ? document.GetElement(new ElementId(int.Parse((string)active, CultureInfo.InvariantCulture))) as View
                 : document.elements.OfType<View>().FirstOrDefault();
+            readFamily(document, root);
             return document;
         }
 
-        public static void save(Document document, string fileName)
+        public static void save(Document document, string fileName) { new XDocument(write(document)).Save(fileName); }
+
+        internal static XElement write(Document document)
         {
             XElement root = new XElement("model");
             foreach (Element element in document.elements)
@@ -88,8 +94,12 @@ namespace Autodesk.Revit.DB
                 root.Add(new XElement("selection", string.Join(" ", document.SelectedIds)));
             if (document.ActiveView != null)
                 root.Add(new XElement("activeView", document.ActiveView.Id));
-            new XDocument(root).Save(fileName);
+            writeFamily(document, root);
+            return root;
         }
+
+        static partial void readFamily(Document document, XElement root);
+        static partial void writeFamily(Document document, XElement root);
 
         private static void readParameter(Element element, XElement xml)
         {
