@@ -1,5 +1,8 @@
 using System.Collections.Generic;
 using Autodesk.Revit.DB;
+using BrareRio.DBUtils;
+using VelsaTix.UI;
+using Units = BrareRio.Utils.Units;
 
 internal partial class Module1
 {
@@ -76,5 +79,53 @@ internal partial class Module1
 		default:
 			return true;
 		}
+	}
+
+	/// <summary>
+	/// Builds a new list and clones each node into it, so changes to the result's nodes do not
+	/// reach the source list's nodes. An empty input gives an empty list.
+	/// </summary>
+	internal static System.Collections.Generic.IList<global::BrareRio.DBUtils.ElementTreeNode> CloneElementTree(System.Collections.Generic.IList<global::BrareRio.DBUtils.ElementTreeNode> tree)
+	{
+		var result = new System.Collections.Generic.List<global::BrareRio.DBUtils.ElementTreeNode>();
+		foreach (var leaf in tree)
+		{
+			result.Add(leaf.clone());
+		}
+		return result;
+	}
+
+	internal static IList<IElementFilterDefinition> BuildElementFilterDefinitions(IList<ElementTreeNode> model)
+	{
+		List<IElementFilterDefinition> list;
+		StringParameterFilterDefinition stringDefinition;
+		DoubleParameterFilterDefinition convertedDefinition;
+		DoubleParameterFilterDefinition doubleDefinition;
+		BoolParameterFilterDefinition firstBoolDefinition;
+		BoolParameterFilterDefinition secondBoolDefinition;
+		BoolParameterFilterDefinition thirdBoolDefinition;
+		BoolParameterFilterDefinition fourthBoolDefinition;
+		list = new List<IElementFilterDefinition>();
+		// The order of the definitions here is the order in which the filters are offered.
+		stringDefinition = new StringParameterFilterDefinition((BuiltInParameter)(-1006300), model);
+		list.Add(stringDefinition);
+		convertedDefinition = new DoubleParameterFilterDefinition((BuiltInParameter)(-1006301), model);
+		// Values entered in millimetres are converted to feet for the parameter, and read back
+		// from feet into millimetres, so 304.8 mm maps to 1 ft.
+		convertedDefinition.ToParameterUnitConversion = new DoubleParameterFilterDefinition.UnitConversionDelegate(Units.mm2ft);
+		convertedDefinition.FromParameterUnitConversion = new DoubleParameterFilterDefinition.UnitConversionDelegate(Units.ft2mm);
+		list.Add(convertedDefinition);
+		// This double filter has no unit conversion, so its values pass through unchanged.
+		doubleDefinition = new DoubleParameterFilterDefinition((BuiltInParameter)(-1006327), model);
+		list.Add(doubleDefinition);
+		firstBoolDefinition = new BoolParameterFilterDefinition((BuiltInParameter)(-1006311), model);
+		list.Add(firstBoolDefinition);
+		secondBoolDefinition = new BoolParameterFilterDefinition((BuiltInParameter)(-1006312), model);
+		list.Add(secondBoolDefinition);
+		thirdBoolDefinition = new BoolParameterFilterDefinition((BuiltInParameter)(-1006313), model);
+		list.Add(thirdBoolDefinition);
+		fourthBoolDefinition = new BoolParameterFilterDefinition((BuiltInParameter)(-1150213), model);
+		list.Add(fourthBoolDefinition);
+		return list;
 	}
 }

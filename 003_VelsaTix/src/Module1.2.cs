@@ -241,40 +241,6 @@ internal partial class Module1
 		return id;
 	}
 
-	internal unsafe static IList<IElementFilterDefinition> BuildElementFilterDefinitions(ChangeFontDialog* dialog, IList<ElementTreeNode> model)
-	{
-		List<IElementFilterDefinition> list;
-		StringParameterFilterDefinition stringDefinition;
-		DoubleParameterFilterDefinition convertedDefinition;
-		DoubleParameterFilterDefinition doubleDefinition;
-		BoolParameterFilterDefinition firstBoolDefinition;
-		BoolParameterFilterDefinition secondBoolDefinition;
-		BoolParameterFilterDefinition thirdBoolDefinition;
-		BoolParameterFilterDefinition fourthBoolDefinition;
-		list = new List<IElementFilterDefinition>();
-		// The order of the definitions here is the order in which the filters are offered.
-		stringDefinition = new StringParameterFilterDefinition((BuiltInParameter)(-1006300), model);
-		list.Add(stringDefinition);
-		convertedDefinition = new DoubleParameterFilterDefinition((BuiltInParameter)(-1006301), model);
-		// Values entered in millimetres are converted to feet for the parameter, and read back
-		// from feet into millimetres, so 304.8 mm maps to 1 ft.
-		convertedDefinition.ToParameterUnitConversion = new DoubleParameterFilterDefinition.UnitConversionDelegate(Units.mm2ft);
-		convertedDefinition.FromParameterUnitConversion = new DoubleParameterFilterDefinition.UnitConversionDelegate(Units.ft2mm);
-		list.Add(convertedDefinition);
-		// This double filter has no unit conversion, so its values pass through unchanged.
-		doubleDefinition = new DoubleParameterFilterDefinition((BuiltInParameter)(-1006327), model);
-		list.Add(doubleDefinition);
-		firstBoolDefinition = new BoolParameterFilterDefinition((BuiltInParameter)(-1006311), model);
-		list.Add(firstBoolDefinition);
-		secondBoolDefinition = new BoolParameterFilterDefinition((BuiltInParameter)(-1006312), model);
-		list.Add(secondBoolDefinition);
-		thirdBoolDefinition = new BoolParameterFilterDefinition((BuiltInParameter)(-1006313), model);
-		list.Add(thirdBoolDefinition);
-		fourthBoolDefinition = new BoolParameterFilterDefinition((BuiltInParameter)(-1150213), model);
-		list.Add(fourthBoolDefinition);
-		return list;
-	}
-
 	internal unsafe static void OnFontTreeCurrentItemChanged(ChangeFontDialog* dialog, ElementTreeWidgetItem* current, ElementTreeWidgetItem* previous)
 	{
 	}

@@ -427,20 +427,6 @@ internal partial class Module1
         return c;
     }
 
-    /// <summary>
-    /// Builds a new list and clones each node into it, so changes to the result's nodes do not
-    /// reach the source list's nodes. An empty input gives an empty list.
-    /// </summary>
-    internal static System.Collections.Generic.IList<global::BrareRio.DBUtils.ElementTreeNode> CloneElementTree(System.Collections.Generic.IList<global::BrareRio.DBUtils.ElementTreeNode> tree)
-    {
-        var result = new System.Collections.Generic.List<global::BrareRio.DBUtils.ElementTreeNode>();
-        foreach (var leaf in tree)
-        {
-            result.Add(leaf.clone());
-        }
-        return result;
-    }
-
     internal static unsafe int TaggingTableMetaCall(global::VelsaTix.Toolbox.ElementTagger.TaggingTableWidget* c, global::QMetaObject.Call f, global::System.Int32 r, void** s)
     {
         r = SOF_QT_TableWidget_qt_metacall((global::SOF_QT_TableWidget*)c, f, r, s);

@@ -39,5 +39,72 @@ namespace BrareRio.DBUtils
             value = parameter.AsString() ?? "";
             return true;
         }
+
+        /// <summary>
+        /// Reads an integer parameter of the element. Returns false, with value 0, when the element
+        /// has no such parameter or it does not hold an integer.
+        /// </summary>
+        public static bool readParameter(Element element, BuiltInParameter parameterId, out int value)
+        {
+            value = 0;
+            Parameter parameter = element.get_Parameter(parameterId);
+            if (parameter == null || parameter.StorageType != StorageType.Integer)
+            {
+                return false;
+            }
+            value = parameter.AsInteger();
+            return true;
+        }
+
+        /// <summary>
+        /// Reads a yes/no parameter, held as an integer, of the element: any value but 0 is true.
+        /// </summary>
+        public static bool readParameter(Element element, BuiltInParameter parameterId, out bool value)
+        {
+            int number;
+            bool found = readParameter(element, parameterId, out number);
+            value = number != 0;
+            return found;
+        }
+
+        /// <summary>
+        /// Reads an element id parameter of the element. Returns false, with the invalid id, when
+        /// the element has no such parameter or it does not hold an id.
+        /// </summary>
+        public static bool readParameter(Element element, BuiltInParameter parameterId, out ElementId value)
+        {
+            value = ElementId.InvalidElementId;
+            Parameter parameter = element.get_Parameter(parameterId);
+            if (parameter == null || parameter.StorageType != StorageType.ElementId)
+            {
+                return false;
+            }
+            value = parameter.AsElementId();
+            return true;
+        }
+
+        public static bool hasParameter(Element element, BuiltInParameter parameterId)
+        {
+            return element.get_Parameter(parameterId) != null;
+        }
+
+        /// <summary>
+        /// The name of the named colour with these red, green and blue values; false when no named
+        /// colour has them.
+        /// </summary>
+        public static bool getColorName(int red, int green, int blue, out string name)
+        {
+            foreach (System.Drawing.KnownColor known in Enum.GetValues(typeof(System.Drawing.KnownColor)))
+            {
+                System.Drawing.Color color = System.Drawing.Color.FromKnownColor(known);
+                if (!color.IsSystemColor && color.A == 255 && color.R == red && color.G == green && color.B == blue)
+                {
+                    name = color.Name;
+                    return true;
+                }
+            }
+            name = "";
+            return false;
+        }
     }
 }

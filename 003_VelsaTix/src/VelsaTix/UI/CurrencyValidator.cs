@@ -10,7 +10,26 @@ namespace VelsaTix.UI
 		{
 			return str == "True";
 		}
+
+		public string valueToString(bool value)
+		{
+			return value ? "True" : "False";
+		}
 	}
 	
-	internal class ConverterStub { }
+	/// <summary>
+	/// Numbers as invariant text; twelve significant digits hide the rounding of unit conversions.
+	/// </summary>
+	internal class ConverterStub
+	{
+		public string valueToString(double value)
+		{
+			return value.ToString("G12", System.Globalization.CultureInfo.InvariantCulture);
+		}
+
+		public double stringToValue(string str)
+		{
+			return double.Parse(str, System.Globalization.CultureInfo.InvariantCulture);
+		}
+	}
 }

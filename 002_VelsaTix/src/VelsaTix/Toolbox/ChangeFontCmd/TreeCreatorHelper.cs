@@ -186,38 +186,100 @@ namespace VelsaTix.Toolbox.ChangeFontCmd
 			// no root node...no text at all.
 			return null;
 		}
+
+		// a node for each family of the categories whose text types are used, under one root
+		public static ElementTreeNode createFamiliesTree(Document doc, string text, Func<BuiltInCategory, bool> isFamilyCategory)
+		{
+			NullNode rootNode = new NullNode(text);
+			foreach(Family family in new FilteredElementCollector(doc).OfClass(typeof(Family)))
+			{
+				if(family.FamilyCategory != null && isFamilyCategory((BuiltInCategory)family.FamilyCategory.Id.IntegerValue))
+				{
+					FamilyNode familyNode = createFamilyNode(doc, family);
+					if(familyNode != null)
+					{
+						rootNode.addChild(familyNode);
+					}
+				}
+			}
+			return rootOrNull(rootNode);
+		}
+
+		// a root without children stands for no tree at all
+		public static ElementTreeNode rootOrNull(ElementTreeNode rootNode)
+		{
+			return rootNode.getChildren().Count > 0 ? rootNode : null;
+		}
 	}
 
 	// all the tree creator-stuff
 
-
 	sealed class DimensionTreeCreator : IElementTreeCreator
 	{
-
+		public ElementTreeNode createTree(Document doc)
+		{
+			NullNode rootNode = new NullNode("Dimension types");
+			foreach(Element element in new FilteredElementCollector(doc).OfClass(typeof(DimensionType)))
+			{
+				rootNode.addChild(new DimensionTypeNode((DimensionType)element));
+			}
+			return TreeCreatorHelper.rootOrNull(rootNode);
+		}
 	}
 
 	sealed class TextElementTreeCreator : IElementTreeCreator
 	{
-
+		public ElementTreeNode createTree(Document doc)
+		{
+			NullNode rootNode = new NullNode("Text types");
+			foreach(Element element in new FilteredElementCollector(doc).OfClass(typeof(TextNoteType)))
+			{
+				rootNode.addChild(new TextElementTypeNode((TextElementType)element));
+			}
+			return TreeCreatorHelper.rootOrNull(rootNode);
+		}
 	}
 
+	// tag families: those of the categories whose name ends in "Tags"
 	sealed class TagTreeCreator : IElementTreeCreator
 	{
-
+		public ElementTreeNode createTree(Document doc)
+		{
+			return TreeCreatorHelper.createFamiliesTree(doc, "Tags", category => category.ToString().EndsWith("Tags"));
+		}
 	}
 
 	sealed class SymbolTreeCreator : IElementTreeCreator
 	{
-
+		public ElementTreeNode createTree(Document doc)
+		{
+			return TreeCreatorHelper.createFamiliesTree(doc, "Symbols", category => category == BuiltInCategory.OST_GenericAnnotation);
+		}
 	}
 
 	sealed class TitleBlockTreeCreator : IElementTreeCreator
 	{
-
+		public ElementTreeNode createTree(Document doc)
+		{
+			return TreeCreatorHelper.createFamiliesTree(doc, "Title blocks", category => category == BuiltInCategory.OST_TitleBlocks);
+		}
 	}
 
+	// the types that carry line and text attributes: dimension types and text types
 	sealed class LineAndTextAttrTreeCreator : IElementTreeCreator
 	{
-
+		public ElementTreeNode createTree(Document doc)
+		{
+			NullNode rootNode = new NullNode("Line and text attributes");
+			foreach(IElementTreeCreator creator in new IElementTreeCreator[] { new DimensionTreeCreator(), new TextElementTreeCreator() })
+			{
+				ElementTreeNode tree = creator.createTree(doc);
+				if(tree != null)
+				{
+					rootNode.addChild(tree);
+				}
+			}
+			return TreeCreatorHelper.rootOrNull(rootNode);
+		}
 	}
 }

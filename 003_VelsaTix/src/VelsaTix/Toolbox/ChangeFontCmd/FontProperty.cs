@@ -279,7 +279,7 @@ namespace VelsaTix.Toolbox.ChangeFontCmd
 
                 // All parameter changes and the rename share one transaction; it is committed only
                 // if at least one Set succeeded, otherwise disposing it rolls the changes back.
-                using (var t = new Transaction(pElement.Document))
+                using (var t = new Autodesk.Revit.DB.Transaction(pElement.Document))
                 {
                     //start transaction
                     t.Start("Setting font");
@@ -464,6 +464,15 @@ namespace VelsaTix.Toolbox.ChangeFontCmd
         protected sealed override bool subIsPropertyValid()
         {
             return true;
+        }
+
+        protected sealed override bool subEquals(NodePropertyBase other)
+        {
+            var o = other as FontProperty;
+            return o != null && m_fontName == o.m_fontName && m_fontSize == o.m_fontSize && m_fontColor == o.m_fontColor
+                && m_widthFactor == o.m_widthFactor && m_textOffset == o.m_textOffset && m_borderOffset == o.m_borderOffset
+                && m_showBorder == o.m_showBorder && m_underline == o.m_underline && m_italic == o.m_italic && m_bold == o.m_bold
+                && m_textBackground == o.m_textBackground && m_dimensionTickMark == o.m_dimensionTickMark && m_Rename == o.m_Rename;
         }
 
         #region Members

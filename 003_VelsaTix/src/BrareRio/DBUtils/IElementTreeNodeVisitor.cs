@@ -1,0 +1,9 @@
+namespace BrareRio.DBUtils
+{
+	public interface IElementTreeNodeVisitor
+	{
+		IElementTreeNodeVisitor clone();
+
+		void visitElementTreeNode(ElementTreeNode node);
+	}
+}
