@@ -209,6 +209,7 @@ namespace Autodesk.Revit.DB
             insert(element, m_nextId, category, name);
             change(element, () => elements.Remove(element));
             m_added.Add(element.Id);
+            ParameterBindings.bindNew(element);
             return element;
         }
 

@@ -9,6 +9,7 @@
 //       <box min="0 0 0" max="1 1 1"/>                     (geometry, see Geometry.cs)
 //     </element>
 //     <element id="5" class="ViewPlan" name="Level 1"><hidden>4</hidden></element>   (elements the view does not show)
+//     <binding name="..." guid="..." .../>                 (a bound shared parameter, see SharedParameters.cs)
 //     <selection>3</selection>
 //     <activeView>5</activeView>
 //   </model>
@@ -54,6 +55,7 @@ namespace Autodesk.Revit.DB
             }
             foreach (FamilyInstance instance in document.elements.OfType<FamilyInstance>().Where(i => i.m_hostId != null))
                 instance.Host = document.GetElement(instance.m_hostId);
+            document.ParameterBindings.read(root);
             string selection = (string)root.Element("selection") ?? "";
             foreach (string id in selection.Split(new[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries))
                 document.SelectedIds.Add(new ElementId(int.Parse(id, CultureInfo.InvariantCulture)));
@@ -84,6 +86,7 @@ namespace Autodesk.Revit.DB
                 element.writeGeometry(xml);
                 root.Add(xml);
             }
+            document.ParameterBindings.write(root);
             if (document.SelectedIds.Count > 0)
                 root.Add(new XElement("selection", string.Join(" ", document.SelectedIds)));
             if (document.ActiveView != null)

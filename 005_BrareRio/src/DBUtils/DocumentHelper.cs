@@ -14,5 +14,13 @@ namespace BrareRio.DBUtils
 
 			return doc.GetElement(id);
 		}
+
+		/// <summary>
+		/// The document's category of the built-in category.
+		/// </summary>
+		public static Category getCategoryForBuiltIn(this Document doc, BuiltInCategory cat)
+		{
+			return Category.GetCategory(doc, cat);
+		}
 	}
 }
