@@ -2,9 +2,9 @@
 // application reads the shared parameter file named by SharedParametersFilename, in the host's
 // tab-separated text form: "*GROUP" and "*PARAM" lines name the columns of the "GROUP" and "PARAM"
 // rows below them (ID, NAME; GUID, NAME, DATATYPE, GROUP), other lines are left out. A document's
-// parameter bindings give each element of the bound categories the parameter (the instances for
-// an instance binding, the element types for a type binding), also the elements added later; the
-// model file keeps each binding as
+// parameter bindings give each element of the bound categories the parameter (the instances,
+// not the families, for an instance binding; the element types for a type binding), also the
+// elements added later; the model file keeps each binding as
 //   <binding name="BrareRio_SillProject" guid="..." type="Length" kind="instance" group="INVALID" categories="OST_Doors OST_Windows"/>
 // Not handled: project parameters without a GUID, ReInsert, hidden or read-only definitions.
 using System;
@@ -173,7 +173,7 @@ namespace Autodesk.Revit.DB
         {
             Guid guid = m_guids[item.Key];
             if (element.Category == null || !item.Value.Categories.Contains(element.Category)
-                || (element is ElementType) != (item.Value is TypeBinding) || element.get_Parameter(guid) != null)
+                || element is Family || (element is ElementType) != (item.Value is TypeBinding) || element.get_Parameter(guid) != null)
                 return;
             Parameter parameter = new Parameter(element, item.Key, storageType(item.Key.ParameterType), null) { GUID = guid };
             if (undoable)
