@@ -160,6 +160,7 @@ namespace Autodesk.Revit.DB
             object old = m_value;
             Element.Document.change(Element, () => m_value = old);
             m_value = value;
+            Element.parameterSet(this, old);
             return true;
         }
 
