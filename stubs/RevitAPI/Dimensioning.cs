@@ -1,6 +1,6 @@
 // Stand-in for the host's API (Revit 2014 era), not the real product: what dimensioning needs.
-// Grids (one straight line), dimension types (a style and parameters), linear dimensions measured
-// along their line, sketch planes as the work plane of a view, curve comparison and ray casting.
+// Grids (one straight line), linear dimensions measured along their line (dimension types are in
+// TextStyles.cs), sketch planes as the work plane of a view, curve comparison and ray casting.
 // In the model file:
 //   <element id="20" class="Grid" category="OST_Grids" name="A" start="6 -10 0" end="6 30 0"/>
 //   <element id="30" class="DimensionType" name="Linear" styleType="Linear">
@@ -156,22 +156,6 @@ namespace Autodesk.Revit.DB
             xml.SetAttributeValue("start", ModelFile.format(Curve.GetEndPoint(0)));
             xml.SetAttributeValue("end", ModelFile.format(Curve.GetEndPoint(1)));
         }
-    }
-
-    public enum DimensionStyleType { Linear, Angular, Radial, ArcLength, SpotElevation, SpotCoordinate }
-
-    public partial class DimensionType : ElementType
-    {
-        public DimensionStyleType StyleType { get; internal set; }
-
-        internal override void readXml(XElement xml)
-        {
-            DimensionStyleType style;
-            Enum.TryParse((string)xml.Attribute("styleType") ?? "", out style);
-            StyleType = style;
-        }
-
-        internal override void writeXml(XElement xml) { xml.SetAttributeValue("styleType", StyleType); }
     }
 
     /// <summary>A list type of the host whose items are read with get_Item.</summary>

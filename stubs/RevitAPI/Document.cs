@@ -219,6 +219,7 @@ namespace Autodesk.Revit.DB
             insert(element, m_nextId, category, name);
             change(element, () => elements.Remove(element));
             m_added.Add(element.Id);
+            ParameterBindings.bindNew(element);
             return element;
         }
 
@@ -265,7 +266,7 @@ namespace Autodesk.Revit.DB
 
         internal void commitTransaction()
         {
-            runUpdaters(m_added.ToList(), m_modified.Where(id => !m_added.Contains(id) && GetElement(id) != null).ToList());
+            runUpdaters(m_added.Where(id => GetElement(id) != null).ToList(), m_modified.Where(id => !m_added.Contains(id) && GetElement(id) != null).ToList());
             m_transaction = null;
             m_undo.Clear();
         }

@@ -25,5 +25,13 @@ namespace BrareRio.DBUtils
 
 			return doc.GetElement(uniqueId) as T;
 		}
+
+		/// <summary>
+		/// The document's category of the built-in category.
+		/// </summary>
+		public static Category getCategoryForBuiltIn(this Document doc, BuiltInCategory cat)
+		{
+			return Category.GetCategory(doc, cat);
+		}
 	}
 }
