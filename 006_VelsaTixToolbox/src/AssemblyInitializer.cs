@@ -10,6 +10,7 @@ namespace VelsaTix.Toolbox
         protected override void subOnAssemblyLoaded(UIControlledApplication application)
         {
             BrareRio.Toolbox.Commands.ChangeAnalyticalProjectionCmd.registerUpdater(application.ActiveAddInId);
+            Formwork.FormworkAreasUpdater.registerUpdater(application.ActiveAddInId);
         }
     }
 }

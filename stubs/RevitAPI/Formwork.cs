@@ -4,6 +4,9 @@
 //   inside the extrusion: its bottom and top faces get an inner edge loop per hole, and each hole
 //   adds side faces (normals into the hole), numbered after the outer sides, and edges numbered
 //   after the outer ones, in the order of the outer ones. A <box> has no holes.
+// - A FamilyInstance's <location> may have a tilt (radians), a turn about its own X axis before
+//   its rotation about Z, as a sloped beam has.
+// - The side of a cylinder has two edge loops, its bottom and its top circle.
 // - Each edge knows its two faces. Faces give their derivatives; a planar face is intersected
 //   with a line, and two lines with each other. Other faces and curves throw
 //   NotSupportedException("not in the stand-in").
@@ -91,6 +94,12 @@ namespace Autodesk.Revit.DB
         }
     }
 
+    public partial class FamilyInstance
+    {
+        /// <summary>The slope of a sloped beam: a turn about the instance's own X axis, from the location's "tilt" (radians).</summary>
+        internal double m_tilt;
+    }
+
     public partial class Edge
     {
         internal readonly List<Face> m_faces = new List<Face>();
@@ -101,6 +110,20 @@ namespace Autodesk.Revit.DB
 
     public abstract partial class Face
     {
+        /// <summary>Puts each edge in a loop of its own, as on the side of a cylinder, bounded by two circles.</summary>
+        internal Face loopPerEdge()
+        {
+            EdgeArrayArray loops = new EdgeArrayArray();
+            foreach (Edge e in EdgeLoops[0])
+            {
+                EdgeArray loop = new EdgeArray();
+                loop.Append(e);
+                loops.Append(loop);
+            }
+            EdgeLoops = loops;
+            return this;
+        }
+
         /// <summary>Origin: the point; BasisX, BasisY: the derivatives along u and v; BasisZ: the normal.</summary>
         public Transform ComputeDerivatives(UV point)
         {

@@ -352,13 +352,13 @@ namespace Autodesk.Revit.DB
         public Element Host { get; internal set; }
         public Structure.StructuralType StructuralType { get; internal set; }
 
-        /// <summary>The instance's placement: its location point, turned about Z by its rotation.</summary>
+        /// <summary>The instance's placement: its location point, turned about Z by its rotation (after a tilt about its own X).</summary>
         public Transform GetTransform()
         {
             LocationPoint location = Location as LocationPoint;
             if (location == null)
                 return Transform.Identity;
-            Transform transform = Transform.CreateRotation(XYZ.BasisZ, location.Rotation);
+            Transform transform = Transform.CreateRotation(XYZ.BasisZ, location.Rotation).Multiply(Transform.CreateRotation(XYZ.BasisX, m_tilt));
             transform.Origin = location.Point;
             return transform;
         }
@@ -370,6 +370,8 @@ namespace Autodesk.Revit.DB
             XElement location = xml.Element("location");
             if (location != null)
                 Location = new LocationPoint(ModelFile.point(location, "point"), ModelFile.number(location, "rotation", 0));
+            if (location != null)
+                m_tilt = ModelFile.number(location, "tilt", 0);
             Structure.StructuralType type;
             if (Enum.TryParse((string)xml.Attribute("structuralType") ?? "", out type))
                 StructuralType = type;
@@ -384,7 +386,8 @@ namespace Autodesk.Revit.DB
         {
             LocationPoint location = Location as LocationPoint;
             if (location != null)
-                xml.Add(new XElement("location", new XAttribute("point", ModelFile.format(location.Point)), new XAttribute("rotation", ModelFile.format(location.Rotation))));
+                xml.Add(new XElement("location", new XAttribute("point", ModelFile.format(location.Point)), new XAttribute("rotation", ModelFile.format(location.Rotation)),
+                    m_tilt == 0 ? null : new XAttribute("tilt", ModelFile.format(m_tilt))));
             if (StructuralType != Structure.StructuralType.NonStructural)
                 xml.SetAttributeValue("structuralType", StructuralType);
             if (Host != null)

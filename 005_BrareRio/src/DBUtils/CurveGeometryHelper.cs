@@ -392,7 +392,7 @@ namespace BrareRio.DBUtils {
     /// <returns>List of nodes representing the input curves.</returns>
     /// <remarks>The last node of each curve is omitted from the resulting list.</remarks>
     /// <since>API 0</since>
-    public static IList<XYZ> toPolygon( IList<Curve> curves ) {
+    public static IList<XYZ> toPolygon( this IList<Curve> curves ) {
       List<XYZ> edgeLoop = new List<XYZ>();
       foreach ( Curve curve in curves ) {
         if ( !curve.IsBound ) {
@@ -415,7 +415,7 @@ namespace BrareRio.DBUtils {
     /// <remarks>We start with the first curve in the list as the seed. All other curves are added either at thecurve start or curve end so that it matches the geometrically.
     /// If any curve doesn't match in any way the function returns a null reference.</remarks>
     /// <since>API 0</since>
-    public static IList<Curve> makeContiguous( IList<Curve> curves ) {
+    public static IList<Curve> makeContiguous( this IList<Curve> curves ) {
       if ( null == curves ) {
         throw new ArgumentNullException();
       }
@@ -502,7 +502,7 @@ namespace BrareRio.DBUtils {
     /// <returns>CurveLoop object representing the input curve list.</returns>
     /// <since>API 0</since>
     /// <remarks>Makes sure that the input curve list is arranged contiguously sequentially (end to end) before creating teh CurveLoop object.</remarks>
-    public static CurveLoop toCurveLoop( IList<Curve> curves ) {
+    public static CurveLoop toCurveLoop( this IList<Curve> curves ) {
       if ( null == curves ) {
         throw new ArgumentNullException();
       }
@@ -532,7 +532,7 @@ namespace BrareRio.DBUtils {
     /// <param name="curveArray">The CurveArray object to be converted into a list of curves.</param>
     /// <returns>A generic list of curve objects.</returns>
     /// <since>API 0</since>
-    public static IList<Curve> toCurveList( CurveArray curveArray ) {
+    public static IList<Curve> toCurveList( this CurveArray curveArray ) {
       if ( null == curveArray ) {
         throw new ArgumentNullException();
       }

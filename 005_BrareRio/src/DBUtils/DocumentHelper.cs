@@ -22,5 +22,13 @@ namespace BrareRio.DBUtils
 		{
 			return Category.GetCategory(doc, cat);
 		}
+
+		/// <summary>
+		/// The project information element of the document.
+		/// </summary>
+		public static Element getProjectInfoElement(Document doc)
+		{
+			return doc.ProjectInformation;
+		}
 	}
 }

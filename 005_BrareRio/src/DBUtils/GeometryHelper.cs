@@ -302,7 +302,7 @@ namespace BrareRio.DBUtils
         /// centroid formula is applied, and the result is rotated back. The input needs at least
         /// three distinct points for a normal and a non-zero area.
         /// </summary>
-        public static XYZ calculateCenterOfGravityOfPolygon(IList<XYZ> polygon)
+        public static XYZ calculateCenterOfGravityOfPolygon(this IList<XYZ> polygon)
         {
             if (polygon == null)
                 throw new ArgumentNullException();
@@ -986,7 +986,7 @@ namespace BrareRio.DBUtils
         /// the square (0,0,0),(1,0,0),(1,1,0),(0,1,0) it gives (0,0,1). The list is treated as
         /// cyclic through the modulo, so a repeated closing point adds only a zero term.
         /// </summary>
-        public static XYZ calculateSurfaceNormal(IList<XYZ> points)
+        public static XYZ calculateSurfaceNormal(this IList<XYZ> points)
         {
             if (points == null)
             {

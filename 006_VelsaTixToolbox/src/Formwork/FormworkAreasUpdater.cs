@@ -122,10 +122,10 @@ namespace VelsaTix.Toolbox.Formwork
             // Without the shared parameters in the document there is nothing to clear.
             if (FormworkCalculator.checkShareParameters(tDocument))
             {
-                SharedParameter parameterTopHelper = new SharedParameter(tDocument, SharedParameter.Parameter.FORMWORK_TOP);
+                SharedParameter parameterTopHelper = new SharedParameter(tDocument, SharedParameter.Parameter.BrareRio_FormworkArea_Side);
                 Parameter senkrecht = parameterTopHelper.getElementParameter(tElement);
 
-                SharedParameter parameterBottomHelper = new SharedParameter(tDocument, SharedParameter.Parameter.FORMWORK_BOTTOM);
+                SharedParameter parameterBottomHelper = new SharedParameter(tDocument, SharedParameter.Parameter.BrareRio_FormworkArea_Bottom);
                 Parameter waagerecht = parameterBottomHelper.getElementParameter(tElement);
 
                 //set to zero, doesn't fire the updater again

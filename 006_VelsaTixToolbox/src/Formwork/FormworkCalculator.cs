@@ -12,7 +12,7 @@ namespace VelsaTix.Toolbox.Formwork
 {
     /// <summary>
     /// Computes bottom and side formwork areas per element and writes them into the shared
-    /// TotalBottomFormwork and TotalSideFormwork parameters.
+    /// BrareRio_FormworkArea_Bottom and BrareRio_FormworkArea_Side parameters.
     /// </summary>
     public class FormworkCalculator
     {
@@ -170,8 +170,8 @@ namespace VelsaTix.Toolbox.Formwork
             hasElements = checkShareParameters(m_revitDocument);
             if (!hasElements)
             {
-                hasElements = addParameter(SharedParameter.Parameter.TotalBottomFormwork);
-                hasElements = hasElements && addParameter(SharedParameter.Parameter.TotalSideFormwork);
+                hasElements = addParameter(SharedParameter.Parameter.BrareRio_FormworkArea_Bottom);
+                hasElements = hasElements && addParameter(SharedParameter.Parameter.BrareRio_FormworkArea_Side);
             }
 
             for (int idx = 0; idx < m_elementSet.Count; idx++)
@@ -202,9 +202,9 @@ namespace VelsaTix.Toolbox.Formwork
             if( (!fwArea.ContainsKey(AreaCode.Bottom)) || (!fwArea.ContainsKey(AreaCode.Side)) )
                 return false;
 
-            SharedParameter bottompar = new SharedParameter(m_revitDocument, SharedParameter.Parameter.TotalBottomFormwork);
+            SharedParameter bottompar = new SharedParameter(m_revitDocument, SharedParameter.Parameter.BrareRio_FormworkArea_Bottom);
             Parameter bottom = bottompar.getElementParameter(m_elementSet[elemIdx]);
-            SharedParameter allpar = new SharedParameter(m_revitDocument, SharedParameter.Parameter.TotalSideFormwork);
+            SharedParameter allpar = new SharedParameter(m_revitDocument, SharedParameter.Parameter.BrareRio_FormworkArea_Side);
             Parameter all = allpar.getElementParameter(m_elementSet[elemIdx]);
             // Areas are in Revit internal units, square feet, as computed by
             // EffectiveAreaCalculator.
@@ -363,22 +363,22 @@ namespace VelsaTix.Toolbox.Formwork
 
         public static bool checkShareParameters(Document revitDocument)
         {
-            SharedParameter TotalBottomParameter = new SharedParameter(revitDocument,SharedParameter.Parameter.TotalBottomFormwork);
-            SharedParameter TotalSideParameter = new SharedParameter(revitDocument, SharedParameter.Parameter.TotalSideFormwork);
+            SharedParameter TotalBottomParameter = new SharedParameter(revitDocument,SharedParameter.Parameter.BrareRio_FormworkArea_Bottom);
+            SharedParameter TotalSideParameter = new SharedParameter(revitDocument, SharedParameter.Parameter.BrareRio_FormworkArea_Side);
 
             // True only when both parameters exist; one alone counts as missing.
             return TotalBottomParameter.exists() && TotalSideParameter.exists();
         }
 
         /// <summary>
-        /// Only TotalSideFormwork and TotalBottomFormwork, added to Structural Framing,
+        /// Only BrareRio_FormworkArea_Side and BrareRio_FormworkArea_Bottom, added to Structural Framing,
         /// Structural Columns, Floors, Structural Foundation and Walls
         /// </summary>
         private bool addParameter(SharedParameter.Parameter param)
         {
             // Only the two formwork parameters may be created through these overloads; anything
             // else returns false without side effects.
-            if(param != SharedParameter.Parameter.TotalSideFormwork && param != SharedParameter.Parameter.TotalBottomFormwork)
+            if(param != SharedParameter.Parameter.BrareRio_FormworkArea_Side && param != SharedParameter.Parameter.BrareRio_FormworkArea_Bottom)
                 return false;
             CategorySet catSet = new CategorySet();
             catSet.Insert(DocumentHelper.getCategoryForBuiltIn(m_revitDocument, BuiltInCategory.OST_StructuralFraming));
@@ -396,7 +396,7 @@ namespace VelsaTix.Toolbox.Formwork
 
         private bool addParameter(SharedParameter.Parameter param, CategorySet categorySet)
         {
-            if(param != SharedParameter.Parameter.TotalSideFormwork && param != SharedParameter.Parameter.TotalBottomFormwork)
+            if(param != SharedParameter.Parameter.BrareRio_FormworkArea_Side && param != SharedParameter.Parameter.BrareRio_FormworkArea_Bottom)
                 return false;
             SharedParameter QTO = new SharedParameter(m_revitDocument, param);
             QTO.addForInstances(categorySet);
@@ -405,7 +405,7 @@ namespace VelsaTix.Toolbox.Formwork
 
         private bool addParameter(SharedParameter.Parameter param, BuiltInCategory category)
         {
-            if(param != SharedParameter.Parameter.TotalSideFormwork && param != SharedParameter.Parameter.TotalBottomFormwork)
+            if(param != SharedParameter.Parameter.BrareRio_FormworkArea_Side && param != SharedParameter.Parameter.BrareRio_FormworkArea_Bottom)
                 return false;
             SharedParameter QTO = new SharedParameter(m_revitDocument, param);
             QTO.addForInstances(category);

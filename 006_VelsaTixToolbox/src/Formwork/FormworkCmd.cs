@@ -44,8 +44,8 @@ namespace VelsaTix.Toolbox.Formwork
                 if (dlg.exec() != BrareRio.UI.Qt.Result.Accepted)
                 {
                     // Cancelling returns before the transaction starts, so the saved settings stay
-                    // as they were. The updater stays disabled on this path, because it is only
-                    // re-enabled after the transaction.
+                    // as they were.
+                    FormworkAreasUpdater.setEnabled(true);
                     return Result.Cancelled;
                 }
                 else
@@ -64,7 +64,7 @@ namespace VelsaTix.Toolbox.Formwork
             // Main part of the command
             //
 
-            using (Transaction trans = new Transaction(RevitDocument, "FormworkCmd"))
+            using (Autodesk.Revit.DB.Transaction trans = new Autodesk.Revit.DB.Transaction(RevitDocument, "FormworkCmd"))
             {
                 bool success;
                 trans.Start();
@@ -136,7 +136,7 @@ namespace VelsaTix.Toolbox.Formwork
             // falls back to the defaults.
             try
             {
-                Schema schema = SchemaProvider.instance().getSchema(SchemaProvider.Schema.FORMWORK);
+                Schema schema = SchemaProvider.instance().getSchema(SchemaProvider.Schema.FormworkArea);
 
                 Entity entity = RevitDocument.ProjectInformation.GetEntity(schema);
                 // An invalid entity means no settings have been stored in this project yet.
@@ -163,7 +163,7 @@ namespace VelsaTix.Toolbox.Formwork
         {
             try
             {
-                Schema schema = SchemaProvider.instance().getSchema(SchemaProvider.Schema.FORMWORK);
+                Schema schema = SchemaProvider.instance().getSchema(SchemaProvider.Schema.FormworkArea);
                 // A new entity replaces the stored one completely; the whole DialogData is kept as
                 // one Base64 string in the "DialogData" field.
                 Entity entity = new Entity(schema);

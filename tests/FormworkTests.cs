@@ -1,0 +1,126 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using BrareRio;
+using Xunit;
+
+namespace Toolbox.Tests
+{
+    public class FormworkTests
+    {
+        private const string VIEW = "<element id='1' class='ProjectInfo' name='Project'/><element id='3' class='View3D' category='OST_Views' name='3D'/>";
+
+        /// <summary>Runs the button; the answer gets the dialog's number boxes (walls, floors, beams, angle) and returns the button to click.</summary>
+        private static Result run(Func<Form, NumericUpDown[], IButtonControl> answer, List<string> seen = null)
+        {
+            using (Dialogs dialogs = new Dialogs(form => form.Text == "Formwork areas" ? answer(form, all(form).OfType<NumericUpDown>().ToArray()) : Dialogs.ok(form)))
+            {
+                Result result = Host.Started.run("PushButtonFormwork");
+                if (seen != null)
+                    seen.AddRange(dialogs.Seen);
+                return result;
+            }
+        }
+
+        private static IEnumerable<Control> all(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(all(c)));
+        }
+
+        /// <summary>The bottom and side areas written on the element, in ft², or null when it has none.</summary>
+        private static double[] areas(int id)
+        {
+            Element element = Host.Started.Document.GetElement(new ElementId(id));
+            Parameter bottom = element.get_Parameter(SharedParameter.getParameterGUID(SharedParameter.Parameter.BrareRio_FormworkArea_Bottom));
+            Parameter side = element.get_Parameter(SharedParameter.getParameterGUID(SharedParameter.Parameter.BrareRio_FormworkArea_Side));
+            return bottom == null || side == null ? null : new[] { Math.Round(bottom.AsDouble(), 6), Math.Round(side.AsDouble(), 6) };
+        }
+
+        [Fact]
+        public void ButtonWritesTheAreasWithoutTheTouchingFacesAndKeepsTheSettings()
+        {
+            Host.Started.open(File.ReadAllText(Path.Combine(Host.Started.Folder, "..", "examples", "formwork.xml")));
+            Assert.Equal(Result.Cancelled, run((form, numbers) => Dialogs.cancel(form)));
+            Assert.Null(areas(12));
+            Assert.False(Host.Started.Document.ProjectInformation.GetEntity(SchemaProvider.instance().getSchema(SchemaProvider.Schema.FormworkArea)).IsValid());
+
+            Assert.Equal(Result.Succeeded, run((form, numbers) =>
+            {
+                Assert.Equal(new[] { 4m, 4m, 4m, 20m }, numbers.Select(n => n.Value));
+                numbers[1].Value = 2.5m;
+                numbers[3].Value = 10m;
+                return Dialogs.ok(form);
+            }));
+            // The slab's bottom without the two wall tops; the walls and the column have sides only.
+            Assert.Equal(new[] { 80.0, 40.0 }, areas(12));
+            Assert.Equal(new[] { 0.0, 220.0 }, areas(10));
+            Assert.Equal(new[] { 0.0, 220.0 }, areas(11));
+            Assert.Equal(new[] { 0.0, 40.0 }, areas(15));
+
+            Assert.Equal(Result.Cancelled, run((form, numbers) =>
+            {
+                Assert.Equal(new[] { 4m, 2.5m, 4m, 10m }, numbers.Select(n => n.Value));
+                return Dialogs.cancel(form);
+            }));
+        }
+
+        [Fact]
+        public void ChangedElementGetsItsAreasResetAlsoAfterACancelledDialog()
+        {
+            Document document = Host.Started.open(File.ReadAllText(Path.Combine(Host.Started.Folder, "..", "examples", "formwork.xml")));
+            Assert.Equal(Result.Succeeded, run((form, numbers) => Dialogs.ok(form)));
+            Assert.Equal(Result.Cancelled, run((form, numbers) => Dialogs.cancel(form)));
+            using (Transaction transaction = new Transaction(document, "Edit"))
+            {
+                transaction.Start();
+                document.GetElement(new ElementId(10)).LookupParameter("ALL_MODEL_MARK").Set("W1b");
+                transaction.Commit();
+            }
+            Assert.Equal(new[] { 0.0, 0.0 }, areas(10));
+            Assert.Equal(new[] { 80.0, 40.0 }, areas(12));
+        }
+
+        [Theory]
+        [InlineData(20, 10.0, 22.0)]   // the bottom, 10° off the horizontal, is within the tolerance
+        [InlineData(5, 0.0, 42.0)]     // the bottom and the top are sides
+        public void FacesAreSideOrBottomByTheAngleTolerance(int angle, double bottom, double side)
+        {
+            // A beam 10 x 1 x 1 ft sloped by 10°.
+            Host.Started.open("<model>" + VIEW + "<element id='10' class='FamilyInstance' category='OST_StructuralFraming' name='Beam' structuralType='Beam'>"
+                + "<location point='0 0 5' rotation='0' tilt='0.17453292519943295'/><box min='0 -0.5 -1' max='10 0.5 0'/></element></model>");
+            Assert.Equal(Result.Succeeded, run((form, numbers) => { numbers[3].Value = angle; return Dialogs.ok(form); }));
+            Assert.Equal(new[] { bottom, side }, areas(10));
+        }
+
+        [Fact]
+        public void OpeningsBelowTheMinimumAreNotSubtracted()
+        {
+            // A slab 20 x 20 x 1 ft with a hole of 4 ft² and one of 64 ft²; the floors' minimum is 4 m² (43.06 ft²).
+            Host.Started.open("<model>" + VIEW + "<element id='10' class='Floor' category='OST_Floors' name='Slab'><extrusion bottom='0' top='1'>"
+                + "<point>0 0</point><point>20 0</point><point>20 20</point><point>0 20</point>"
+                + "<hole><point>2 2</point><point>4 2</point><point>4 4</point><point>2 4</point></hole>"
+                + "<hole><point>10 10</point><point>18 10</point><point>18 18</point><point>10 18</point></hole></extrusion></element></model>");
+            Assert.Equal(Result.Succeeded, run((form, numbers) => Dialogs.ok(form)));
+            // The bottom less the large hole; the outer sides and those of the large hole.
+            Assert.Equal(new[] { 400.0 - 64, 4 * 20.0 + 4 * 8 }, areas(10));
+        }
+
+        [Fact]
+        public void UnsupportedElementGetsMinusOneSquareMetreAndAWarning()
+        {
+            // An inclined round column, whose curved side the calculation cannot measure, and a wall.
+            Host.Started.open("<model>" + VIEW + "<element id='10' class='FamilyInstance' category='OST_StructuralColumns' name='Column' structuralType='Column'>"
+                + "<location point='0 0 0' rotation='0' tilt='0.3'/><cylinder center='0 0 0' radius='1' height='10'/></element>"
+                + "<element id='11' class='Wall' category='OST_Walls' name='Wall'><box min='20 0 0' max='30 1 10'/></element></model>");
+            List<string> seen = new List<string>();
+            Assert.Equal(Result.Succeeded, run((form, numbers) => Dialogs.ok(form), seen));
+            Assert.Equal(new[] { -10.763910, -10.763910 }, areas(10));
+            Assert.Equal(new[] { 0.0, 220.0 }, areas(11));
+            Assert.Equal(new[] { "Formwork areas", "FormworkAreas" }, seen);
+        }
+    }
+}
