@@ -84,6 +84,22 @@ namespace Toolbox.Tests
             Assert.Equal(new[] { 80.0, 40.0 }, areas(12));
         }
 
+        [Fact]
+        public void SelectedElementsOnlyMeasuresTheSelection()
+        {
+            Host.Started.open(File.ReadAllText(Path.Combine(Host.Started.Folder, "..", "examples", "formwork.xml")).Replace("</model>", "<selection>10 12</selection></model>"));
+            Assert.Equal(Result.Succeeded, run((form, numbers) =>
+            {
+                all(form).OfType<RadioButton>().Single(b => b.Text == "Selected elements").Checked = true;
+                return Dialogs.ok(form);
+            }));
+            // Only the measured elements are neighbours: the slab's bottom loses the top of wall 10 alone.
+            Assert.Equal(new[] { 90.0, 40.0 }, areas(12));
+            Assert.Equal(new[] { 0.0, 220.0 }, areas(10));
+            Assert.Equal(new[] { 0.0, 0.0 }, areas(11));
+            Assert.Equal(new[] { 0.0, 0.0 }, areas(15));
+        }
+
         [Theory]
         [InlineData(20, 10.0, 22.0)]   // the bottom, 10° off the horizontal, is within the tolerance
         [InlineData(5, 0.0, 42.0)]     // the bottom and the top are sides

@@ -198,12 +198,15 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
             return xml;
         }
 
-        /// <summary>Reads an entity whose schema the add-in has built in this session.</summary>
+        /// <summary>Reads an entity whose schema the add-in has built in this session; another is kept as read until it has.</summary>
         internal static void read(Element element, XElement xml)
         {
             Schema schema = Schema.Lookup(new Guid((string)xml.Attribute("schema")));
             if (schema == null)
+            {
+                element.m_unreadEntities[new Guid((string)xml.Attribute("schema"))] = xml;
                 return;
+            }
             Entity entity = new Entity(schema);
             foreach (XElement f in xml.Elements("field"))
             {

@@ -15,6 +15,8 @@
 // - GeometryCreationUtilities.CreateBlendGeometry joins a polygon loop to a translated copy of it
 //   (a prism); other blends are not handled.
 // - Outline scales about its centre and tests overlap with another outline.
+// - An entity of the model file whose schema the add-in has not built yet in this session is kept
+//   as read, and read when the add-in asks for it, so the settings stored in a model last.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -91,6 +93,20 @@ namespace Autodesk.Revit.DB
         internal List<Solid> modelSolids()
         {
             return buildSolids(placement(), true);
+        }
+
+        /// <summary>Entities of the model file whose schema the add-in had not built when the file was read.</summary>
+        internal readonly Dictionary<Guid, System.Xml.Linq.XElement> m_unreadEntities = new Dictionary<Guid, System.Xml.Linq.XElement>();
+
+        /// <summary>Reads the entity of the schema kept from the model file, now that the schema is built.</summary>
+        private void readEntity(Guid schema)
+        {
+            System.Xml.Linq.XElement xml;
+            if (m_unreadEntities.TryGetValue(schema, out xml) && ExtensibleStorage.Schema.Lookup(schema) != null)
+            {
+                m_unreadEntities.Remove(schema);
+                ExtensibleStorage.Entity.read(this, xml);
+            }
         }
     }
 

@@ -83,6 +83,7 @@ namespace Autodesk.Revit.DB
                     xml.Add(writeParameter(p));
                 foreach (ExtensibleStorage.Entity e in element.m_entities.Values)
                     xml.Add(e.write());
+                xml.Add(element.m_unreadEntities.Values);
                 element.writeXml(xml);
                 element.writeGeometry(xml);
                 Structure.AnalyticalModel.write(element, xml);
