@@ -52,6 +52,13 @@ namespace BrareRio.UI.Qt
                 CancelButton = ok;
         }
 
+        /// <summary>Adds a row of the table: the label, then the control.</summary>
+        protected static void addRow(TableLayoutPanel table, string label, Control control)
+        {
+            table.Controls.Add(new Label { Text = label, AutoSize = true, Anchor = AnchorStyles.Left });
+            table.Controls.Add(control);
+        }
+
         /// <summary>Shows the dialog modally; Accepted when the user confirms it with OK.</summary>
         public Result exec()
         {

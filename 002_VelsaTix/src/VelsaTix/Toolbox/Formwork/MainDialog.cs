@@ -19,12 +19,12 @@ namespace VelsaTix.Toolbox.Formwork
         {
             Text = "Formwork areas";
             TableLayoutPanel table = new TableLayoutPanel { ColumnCount = 2, AutoSize = true, Dock = DockStyle.Fill };
-            row(table, "Minimum opening area of walls [m²]", m_walls);
-            row(table, "Minimum opening area of floors [m²]", m_floors);
-            row(table, "Minimum opening area of beams and columns [m²]", m_beams);
-            row(table, "Angle tolerance [°]", m_angle);
-            row(table, "Elements", m_all);
-            row(table, "", m_selection);
+            addRow(table, "Minimum opening area of walls [m²]", m_walls);
+            addRow(table, "Minimum opening area of floors [m²]", m_floors);
+            addRow(table, "Minimum opening area of beams and columns [m²]", m_beams);
+            addRow(table, "Angle tolerance [°]", m_angle);
+            addRow(table, "Elements", m_all);
+            addRow(table, "", m_selection);
             Controls.Add(table);
             addButtons(true);
             ActiveControl = m_walls;
@@ -52,12 +52,6 @@ namespace VelsaTix.Toolbox.Formwork
         private static NumericUpDown number(int maximum)
         {
             return new NumericUpDown { DecimalPlaces = 2, Maximum = maximum, Width = 100 };
-        }
-
-        private static void row(TableLayoutPanel table, string label, Control control)
-        {
-            table.Controls.Add(new Label { Text = label, AutoSize = true, Anchor = AnchorStyles.Left });
-            table.Controls.Add(control);
         }
     }
 }

@@ -118,12 +118,6 @@ namespace VelsaTix.Toolbox.ChangeFontCmd
 			return model;
 		}
 
-		private static void addRow(TableLayoutPanel table, string label, Control control)
-		{
-			table.Controls.Add(new Label { Text = label, AutoSize = true, Anchor = AnchorStyles.Left });
-			table.Controls.Add(control);
-		}
-
 		private void addFilter()
 		{
 			if (m_filter.SelectedIndex < 0 || m_filterValue.SelectedIndex < 0)
