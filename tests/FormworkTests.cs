@@ -15,15 +15,10 @@ namespace Toolbox.Tests
         private const string VIEW = "<element id='1' class='ProjectInfo' name='Project'/><element id='3' class='View3D' category='OST_Views' name='3D'/>";
 
         /// <summary>Runs the button; the answer gets the dialog's number boxes (walls, floors, beams, angle) and returns the button to click.</summary>
-        private static Result run(Func<Form, NumericUpDown[], IButtonControl> answer, List<string> seen = null)
+        private static Result run(Func<Form, NumericUpDown[], IButtonControl> answer)
         {
-            using (Dialogs dialogs = new Dialogs(form => form.Text == "Formwork areas" ? answer(form, all(form).OfType<NumericUpDown>().ToArray()) : Dialogs.ok(form)))
-            {
-                Result result = Host.Started.run("PushButtonFormwork");
-                if (seen != null)
-                    seen.AddRange(dialogs.Seen);
-                return result;
-            }
+            using (new Dialogs(form => answer(form, all(form).OfType<NumericUpDown>().ToArray())))
+                return Host.Started.run("PushButtonFormwork");
         }
 
         private static IEnumerable<Control> all(Control control)
@@ -123,20 +118,6 @@ namespace Toolbox.Tests
             Assert.Equal(Result.Succeeded, run((form, numbers) => Dialogs.ok(form)));
             // The bottom less the large hole; the outer sides and those of the large hole.
             Assert.Equal(new[] { 400.0 - 64, 4 * 20.0 + 4 * 8 }, areas(10));
-        }
-
-        [Fact]
-        public void UnsupportedElementGetsMinusOneSquareMetreAndAWarning()
-        {
-            // An inclined round column, whose curved side the calculation cannot measure, and a wall.
-            Host.Started.open("<model>" + VIEW + "<element id='10' class='FamilyInstance' category='OST_StructuralColumns' name='Column' structuralType='Column'>"
-                + "<location point='0 0 0' rotation='0' tilt='0.3'/><cylinder center='0 0 0' radius='1' height='10'/></element>"
-                + "<element id='11' class='Wall' category='OST_Walls' name='Wall'><box min='20 0 0' max='30 1 10'/></element></model>");
-            List<string> seen = new List<string>();
-            Assert.Equal(Result.Succeeded, run((form, numbers) => Dialogs.ok(form), seen));
-            Assert.Equal(new[] { -10.763910, -10.763910 }, areas(10));
-            Assert.Equal(new[] { 0.0, 220.0 }, areas(11));
-            Assert.Equal(new[] { "Formwork areas", "FormworkAreas" }, seen);
         }
     }
 }

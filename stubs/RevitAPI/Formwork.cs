@@ -6,7 +6,6 @@
 //   after the outer ones, in the order of the outer ones. A <box> has no holes.
 // - A FamilyInstance's <location> may have a tilt (radians), a turn about its own X axis before
 //   its rotation about Z, as a sloped beam has.
-// - The side of a cylinder has two edge loops, its bottom and its top circle.
 // - Each edge knows its two faces. Faces give their derivatives; a planar face is intersected
 //   with a line, and two lines with each other. Other faces and curves throw
 //   NotSupportedException("not in the stand-in").
@@ -126,20 +125,6 @@ namespace Autodesk.Revit.DB
 
     public abstract partial class Face
     {
-        /// <summary>Puts each edge in a loop of its own, as on the side of a cylinder, bounded by two circles.</summary>
-        internal Face loopPerEdge()
-        {
-            EdgeArrayArray loops = new EdgeArrayArray();
-            foreach (Edge e in EdgeLoops[0])
-            {
-                EdgeArray loop = new EdgeArray();
-                loop.Append(e);
-                loops.Append(loop);
-            }
-            EdgeLoops = loops;
-            return this;
-        }
-
         /// <summary>Origin: the point; BasisX, BasisY: the derivatives along u and v; BasisZ: the normal.</summary>
         public Transform ComputeDerivatives(UV point)
         {
