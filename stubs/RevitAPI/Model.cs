@@ -374,9 +374,10 @@ namespace Autodesk.Revit.DB
         {
             XElement location = xml.Element("location");
             if (location != null)
+            {
                 Location = new LocationPoint(ModelFile.point(location, "point"), ModelFile.number(location, "rotation", 0));
-            if (location != null)
                 m_tilt = ModelFile.number(location, "tilt", 0);
+            }
             Structure.StructuralType type;
             if (Enum.TryParse((string)xml.Attribute("structuralType") ?? "", out type))
                 StructuralType = type;
