@@ -41,6 +41,14 @@ namespace BrareRio.DBUtils
         }
 
         /// <summary>
+        /// The element's parameter of that name, or null.
+        /// </summary>
+        public static Parameter getParameterByName(Element element, string name)
+        {
+            return element == null ? null : element.LookupParameter(name);
+        }
+
+        /// <summary>
         /// Reads an integer parameter of the element. Returns false, with value 0, when the element
         /// has no such parameter or it does not hold an integer.
         /// </summary>
