@@ -37,6 +37,7 @@ namespace Autodesk.Revit.DB
             // <hidden>ids</hidden>: the elements the view does not show.
             foreach (string id in ((string)xml.Element("hidden") ?? "").Split(new[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries))
                 m_hidden.Add(new ElementId(int.Parse(id, System.Globalization.CultureInfo.InvariantCulture)));
+            readHiddenCategories(xml);
         }
 
         internal override void writeXml(XElement xml)
@@ -49,6 +50,7 @@ namespace Autodesk.Revit.DB
                 xml.Add(ModelFile.box("cropBox", CropBox));
             if (m_hidden.Count > 0)
                 xml.Add(new XElement("hidden", string.Join(" ", m_hidden)));
+            writeHiddenCategories(xml);
         }
     }
 
@@ -324,7 +326,7 @@ namespace Autodesk.Revit.DB
             if (view == null)
                 throw new Exceptions.ArgumentException("The id is not the id of a view.");
             m_elements = document.elements.Where(e => !(e is ElementType) && !(e is View) && !(e is ProjectInfo) && !(e is Family)
-                && !view.m_hidden.Contains(e.Id)).ToList();
+                && !view.m_hidden.Contains(e.Id) && (e.Category == null || view.GetVisibility(e.Category))).ToList();
         }
 
         public FilteredElementCollector OfClass(Type type) { return WherePasses(new ElementClassFilter(type)); }

@@ -203,7 +203,10 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
         {
             Schema schema = Schema.Lookup(new Guid((string)xml.Attribute("schema")));
             if (schema == null)
+            {
+                element.m_unreadEntities[new Guid((string)xml.Attribute("schema"))] = xml;
                 return;
+            }
             Entity entity = new Entity(schema);
             foreach (XElement f in xml.Elements("field"))
             {

@@ -250,6 +250,7 @@ namespace Autodesk.Revit.DB
 
         public ExtensibleStorage.Entity GetEntity(ExtensibleStorage.Schema schema)
         {
+            readEntity(schema.GUID);
             ExtensibleStorage.Entity entity;
             return m_entities.TryGetValue(schema.GUID, out entity) ? entity.copy() : new ExtensibleStorage.Entity();
         }
@@ -259,6 +260,7 @@ namespace Autodesk.Revit.DB
             if (!entity.IsValid())
                 throw new Exceptions.ArgumentException("The entity is not valid.");
             Guid guid = entity.Schema.GUID;
+            readEntity(guid);
             ExtensibleStorage.Entity old;
             bool had = m_entities.TryGetValue(guid, out old);
             Document.change(this, () => { if (had) m_entities[guid] = old; else m_entities.Remove(guid); });
@@ -267,6 +269,7 @@ namespace Autodesk.Revit.DB
 
         public bool DeleteEntity(ExtensibleStorage.Schema schema)
         {
+            readEntity(schema.GUID);
             ExtensibleStorage.Entity old;
             if (!m_entities.TryGetValue(schema.GUID, out old))
                 return false;

@@ -80,6 +80,7 @@ namespace Autodesk.Revit.DB
                     xml.Add(writeParameter(p));
                 foreach (ExtensibleStorage.Entity e in element.m_entities.Values)
                     xml.Add(e.write());
+                xml.Add(element.m_unreadEntities.Values);
                 element.writeXml(xml);
                 element.writeGeometry(xml);
                 root.Add(xml);

@@ -14,5 +14,26 @@ namespace BrareRio.DBUtils
 
 			return doc.GetElement(id);
 		}
+
+		/// <summary>
+		/// The element of the type with the unique id, or null.
+		/// </summary>
+		public static T getElement<T>(this Document doc, string uniqueId) where T : Element
+		{
+			return doc.GetElement(uniqueId) as T;
+		}
+
+		/// <summary>
+		/// The document's category, or null when the document has none such.
+		/// </summary>
+		public static Category getCategoryForBuiltIn(this Document doc, BuiltInCategory category)
+		{
+			return doc.Settings.Categories.get_Item(category);
+		}
+
+		public static Element getProjectInfoElement(Document doc)
+		{
+			return doc.ProjectInformation;
+		}
 	}
 }

@@ -47,7 +47,7 @@ namespace BrareRio.DBUtils
         /// <typeparam name="T">Type of the object referenced by s64</typeparam>
         /// <param name="s64">Serialized object, generated using SerializeToBase64</param>
         /// <returns>Reference to the object</returns>
-        public static T DeserializeFromBase64<T>(String s64)
+        public static T DeserializeFromBase64<T>(this String s64)
         {
 			if( s64 == null )
 			{
@@ -77,7 +77,7 @@ namespace BrareRio.DBUtils
         /// <typeparam name="T">Type of the object referenced by obj. Serializable attribute must be assigned.</typeparam>
         /// <param name="obj">Reference to the serializable object</param>
         /// <returns>String encoding of the serialized object</returns>
-        public static String SerializeToBase64<T>(T obj)
+        public static String SerializeToBase64<T>(this T obj)
         {
             if( obj == null )
 			{

@@ -12,5 +12,36 @@ namespace BrareRio.Utils
 		{
 			return new FilteredElementCollector(doc).OfClass(typeof(T)).Cast<T>().FirstOrDefault(v => !v.IsTemplate);
 		}
+
+		/// <summary>
+		/// Whether the view shows a category, or hides it by its own setting.
+		/// </summary>
+		public enum Visibility
+		{
+			VISIBLE,
+			NOT_SET_HIDDEN
+		}
+
+		public static bool canVisibilityBeSet(this View view, BuiltInCategory category)
+		{
+			return view.CanCategoryBeHidden(new ElementId(category));
+		}
+
+		public static Visibility getVisibility(this View view, Category category)
+		{
+			return view.GetVisibility(category) ? Visibility.VISIBLE : Visibility.NOT_SET_HIDDEN;
+		}
+
+		/// <summary>
+		/// Shows or hides the category in the view; false when the view cannot hide it.
+		/// </summary>
+		public static bool setVisibility(this View view, Category category, bool visible)
+		{
+			if (!view.CanCategoryBeHidden(category.Id))
+				return false;
+
+			view.SetVisibility(category, visible);
+			return true;
+		}
 	}
 }

@@ -58,6 +58,7 @@ namespace VelsaTix.Toolbox.OverrideVisibility
             try
             {
                 string path = getCategoriesXMLPath();
+                Directory.CreateDirectory(Path.GetDirectoryName(path));
                 // The file is overwritten as a whole in the user's application data folder. Errors
                 // are logged and not passed on.
                 using (System.Xml.XmlWriter writer = System.Xml.XmlWriter.Create(path))
@@ -148,7 +149,7 @@ namespace VelsaTix.Toolbox.OverrideVisibility
         protected override Result subExecute(ExternalCommandData revit, ref string message, ElementSet elements)
         {
             // Retrieve entity
-            Schema schema = SchemaProvider.instance().getSchema(SchemaProvider.Schema.OVERRIDEVISIBILITY);
+            Schema schema = SchemaProvider.instance().getSchema(SchemaProvider.Schema.OverrideVisibility);
 
             // The stored map decides the direction of the toggle. An empty or missing map hides
             // the categories, and a non-empty map shows them again.
