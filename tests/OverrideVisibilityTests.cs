@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -12,8 +13,7 @@ namespace Toolbox.Tests
     /// <summary>
     /// Runs the override visibility buttons on examples/override_visibility.xml: views 4 and 5 are
     /// plans, 6 a 3D view that hides the levels already. The configuration file is removed for
-    /// each test (the five default categories, three of them missing in the model) and put back
-    /// after; the toggle button's "on" icons are marked red meanwhile, so that its state shows.
+    /// each test (the five default categories) and put back after; the toggle button's "on" icons are marked red meanwhile, so that its state shows.
     /// </summary>
     public class OverrideVisibilityTests : IDisposable
     {
@@ -88,19 +88,29 @@ namespace Toolbox.Tests
         }
 
         [Fact]
-        public void ViewDeletedAfterTheFirstToggleIsLeftOutOfTheSecond()
+        public void SecondToggleLeavesOutADeletedViewAndKeepsACategoryTheHostDoesNotKnow()
         {
             Document doc = open();
             Assert.Equal(Result.Succeeded, Host.Started.run(TOGGLE));
+            BuiltInCategory unknown = (BuiltInCategory)(-2999999);
+            Autodesk.Revit.DB.ExtensibleStorage.Schema schema = BrareRio.SchemaProvider.instance().getSchema(BrareRio.SchemaProvider.Schema.OverrideVisibility);
             using (Transaction t = new Transaction(doc, "Delete view"))
             {
                 t.Start();
                 doc.Delete(new ElementId(5));
+                Autodesk.Revit.DB.ExtensibleStorage.Entity entity = doc.ProjectInformation.GetEntity(schema);
+                IDictionary<string, string> record = entity.Get<IDictionary<string, string>>("View2Categories");
+                record["e00000004"] = BrareRio.DBUtils.LabUtils.SerializeToBase64(new List<BuiltInCategory> { BuiltInCategory.OST_Levels, unknown });
+                entity.Set("View2Categories", record);
+                doc.ProjectInformation.SetEntity(entity);
                 t.Commit();
             }
             Assert.Equal(Result.Succeeded, Host.Started.run(TOGGLE));
-            Assert.Equal(new[] { "", "Levels" }, new[] { 4, 6 }.Select(v => hidden(doc, v)));
-            Assert.False(buttonIsOn());
+            Assert.Equal(new[] { "ReferenceLines", "Levels" }, new[] { 4, 6 }.Select(v => hidden(doc, v)));
+            IDictionary<string, string> kept = doc.ProjectInformation.GetEntity(schema).Get<IDictionary<string, string>>("View2Categories");
+            Assert.Equal(new[] { "e00000004" }, kept.Keys);
+            Assert.Equal(unknown, BrareRio.DBUtils.LabUtils.DeserializeFromBase64<List<BuiltInCategory>>(kept["e00000004"]).Single());
+            Assert.True(buttonIsOn());
         }
 
         [Fact]
@@ -113,8 +123,6 @@ namespace Toolbox.Tests
             configure(Dialogs.ok, Result.Succeeded);
             Assert.Equal(Result.Succeeded, Host.Started.run(TOGGLE));
             Assert.Equal(new[] { "ReferenceLines Grids", "ReferenceLines Grids", "Levels ReferenceLines Grids" }, new[] { 4, 5, 6 }.Select(v => hidden(doc, v)));
-            // Configured categories that the model lacks stay in the file.
-            Assert.Contains("OST_VolumeOfInterest", File.ReadAllText(s_config));
         }
 
         /// <summary>Runs the configuration, checks the grids and unchecks the levels, and closes the dialog with the button.</summary>
@@ -123,7 +131,7 @@ namespace Toolbox.Tests
             using (Dialogs dialogs = new Dialogs(form =>
             {
                 CheckedListBox list = form.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).OfType<CheckedListBox>().Single();
-                Assert.Equal(new[] { "Levels", "ReferenceLines" }, list.CheckedItems.Cast<string>());
+                Assert.Equal(new[] { "CLines", "Elev", "Levels", "ReferenceLines", "VolumeOfInterest" }, list.CheckedItems.Cast<string>());
                 list.SetItemChecked(list.Items.IndexOf("Grids"), true);
                 list.SetItemChecked(list.Items.IndexOf("Levels"), false);
                 return button(form);

@@ -211,6 +211,7 @@ namespace Autodesk.Revit.DB
             insert(element, m_nextId, category, name);
             change(element, () => elements.Remove(element));
             m_added.Add(element.Id);
+            ParameterBindings.bindNew(element);
             return element;
         }
 
@@ -228,6 +229,8 @@ namespace Autodesk.Revit.DB
 
         internal Category getCategory(BuiltInCategory category)
         {
+            if (category == BuiltInCategory.INVALID || !Enum.IsDefined(typeof(BuiltInCategory), category))
+                return null;
             Category result;
             if (!m_categories.TryGetValue(category, out result))
                 m_categories[category] = result = new Category(category);

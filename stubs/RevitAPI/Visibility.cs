@@ -1,7 +1,7 @@
-// Stand-in for the host's API (Revit 2014 era), not the real product: the categories of a
-// document, the categories a view hides, and the removal of a parameter binding. The document's
-// categories are those of the elements it has held; a view can hide any of them. In the model
-// file a view lists the categories it hides:
+// Stand-in for the host's API (Revit 2014 era), not the real product: the categories a view hides,
+// and the list of a document's categories. A document has every built-in category; a value that
+// names none (written by another version of the host) is no category. A view can hide any
+// category. In the model file a view lists the categories it hides:
 //   <element id="5" class="ViewPlan" category="OST_Views" name="Level 1"><hiddenCategories>OST_Grids OST_Levels</hiddenCategories></element>
 // View templates, filters and hiding in view-specific overrides of subcategories are not modelled.
 using System;
@@ -57,59 +57,12 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public partial class Document
-    {
-        public Settings Settings { get { return new Settings(this); } }
-
-        public BindingMap ParameterBindings { get { return new BindingMap(this); } }
-
-        internal bool hasCategory(BuiltInCategory category) { return m_categories.ContainsKey(category); }
-
-        internal IEnumerable<Category> categories { get { return m_categories.Values; } }
-    }
-
-    public partial class Settings
-    {
-        private readonly Document m_document;
-        internal Settings(Document document) { m_document = document; }
-        public Categories Categories { get { return new Categories(m_document); } }
-    }
-
-    /// <summary>The document's categories.</summary>
+    /// <summary>The document's categories: every built-in category, as in a project of the host.</summary>
     public partial class Categories : IEnumerable
     {
-        private readonly Document m_document;
-        internal Categories(Document document) { m_document = document; }
-
-        /// <summary>The category, or null when the document has none such.</summary>
-        public Category get_Item(BuiltInCategory category)
+        public IEnumerator GetEnumerator()
         {
-            return m_document.hasCategory(category) ? m_document.getCategory(category) : null;
-        }
-
-        public IEnumerator GetEnumerator() { return m_document.categories.ToList().GetEnumerator(); }
-    }
-
-    /// <summary>The parameters bound to the document's elements.</summary>
-    public partial class BindingMap
-    {
-        private readonly Document m_document;
-        internal BindingMap(Document document) { m_document = document; }
-
-        /// <summary>Removes the parameter of the definition from every element; false when no element has it.</summary>
-        public bool Remove(Definition definition)
-        {
-            bool removed = false;
-            foreach (Element element in m_document.elements)
-            {
-                List<Parameter> old = element.m_parameters.ToList();
-                if (!old.Any(p => p.Definition.Name == definition.Name))
-                    continue;
-                m_document.change(element, () => { element.m_parameters.Clear(); element.m_parameters.AddRange(old); });
-                element.m_parameters.RemoveAll(p => p.Definition.Name == definition.Name);
-                removed = true;
-            }
-            return removed;
+            return Enum.GetValues(typeof(BuiltInCategory)).Cast<BuiltInCategory>().Select(get_Item).Where(c => c != null).ToList().GetEnumerator();
         }
     }
 }

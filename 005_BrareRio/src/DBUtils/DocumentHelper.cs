@@ -23,17 +23,17 @@ namespace BrareRio.DBUtils
 			return doc.GetElement(uniqueId) as T;
 		}
 
-		/// <summary>
-		/// The document's category, or null when the document has none such.
-		/// </summary>
-		public static Category getCategoryForBuiltIn(this Document doc, BuiltInCategory category)
-		{
-			return doc.Settings.Categories.get_Item(category);
-		}
-
 		public static Element getProjectInfoElement(Document doc)
 		{
 			return doc.ProjectInformation;
+		}
+
+		/// <summary>
+		/// The document's category of the built-in category.
+		/// </summary>
+		public static Category getCategoryForBuiltIn(this Document doc, BuiltInCategory cat)
+		{
+			return Category.GetCategory(doc, cat);
 		}
 	}
 }

@@ -7,8 +7,7 @@ namespace VelsaTix.Toolbox.OverrideVisibility
 {
 	/// <summary>
 	/// The categories that the toggle hides and shows: the document's categories with check boxes.
-	/// OK writes the choice into the list of the dialog data; configured categories that the
-	/// document lacks stay in it.
+	/// OK writes the choice into the list of the dialog data.
 	/// </summary>
 	public class MainDialog : BrareRio.UI.Qt.DialogWrapper
 	{
@@ -37,7 +36,7 @@ namespace VelsaTix.Toolbox.OverrideVisibility
 			BrareRio.UI.Qt.Result result = base.exec();
 			if (result == BrareRio.UI.Qt.Result.Accepted)
 			{
-				m_data.categories.RemoveAll(m_listed.Contains);
+				m_data.categories.Clear();
 				m_data.categories.AddRange(m_categories.CheckedIndices.Cast<int>().Select(i => m_listed[i]));
 			}
 			return result;
