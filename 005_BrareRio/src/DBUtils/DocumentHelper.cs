@@ -16,10 +16,13 @@ namespace BrareRio.DBUtils
 		}
 
 		/// <summary>
-		/// The element of the type with the unique id, or null.
+		/// The element with the unique id, or null when it names no element of that type.
 		/// </summary>
 		public static T getElement<T>(this Document doc, string uniqueId) where T : Element
 		{
+			if (doc == null || uniqueId == null)
+				return null;
+
 			return doc.GetElement(uniqueId) as T;
 		}
 
