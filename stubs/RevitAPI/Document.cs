@@ -45,6 +45,7 @@ namespace Autodesk.Revit.DB
             // <hidden>ids</hidden>: the elements the view does not show.
             foreach (string id in ((string)xml.Element("hidden") ?? "").Split(new[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries))
                 m_hidden.Add(new ElementId(int.Parse(id, System.Globalization.CultureInfo.InvariantCulture)));
+            readHiddenCategories(xml);
         }
 
         internal override void writeXml(XElement xml)
@@ -59,6 +60,7 @@ namespace Autodesk.Revit.DB
                 xml.Add(ModelFile.box("cropBox", CropBox));
             if (m_hidden.Count > 0)
                 xml.Add(new XElement("hidden", string.Join(" ", m_hidden)));
+            writeHiddenCategories(xml);
         }
     }
 
@@ -237,6 +239,8 @@ namespace Autodesk.Revit.DB
 
         internal Category getCategory(BuiltInCategory category)
         {
+            if (category == BuiltInCategory.INVALID || !Enum.IsDefined(typeof(BuiltInCategory), category))
+                return null;
             Category result;
             if (!m_categories.TryGetValue(category, out result))
                 m_categories[category] = result = new Category(category);
@@ -335,7 +339,7 @@ namespace Autodesk.Revit.DB
             if (view == null)
                 throw new Exceptions.ArgumentException("The id is not the id of a view.");
             m_elements = document.elements.Where(e => !(e is ElementType) && !(e is View) && !(e is ProjectInfo) && !(e is Family) && !(e is SketchPlane)
-                && !view.m_hidden.Contains(e.Id)).ToList();
+                && !view.m_hidden.Contains(e.Id) && (e.Category == null || view.GetVisibility(e.Category))).ToList();
         }
 
         public FilteredElementCollector OfClass(Type type) { return WherePasses(new ElementClassFilter(type)); }

@@ -26,20 +26,17 @@ namespace BrareRio.DBUtils
 			return doc.GetElement(uniqueId) as T;
 		}
 
+		public static Element getProjectInfoElement(Document doc)
+		{
+			return doc.ProjectInformation;
+		}
+
 		/// <summary>
 		/// The document's category of the built-in category.
 		/// </summary>
 		public static Category getCategoryForBuiltIn(this Document doc, BuiltInCategory cat)
 		{
 			return Category.GetCategory(doc, cat);
-		}
-
-		/// <summary>
-		/// The project information element of the document.
-		/// </summary>
-		public static Element getProjectInfoElement(Document doc)
-		{
-			return doc.ProjectInformation;
 		}
 	}
 }

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Autodesk.Revit.DB;
 
 namespace BrareRio.DBUtils
@@ -42,6 +44,19 @@ namespace BrareRio.DBUtils
 		public static ElementParameterFilter createParameterFilter(BuiltInParameter parameterId, NumericComparisonType comparison, int value)
 		{
 			return new ElementParameterFilter(ParameterFilterRuleFactory.CreateEqualsRule(new ElementId(parameterId), value));
+		}
+
+		/// <summary>
+		/// The elements of the category, and of the class when filterByClass is set (the host
+		/// filters by no class as general as Element).
+		/// </summary>
+		public static IList<Element> getElementsOfClassAndCategory(Type type, BuiltInCategory category, Document doc, bool filterByClass)
+		{
+			FilteredElementCollector collector = new FilteredElementCollector(doc).OfCategory(category);
+			if (filterByClass)
+				collector.OfClass(type);
+
+			return collector.ToElements();
 		}
 	}
 }
