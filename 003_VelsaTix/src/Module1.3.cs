@@ -158,47 +158,6 @@ internal class Module1
         return r;
     }
 
-    internal static PositioningSettings LoadPositioningSettings()
-    {
-        PositioningSettings result;
-        try
-        {
-            Schema schema = SchemaProvider.instance().getSchema(SchemaProvider.Schema.PositioningSettings);
-            Entity entity = Application.instance().RevitDocument.ProjectInformation.GetEntity(schema);
-            // A project that has never saved settings has no valid entity, which yields null
-            // rather than an exception; callers must handle null.
-            result = ((!entity.IsValid()) ? null : LabUtils.DeserializeFromBase64<PositioningSettings>(entity.Get<string>("PositioningSettings")));
-        }
-        catch (Exception nestedException)
-        {
-            BrareRio.Debug.rvt_assert(false);
-            Application.instance().logError("Failed to load Positioning settings from NOD.", nestedException);
-            result = null;
-        }
-        return result;
-    }
-
-    internal static void SavePositioningSettings(PositioningSettings settings)
-    {
-        try
-        {
-            Schema schema = SchemaProvider.instance().getSchema(SchemaProvider.Schema.PositioningSettings);
-            // A fresh entity replaces whatever was stored, so the whole settings object is
-            // rewritten on every save.
-            Entity entity = new Entity(schema);
-            string value = LabUtils.SerializeToBase64(settings);
-            entity.Set("PositioningSettings", value);
-            // SetEntity changes the document, so this call needs an open transaction; a failure
-            // here is only logged and the caller is not told.
-            Application.instance().RevitDocument.ProjectInformation.SetEntity(entity);
-        }
-        catch (Exception nestedException)
-        {
-            BrareRio.Debug.rvt_assert(false);
-            Application.instance().logError("Failed to save Positioning settings to NOD.", nestedException);
-        }
-    }
-
     internal static unsafe void DisposePositioningDialog(PositioningDialog* c)
     {
         cuy((RevitNativeDialog*)c);

@@ -92,6 +92,7 @@ namespace Autodesk.Revit.DB
         {
             if (m_status != TransactionStatus.Started)
                 throw new Exceptions.InvalidOperationException("The transaction has not been started.");
+            processFailures();
             m_document.commitTransaction();
             Console.WriteLine("[Transaction] committed: " + m_name);
             return m_status = TransactionStatus.Committed;

@@ -22,5 +22,21 @@ namespace BrareRio.DBUtils
 		{
 			return Category.GetCategory(doc, cat);
 		}
+
+		/// <summary>
+		/// The element with the id if it is a T, else null.
+		/// </summary>
+		public static T getElement<T>(Document doc, ElementId id) where T : Element
+		{
+			return getElement(doc, id) as T;
+		}
+
+		/// <summary>
+		/// The project information element of the document.
+		/// </summary>
+		public static Element getProjectInfoElement(Document doc)
+		{
+			return doc.ProjectInformation;
+		}
 	}
 }

@@ -39,5 +39,88 @@ namespace BrareRio.DBUtils
             value = parameter.AsString() ?? "";
             return true;
         }
+
+        /// <summary>
+        /// Reads a string parameter. Returns false, with an empty value, when the parameter is null
+        /// or does not hold a string.
+        /// </summary>
+        public static bool readParameter(Parameter parameter, out string value)
+        {
+            value = "";
+            if (parameter == null || parameter.StorageType != StorageType.String)
+            {
+                return false;
+            }
+            value = parameter.AsString() ?? "";
+            return true;
+        }
+
+        /// <summary>
+        /// Reads an element id parameter. Returns false, with InvalidElementId, when the parameter is
+        /// null or does not hold an element id.
+        /// </summary>
+        public static bool readParameter(Parameter parameter, out ElementId value)
+        {
+            value = ElementId.InvalidElementId;
+            if (parameter == null || parameter.StorageType != StorageType.ElementId)
+            {
+                return false;
+            }
+            value = parameter.AsElementId();
+            return true;
+        }
+
+        /// <summary>
+        /// Reads an integer parameter of the element. Returns false, with value 0, when the element
+        /// has no such parameter or it does not hold an integer.
+        /// </summary>
+        public static bool readParameter(Element element, BuiltInParameter parameterId, out int value)
+        {
+            value = 0;
+            Parameter parameter = element.get_Parameter(parameterId);
+            if (parameter == null || parameter.StorageType != StorageType.Integer)
+            {
+                return false;
+            }
+            value = parameter.AsInteger();
+            return true;
+        }
+
+        /// <summary>
+        /// Reads the string value of one of the add-in's shared parameters, found by its GUID.
+        /// </summary>
+        public static bool readParameter(Element element, SharedParameter.Parameter parameterId, out string value)
+        {
+            return readParameter(element.get_Parameter(SharedParameter.getParameterGUID(parameterId)), out value);
+        }
+
+        /// <summary>
+        /// The element's level: its own level, else the level its level parameters name, else
+        /// InvalidElementId.
+        /// </summary>
+        public static ElementId determineElementLevel(Element element)
+        {
+            if (element.LevelId != null && element.LevelId != ElementId.InvalidElementId)
+            {
+                return element.LevelId;
+            }
+            foreach (BuiltInParameter parameterId in new[] { BuiltInParameter.LEVEL_PARAM, BuiltInParameter.FAMILY_LEVEL_PARAM, BuiltInParameter.SCHEDULE_LEVEL_PARAM })
+            {
+                ElementId levelId;
+                if (readParameter(element.get_Parameter(parameterId), out levelId) && levelId != ElementId.InvalidElementId)
+                {
+                    return levelId;
+                }
+            }
+            return ElementId.InvalidElementId;
+        }
+
+        /// <summary>
+        /// The element's parameter with that name, or null.
+        /// </summary>
+        public static Parameter getParameterByName(Element element, string name)
+        {
+            return element == null ? null : element.get_Parameter(name);
+        }
     }
 }

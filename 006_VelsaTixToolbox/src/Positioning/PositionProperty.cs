@@ -261,7 +261,7 @@ namespace VelsaTix.Toolbox.Positioning
 
         private Entity createSchemaEntity(Element elem)
         {
-            var schema = SchemaProvider.instance().getSchema(SchemaProvider.Schema.Position);
+            var schema = SchemaProvider.instance().getSchema(SchemaProvider.Schema.Positioning);
             var entity = new Entity(schema);
 
             var field = schema.GetField("Category");

@@ -7,6 +7,7 @@ using Autodesk.Revit.DB;
 using BrareRio;
 using BrareRio.DBUtils;
 using BrareRio.UI;
+using Transaction = Autodesk.Revit.DB.Transaction;
 
 
 namespace VelsaTix.Toolbox.Positioning
@@ -30,8 +31,6 @@ public class PositioningCmd : BrareRio.ExternalCommandBase
     /// </summary>    
 	protected override Result subExecute(ExternalCommandData revit, ref string message, ElementSet elements)
     {
-        // Every exit path must re-enable PositioningUpdater; the success path and the catch block
-        // do it, but the early returns for a missing tree or a rejected dialog leave it disabled.
         try
         {
             // deactivate the positioning updater, so this command does not trigger the position update mechanism
@@ -48,6 +47,7 @@ public class PositioningCmd : BrareRio.ExternalCommandBase
             if (rootNode == null)
             {
                 // abort if the tree has not been created properly
+                PositioningUpdater.setEnabled(true);
                 return Result.Succeeded;
             }
 
@@ -64,8 +64,9 @@ public class PositioningCmd : BrareRio.ExternalCommandBase
                     BrareRio.UI.Qt.Result res = mainDlg.exec();
                     dialogTrans.Commit();
 
-                    if (res == BrareRio.UI.Qt.Result.REJECTED)
+                    if (res == BrareRio.UI.Qt.Result.Rejected)
                     {
+                        PositioningUpdater.setEnabled(true);
                         return Result.Cancelled;
                     }
                     settings = mainDlg.getPositioningSettings();

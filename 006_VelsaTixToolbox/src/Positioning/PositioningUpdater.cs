@@ -141,7 +141,7 @@ public class PositioningUpdater : BrareRio.DynamicUpdaterBase
             BrareRio.Application.instance().logMessage(String.Format("PositioningUpdater: Starting update for element {0}", elem.Id.ToString()));
 
 
-            Parameter positionParam = elem.get_Parameter(BrareRio.BuiltInParameterEx.BrareRioPositionParameter);
+            Parameter positionParam = elem.get_Parameter(BuiltInParameter.ALL_MODEL_MARK);
             string positionString;
             // Elements without a mark, or with an empty one, are skipped, so clearing a mark never
             // triggers more work.
@@ -201,7 +201,7 @@ public class PositioningUpdater : BrareRio.DynamicUpdaterBase
                         // check if brarerio property has changed
                         string prevSLevel = entity.Get<string> ( sofLevelField );
                         string curSLevel;
-                        Parameters.readParameter(elem, SharedParameter.Parameter.BrarerioLevel, out curSLevel);
+                        Parameters.readParameter(elem, SharedParameter.Parameter.Level, out curSLevel);
                         if (prevSLevel != curSLevel)
                         {
                             BrareRio.Application.instance().logMessage("PositioningUpdater: BrareRio_Level has changed. Removing position parameter.");
@@ -278,7 +278,7 @@ public class PositioningUpdater : BrareRio.DynamicUpdaterBase
 
             foreach (Element elem in elementsToProcess)
             {
-                Parameter positionParam = elem.get_Parameter(BrareRio.BuiltInParameterEx.BrareRioPositionParameter);
+                Parameter positionParam = elem.get_Parameter(BuiltInParameter.ALL_MODEL_MARK);
                 // Both the mark and the snapshot are removed, so the element counts as
                 // unpositioned until the command runs again.
                 positionParam.Set("");
