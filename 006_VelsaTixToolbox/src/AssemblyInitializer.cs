@@ -11,6 +11,7 @@ namespace VelsaTix.Toolbox
         {
             BrareRio.Toolbox.Commands.ChangeAnalyticalProjectionCmd.registerUpdater(application.ActiveAddInId);
             Opening.OpeningUpdater.registerUpdater(application.ActiveAddInId);
+            Positioning.PositioningUpdater.registerUpdater(application.ActiveAddInId);
         }
     }
 }
