@@ -253,6 +253,7 @@ namespace Autodesk.Revit.DB
 
         public ExtensibleStorage.Entity GetEntity(ExtensibleStorage.Schema schema)
         {
+            readEntity(schema.GUID);
             ExtensibleStorage.Entity entity;
             return m_entities.TryGetValue(schema.GUID, out entity) ? entity.copy() : new ExtensibleStorage.Entity();
         }
@@ -262,6 +263,7 @@ namespace Autodesk.Revit.DB
             if (!entity.IsValid())
                 throw new Exceptions.ArgumentException("The entity is not valid.");
             Guid guid = entity.Schema.GUID;
+            readEntity(guid);
             ExtensibleStorage.Entity old;
             bool had = m_entities.TryGetValue(guid, out old);
             Document.change(this, () => { if (had) m_entities[guid] = old; else m_entities.Remove(guid); });
@@ -270,6 +272,7 @@ namespace Autodesk.Revit.DB
 
         public bool DeleteEntity(ExtensibleStorage.Schema schema)
         {
+            readEntity(schema.GUID);
             ExtensibleStorage.Entity old;
             if (!m_entities.TryGetValue(schema.GUID, out old))
                 return false;
@@ -355,13 +358,13 @@ namespace Autodesk.Revit.DB
         public Element Host { get; internal set; }
         public Structure.StructuralType StructuralType { get; internal set; }
 
-        /// <summary>The instance's placement: its location point, turned about Z by its rotation.</summary>
+        /// <summary>The instance's placement: its location point, turned about Z by its rotation (after a tilt about its own X).</summary>
         public Transform GetTransform()
         {
             LocationPoint location = Location as LocationPoint;
             if (location == null)
                 return Transform.Identity;
-            Transform transform = Transform.CreateRotation(XYZ.BasisZ, location.Rotation);
+            Transform transform = Transform.CreateRotation(XYZ.BasisZ, location.Rotation).Multiply(Transform.CreateRotation(XYZ.BasisX, m_tilt));
             transform.Origin = location.Point;
             return transform;
         }
@@ -372,7 +375,10 @@ namespace Autodesk.Revit.DB
         {
             XElement location = xml.Element("location");
             if (location != null)
+            {
                 Location = new LocationPoint(ModelFile.point(location, "point"), ModelFile.number(location, "rotation", 0));
+                m_tilt = ModelFile.number(location, "tilt", 0);
+            }
             Structure.StructuralType type;
             if (Enum.TryParse((string)xml.Attribute("structuralType") ?? "", out type))
                 StructuralType = type;
@@ -387,7 +393,8 @@ namespace Autodesk.Revit.DB
         {
             LocationPoint location = Location as LocationPoint;
             if (location != null)
-                xml.Add(new XElement("location", new XAttribute("point", ModelFile.format(location.Point)), new XAttribute("rotation", ModelFile.format(location.Rotation))));
+                xml.Add(new XElement("location", new XAttribute("point", ModelFile.format(location.Point)), new XAttribute("rotation", ModelFile.format(location.Rotation)),
+                    m_tilt == 0 ? null : new XAttribute("tilt", ModelFile.format(m_tilt))));
             if (StructuralType != Structure.StructuralType.NonStructural)
                 xml.SetAttributeValue("structuralType", StructuralType);
             if (Host != null)

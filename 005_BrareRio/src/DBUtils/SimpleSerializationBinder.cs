@@ -1,24 +1,28 @@
 using System;
-using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
 
 namespace BrareRio.DBUtils
 {
 	/// <summary>
-	/// Finds the types of serialized data by their assembly's simple name among the loaded
-	/// assemblies, since the add-in's assemblies are loaded from a path the runtime does not probe.
+	/// Finds a serialized type in the loaded assembly of the same name, whatever its version, so
+	/// that data stored by another version of the add-in still reads.
 	/// </summary>
 	public sealed class SimpleSerializationBinder : SerializationBinder
 	{
 		public override Type BindToType(string assemblyName, string typeName)
 		{
-			return Type.GetType(typeName + ", " + assemblyName, findAssembly, null, true);
-		}
-
-		private static Assembly findAssembly(AssemblyName name)
-		{
-			return AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => a.GetName().Name == name.Name) ?? Assembly.Load(name);
+			string name = new AssemblyName(assemblyName).Name;
+			foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+			{
+				if (assembly.GetName().Name == name)
+				{
+					Type type = assembly.GetType(typeName);
+					if (type != null)
+						return type;
+				}
+			}
+			return Type.GetType(typeName + ", " + name);
 		}
 	}
 }
