@@ -38,5 +38,13 @@ namespace BrareRio.DBUtils
 		{
 			return Category.GetCategory(doc, cat);
 		}
+
+		/// <summary>
+		/// The element with the id if it is a T, else null.
+		/// </summary>
+		public static T getElement<T>(Document doc, ElementId id) where T : Element
+		{
+			return getElement(doc, id) as T;
+		}
 	}
 }

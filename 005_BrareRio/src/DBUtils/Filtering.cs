@@ -47,12 +47,13 @@ namespace BrareRio.DBUtils
 		}
 
 		/// <summary>
-		/// The elements of the category, and of the class when filterByClass is set (the host
-		/// filters by no class as general as Element).
+		/// The elements of the category that are no element types; of the class as well when
+		/// filterByClass is set (a class such as Element that the host cannot filter by is passed
+		/// with false).
 		/// </summary>
 		public static IList<Element> getElementsOfClassAndCategory(Type type, BuiltInCategory category, Document doc, bool filterByClass)
 		{
-			FilteredElementCollector collector = new FilteredElementCollector(doc).OfCategory(category);
+			FilteredElementCollector collector = new FilteredElementCollector(doc).OfCategory(category).WhereElementIsNotElementType();
 			if (filterByClass)
 				collector.OfClass(type);
 

@@ -81,7 +81,7 @@ namespace VelsaTix.Toolbox.Positioning
             if (useBrarerioLevelParameter)
             {
                 // Falls back to the level name when the shared level parameter cannot be read.
-                if (!Parameters.readParameter(level, SharedParameter.Level, out levelString))
+                if (!Parameters.readParameter(level, SharedParameter.Parameter.Level, out levelString))
                 {
                     levelString = level.Name;
                 }

@@ -47,6 +47,27 @@ namespace BrareRio.DBUtils
             return m_prototype.readProperty(actNode);
         }
 
+        /// <summary>
+        /// Reads the node into a clone of the prototype and files the node under the equal
+        /// property; a node whose property cannot be read is left out.
+        /// </summary>
+        public virtual void visitElementTreeNode(ElementTreeNode node)
+        {
+            TProperty property = (TProperty)m_prototype.clone();
+            if (!property.readProperty(node))
+            {
+                return;
+            }
+
+            List<ElementTreeNode> nodes;
+            if (!m_param2Nodes.TryGetValue(property, out nodes))
+            {
+                nodes = new List<ElementTreeNode>();
+                m_param2Nodes[property] = nodes;
+            }
+            nodes.Add(node);
+        }
+
         // collect the predefined value
         public void collect(ElementTreeNode startNode, Dictionary<TProperty, List<ElementTreeNode>> param2Nodes)
         {
