@@ -77,4 +77,53 @@ internal partial class Module1
 			return true;
 		}
 	}
+
+	/// <summary>
+	/// Maps an element's built-in category to the category used for its tags. Categories not listed
+	/// here return INVALID, and callers need to check for it.
+	/// </summary>
+	internal static global::Autodesk.Revit.DB.BuiltInCategory MapTagCategory(global::Autodesk.Revit.DB.BuiltInCategory elementCategory)
+	{
+		switch (elementCategory)
+		{
+			case global::Autodesk.Revit.DB.BuiltInCategory.OST_GenericModel:
+				return (global::Autodesk.Revit.DB.BuiltInCategory)(-2005013);
+			case global::Autodesk.Revit.DB.BuiltInCategory.OST_StructuralColumns:
+				return (global::Autodesk.Revit.DB.BuiltInCategory)(-2005018);
+			case global::Autodesk.Revit.DB.BuiltInCategory.OST_StructuralFraming:
+				return (global::Autodesk.Revit.DB.BuiltInCategory)(-2005015);
+			case global::Autodesk.Revit.DB.BuiltInCategory.OST_StructuralFoundation:
+				return (global::Autodesk.Revit.DB.BuiltInCategory)(-2005019);
+			// This case is written as a raw numeric category value, not a named enum member.
+			case (global::Autodesk.Revit.DB.BuiltInCategory)(-2000175):
+				return (global::Autodesk.Revit.DB.BuiltInCategory)(-2000917);
+			case global::Autodesk.Revit.DB.BuiltInCategory.OST_Stairs:
+				return (global::Autodesk.Revit.DB.BuiltInCategory)(-2005023);
+			case global::Autodesk.Revit.DB.BuiltInCategory.OST_Floors:
+				return (global::Autodesk.Revit.DB.BuiltInCategory)(-2005026);
+			case global::Autodesk.Revit.DB.BuiltInCategory.OST_Walls:
+				return (global::Autodesk.Revit.DB.BuiltInCategory)(-2005011);
+			default:
+				return global::Autodesk.Revit.DB.BuiltInCategory.INVALID;
+		}
+	}
+
+	/// <summary>
+	/// Packs the horizontal alignment into bits 8 and up and the vertical alignment into the low
+	/// byte. For example, horizontal 2 and vertical 1 give 2 &lt;&lt; 8 | 1 = 513.
+	/// </summary>
+	internal static int PackTagAlignment(global::VelsaTix.Toolbox.ElementTagger.HorizontalTagAlignment horizontal, global::VelsaTix.Toolbox.ElementTagger.VerticalTagAlignment vertical)
+	{
+		return (int)horizontal << 8 | (int)vertical;
+	}
+
+	/// <summary>
+	/// Inverse of PackTagAlignment. 513 splits into horizontal 513 &gt;&gt; 8 = 2 and vertical 513
+	/// &amp; 255 = 1. Vertical values must lie in 0 to 255 to survive the round trip.
+	/// </summary>
+	internal static unsafe void UnpackTagAlignment(int packed, global::VelsaTix.Toolbox.ElementTagger.HorizontalTagAlignment* horizontal, global::VelsaTix.Toolbox.ElementTagger.VerticalTagAlignment* vertical)
+	{
+		*horizontal = (global::VelsaTix.Toolbox.ElementTagger.HorizontalTagAlignment)(packed >> 8);
+		*vertical = (global::VelsaTix.Toolbox.ElementTagger.VerticalTagAlignment)(packed & 255);
+	}
 }

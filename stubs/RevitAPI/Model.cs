@@ -40,7 +40,8 @@ namespace Autodesk.Revit.DB
         OST_StructuralTruss = -2001336, OST_StructuralFramingSystem = -2001327, OST_ProjectBasePoint = -2001271,
         OST_SharedBasePoint = -2001272, OST_ProjectInformation = -2003101, OST_Materials = -2000700,
         OST_Viewers = -2000278, OST_MultiCategoryTags = -2008014, OST_StructuralFramingTags = -2005015,
-        OST_DoorTags = -2000460, OST_WindowTags = -2000480
+        OST_DoorTags = -2000460, OST_WindowTags = -2000480,
+        OST_WallTags = -2005011, OST_StructuralColumnTags = -2005018
     }
 
     public partial class Category

@@ -14,5 +14,13 @@ namespace BrareRio.DBUtils
 
 			return doc.GetElement(id);
 		}
+
+		/// <summary>
+		/// The project information element of the document.
+		/// </summary>
+		public static Element getProjectInfoElement(Document doc)
+		{
+			return doc.ProjectInformation;
+		}
 	}
 }

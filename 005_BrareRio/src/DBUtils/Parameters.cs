@@ -39,5 +39,13 @@ namespace BrareRio.DBUtils
             value = parameter.AsString() ?? "";
             return true;
         }
+
+        /// <summary>
+        /// The parameter of the element with that name, or null.
+        /// </summary>
+        public static Parameter getParameterByName(Element element, string name)
+        {
+            return element.get_Parameter(name);
+        }
     }
 }
