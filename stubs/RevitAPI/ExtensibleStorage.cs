@@ -198,12 +198,18 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
             return xml;
         }
 
-        /// <summary>Reads an entity whose schema the add-in has built in this session.</summary>
+        /// <summary>
+        /// Reads an entity whose schema the add-in has built in this session; one of a schema not
+        /// built yet is kept as it is, and read when the add-in first uses that schema on the element.
+        /// </summary>
         internal static void read(Element element, XElement xml)
         {
             Schema schema = Schema.Lookup(new Guid((string)xml.Attribute("schema")));
             if (schema == null)
+            {
+                element.m_unreadEntities[new Guid((string)xml.Attribute("schema"))] = xml;
                 return;
+            }
             Entity entity = new Entity(schema);
             foreach (XElement f in xml.Elements("field"))
             {
@@ -241,6 +247,22 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
             if (type == typeof(ElementId)) return new ElementId(int.Parse(text, CultureInfo.InvariantCulture));
             if (type == typeof(Guid)) return new Guid(text);
             return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+        }
+    }
+}
+
+namespace Autodesk.Revit.DB
+{
+    public partial class Element
+    {
+        internal readonly Dictionary<Guid, XElement> m_unreadEntities = new Dictionary<Guid, XElement>();
+
+        /// <summary>Reads the entity of the schema that the model file held before the schema was built.</summary>
+        private void readEntity(Guid schema)
+        {
+            XElement xml;
+            if (m_unreadEntities.TryGetValue(schema, out xml) && m_unreadEntities.Remove(schema))
+                ExtensibleStorage.Entity.read(this, xml);
         }
     }
 }

@@ -252,6 +252,7 @@ namespace Autodesk.Revit.DB
         public ExtensibleStorage.Entity GetEntity(ExtensibleStorage.Schema schema)
         {
             ExtensibleStorage.Entity entity;
+            readEntity(schema.GUID);
             return m_entities.TryGetValue(schema.GUID, out entity) ? entity.copy() : new ExtensibleStorage.Entity();
         }
 
@@ -260,6 +261,7 @@ namespace Autodesk.Revit.DB
             if (!entity.IsValid())
                 throw new Exceptions.ArgumentException("The entity is not valid.");
             Guid guid = entity.Schema.GUID;
+            readEntity(guid);
             ExtensibleStorage.Entity old;
             bool had = m_entities.TryGetValue(guid, out old);
             Document.change(this, () => { if (had) m_entities[guid] = old; else m_entities.Remove(guid); });
@@ -269,6 +271,7 @@ namespace Autodesk.Revit.DB
         public bool DeleteEntity(ExtensibleStorage.Schema schema)
         {
             ExtensibleStorage.Entity old;
+            readEntity(schema.GUID);
             if (!m_entities.TryGetValue(schema.GUID, out old))
                 return false;
             Document.change(this, () => m_entities[schema.GUID] = old);

@@ -80,6 +80,8 @@ namespace Autodesk.Revit.DB
                     xml.Add(writeParameter(p));
                 foreach (ExtensibleStorage.Entity e in element.m_entities.Values)
                     xml.Add(e.write());
+                foreach (XElement e in element.m_unreadEntities.Values)
+                    xml.Add(new XElement(e));
                 element.writeXml(xml);
                 element.writeGeometry(xml);
                 root.Add(xml);

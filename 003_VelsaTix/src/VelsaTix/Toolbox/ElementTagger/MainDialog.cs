@@ -74,6 +74,7 @@ namespace VelsaTix.Toolbox.ElementTagger
 			addRow(table, "Concealed elements", group(m_tagAll, m_ignoreConcealed));
 			Controls.Add(table);
 			addButtons(true);
+			ActiveControl = m_category;
 
 			m_category.SelectedIndexChanged += (s, e) => showCategory(m_category.SelectedIndex);
 			m_selectedViews.CheckedChanged += (s, e) => m_viewList.Enabled = m_selectedViews.Checked;
@@ -197,7 +198,7 @@ namespace VelsaTix.Toolbox.ElementTagger
 
 		private static FlowLayoutPanel group(params Control[] controls)
 		{
-			FlowLayoutPanel panel = new FlowLayoutPanel { FlowDirection = FlowDirection.TopDown, AutoSize = true };
+			FlowLayoutPanel panel = new FlowLayoutPanel { FlowDirection = FlowDirection.TopDown, WrapContents = false, AutoSize = true };
 			panel.Controls.AddRange(controls);
 			return panel;
 		}

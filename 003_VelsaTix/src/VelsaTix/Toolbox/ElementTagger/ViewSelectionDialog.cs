@@ -13,7 +13,7 @@ namespace VelsaTix.Toolbox.ElementTagger
 	/// </summary>
 	public class ViewSelectionDialog : DialogWrapper
 	{
-		private readonly CheckedListBox m_views = new CheckedListBox { Dock = DockStyle.Fill, Width = 320, Height = 200, CheckOnClick = true };
+		private readonly CheckedListBox m_views = new CheckedListBox { Width = 320, Height = 200, CheckOnClick = true };
 		private readonly List<View> m_viewList;
 
 		public ViewSelectionDialog()
@@ -23,8 +23,11 @@ namespace VelsaTix.Toolbox.ElementTagger
 				.Where(v => !v.IsTemplate && !(v is View3D)).ToList();
 			foreach (View view in m_viewList)
 				m_views.Items.Add(view.Name);
-			Controls.Add(m_views);
+			FlowLayoutPanel panel = new FlowLayoutPanel { Dock = DockStyle.Fill, AutoSize = true };
+			panel.Controls.Add(m_views);
+			Controls.Add(panel);
 			addButtons(true);
+			ActiveControl = m_views;
 		}
 
 		/// <summary>
