@@ -1,14 +1,12 @@
 // Stand-in for the host's API (Revit 2014 era), not the real product: what tagging elements in
 // views needs. Tags with a type, a leader, an orientation and a head position, created in a view;
-// elements and categories hidden in a view; isometric 3D views; rays cast in a 3D view against the
-// visible elements' planar faces; extrusions and Boolean intersection and difference; removing
-// a parameter binding (for the project information's parameters).
+// elements and categories hidden in a view; isometric 3D views; element references of a ray
+// cast (see Dimensioning.cs); extrusions and Boolean intersection and difference.
 // Only part of the host's geometry is handled:
 // - an extrusion's profile is one convex polygon of lines, and the direction is normal to it;
 // - Boolean operations work on extrusions and their results only, and only when both run along
 //   the same direction over the same span from the same plane (as extrusions of profiles in one
-//   plane by one distance do); a result is kept as a set of convex prisms;
-// - rays hit planar faces only (the side of a cylinder is not hit).
+//   plane by one distance do); a result is kept as a set of convex prisms.
 // In the model file a tag is
 //   <element id="40" class="IndependentTag" category="OST_WallTags" type="31" tagged="20" view="5"
 //            head="10 -2 0" leader="true" orientation="Horizontal"/>
@@ -30,41 +28,6 @@ namespace Autodesk.Revit.DB
 
         public bool IsHidden(View view) { return view.m_hidden.Contains(Id); }
         public bool CanBeHidden(View view) { return Category != null && !(this is View) && !(this is ElementType); }
-
-        /// <summary>The element's solids in model coordinates, with references when asked.</summary>
-        internal List<Solid> modelSolids(bool references)
-        {
-            FamilyInstance instance = this as FamilyInstance;
-            return buildSolids(instance != null && instance.Location is LocationPoint ? instance.GetTransform() : null, references);
-        }
-    }
-
-    public partial class Document
-    {
-        private BindingMap m_parameterBindings;
-        public BindingMap ParameterBindings { get { return m_parameterBindings ?? (m_parameterBindings = new BindingMap(this)); } }
-    }
-
-    /// <summary>The parameters bound to the elements; removing a definition removes its parameters from every element.</summary>
-    public partial class BindingMap
-    {
-        private readonly Document m_document;
-        internal BindingMap(Document document) { m_document = document; }
-
-        public bool Remove(Definition definition)
-        {
-            bool removed = false;
-            foreach (Element element in m_document.elements)
-            {
-                foreach (Parameter p in element.m_parameters.Where(p => p.Definition.Name == definition.Name).ToList())
-                {
-                    m_document.change(element, () => element.m_parameters.Add(p));
-                    element.m_parameters.Remove(p);
-                    removed = true;
-                }
-            }
-            return removed;
-        }
     }
 
     public partial class View
@@ -156,66 +119,6 @@ namespace Autodesk.Revit.DB
             xml.SetAttributeValue("leader", HasLeader ? "true" : "false");
             xml.SetAttributeValue("orientation", TagOrientation);
         }
-    }
-
-    /// <summary>
-    /// Casts rays in a 3D view against the target elements that the view shows: one element
-    /// reference for each element hit (its nearest hit), or one face reference for each face hit.
-    /// </summary>
-    public partial class ReferenceIntersector
-    {
-        private readonly ICollection<ElementId> m_targets;
-        private readonly FindReferenceTarget m_targetType;
-        private readonly View3D m_view;
-
-        public ReferenceIntersector(ElementId targetElementId, FindReferenceTarget targetType, View3D view)
-            : this(new List<ElementId> { targetElementId }, targetType, view) { }
-
-        public ReferenceIntersector(ICollection<ElementId> targetElementIds, FindReferenceTarget targetType, View3D view)
-        {
-            if (targetElementIds == null || view == null)
-                throw new ArgumentNullException("targetElementIds");
-            if (targetType != FindReferenceTarget.Element && targetType != FindReferenceTarget.Face)
-                throw Curve.notSupported();
-            m_targets = targetElementIds;
-            m_targetType = targetType;
-            m_view = view;
-        }
-
-        public IList<ReferenceWithContext> Find(XYZ origin, XYZ direction)
-        {
-            XYZ d = direction.Normalize();
-            List<ReferenceWithContext> result = new List<ReferenceWithContext>();
-            foreach (ElementId id in m_targets)
-            {
-                Element element = m_view.Document.GetElement(id);
-                if (element == null || !m_view.shows(element))
-                    continue;
-                List<ReferenceWithContext> hits = new List<ReferenceWithContext>();
-                foreach (PlanarFace face in element.modelSolids(true).SelectMany(s => s.Faces.Cast<Face>()).OfType<PlanarFace>())
-                {
-                    double along = d.DotProduct(face.Normal);
-                    if (Math.Abs(along) < 1e-12)
-                        continue;
-                    double t = (face.Origin - origin).DotProduct(face.Normal) / along;
-                    if (t >= 0 && face.Project(origin + d * t) != null)
-                        hits.Add(new ReferenceWithContext(face.Reference, t));
-                }
-                if (m_targetType == FindReferenceTarget.Face)
-                    result.AddRange(hits);
-                else if (hits.Count > 0)
-                    result.Add(new ReferenceWithContext(new Reference(element), hits.Min(h => h.Proximity)));
-            }
-            return result;
-        }
-    }
-
-    public partial class ReferenceWithContext
-    {
-        private readonly Reference m_reference;
-        internal ReferenceWithContext(Reference reference, double proximity) { m_reference = reference; Proximity = proximity; }
-        public double Proximity { get; private set; }
-        public Reference GetReference() { return m_reference; }
     }
 
     public partial class Solid

@@ -22,5 +22,24 @@ namespace BrareRio.DBUtils
 		{
 			return doc.ProjectInformation;
 		}
+
+		/// <summary>
+		/// The element with the unique id, or null when it names no element of that type.
+		/// </summary>
+		public static T getElement<T>(this Document doc, string uniqueId) where T : Element
+		{
+			if (doc == null || uniqueId == null)
+				return null;
+
+			return doc.GetElement(uniqueId) as T;
+		}
+
+		/// <summary>
+		/// The document's category of the built-in category.
+		/// </summary>
+		public static Category getCategoryForBuiltIn(this Document doc, BuiltInCategory cat)
+		{
+			return Category.GetCategory(doc, cat);
+		}
 	}
 }
