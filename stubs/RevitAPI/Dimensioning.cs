@@ -1,6 +1,6 @@
 // Stand-in for the host's API (Revit 2014 era), not the real product: what dimensioning needs.
 // Grids (one straight line), linear dimensions measured along their line (dimension types are in
-// TextStyles.cs), sketch planes as the work plane of a view, curve comparison and ray casting.
+// TextStyles.cs), sketch planes as the work plane of a view, and ray casting (curve intersection: Formwork.cs).
 // In the model file:
 //   <element id="20" class="Grid" category="OST_Grids" name="A" start="6 -10 0" end="6 30 0"/>
 //   <element id="30" class="DimensionType" name="Linear" styleType="Linear">
@@ -11,8 +11,7 @@
 // along the line, and the value of each segment (or its one value when it has two references).
 // Not handled: a dimension measures each reference at one point of its edge, face or grid (the
 // host also checks that they are parallel and across its line); end point references of edges;
-// ray casting finds planar faces only, not the side of a cylinder; curves compare as lines, and
-// circles only as equal; a view given in Options gives no cut geometry.
+// ray casting finds planar faces only, not the side of a cylinder; a view given in Options gives no cut geometry.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -38,46 +37,6 @@ namespace Autodesk.Revit.DB
     public partial class Edge
     {
         public Reference GetEndPointReference(int index) { throw Curve.notSupported(); }
-    }
-
-    public abstract partial class Curve
-    {
-        /// <summary>Lines: Equal, Overlap (they cross, or lie on one line and overlap) or Disjoint. Circles: Equal.</summary>
-        internal SetComparisonResult intersect(Curve other)
-        {
-            Line a = this as Line, b = other as Line;
-            if (a != null && b != null)
-                return intersect(a, b);
-            Arc c = this as Arc, d = other as Arc;
-            if (c != null && d != null && c.Center.IsAlmostEqualTo(d.Center) && Math.Abs(c.Radius - d.Radius) < 1e-9 && c.Normal.CrossProduct(d.Normal).IsZeroLength())
-                return SetComparisonResult.Equal;
-            throw notSupported();
-        }
-
-        private static SetComparisonResult intersect(Line a, Line b)
-        {
-            const double eps = 1e-9;
-            XYZ w = b.Origin - a.Origin;
-            double a0 = a.GetEndParameter(0), a1 = a.GetEndParameter(1);
-            if (a.Direction.CrossProduct(b.Direction).IsZeroLength())
-            {
-                if (w.CrossProduct(a.Direction).GetLength() > eps)
-                    return SetComparisonResult.Disjoint;
-                // On one line: b's ends in a's parameters.
-                double s = w.DotProduct(a.Direction), sign = b.Direction.DotProduct(a.Direction);
-                double b0 = s + sign * b.GetEndParameter(0), b1 = s + sign * b.GetEndParameter(1);
-                double lo = Math.Min(b0, b1), hi = Math.Max(b0, b1);
-                if (Math.Abs(a0 - lo) < eps && Math.Abs(a1 - hi) < eps)
-                    return SetComparisonResult.Equal;
-                return hi < a0 - eps || lo > a1 + eps ? SetComparisonResult.Disjoint : SetComparisonResult.Overlap;
-            }
-            // The closest points of the two lines.
-            double dd = a.Direction.DotProduct(b.Direction), wa = w.DotProduct(a.Direction), wb = w.DotProduct(b.Direction);
-            double ta = (wa - dd * wb) / (1 - dd * dd), tb = (dd * wa - wb) / (1 - dd * dd);
-            bool meet = a.Evaluate(ta, false).DistanceTo(b.Evaluate(tb, false)) <= eps
-                && ta >= a0 - eps && ta <= a1 + eps && tb >= b.GetEndParameter(0) - eps && tb <= b.GetEndParameter(1) + eps;
-            return meet ? SetComparisonResult.Overlap : SetComparisonResult.Disjoint;
-        }
     }
 
     /// <summary>

@@ -89,8 +89,7 @@ namespace Autodesk.Revit.DB
                     xml.Add(writeParameter(p));
                 foreach (ExtensibleStorage.Entity e in element.m_entities.Values)
                     xml.Add(e.write());
-                foreach (XElement e in element.m_unreadEntities.Values)
-                    xml.Add(new XElement(e));
+                xml.Add(element.m_unreadEntities.Values);
                 element.writeXml(xml);
                 element.writeGeometry(xml);
                 Structure.AnalyticalModel.write(element, xml);

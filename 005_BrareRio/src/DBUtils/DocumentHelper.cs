@@ -16,14 +16,6 @@ namespace BrareRio.DBUtils
 		}
 
 		/// <summary>
-		/// The project information element of the document.
-		/// </summary>
-		public static Element getProjectInfoElement(Document doc)
-		{
-			return doc.ProjectInformation;
-		}
-
-		/// <summary>
 		/// The element with the unique id, or null when it names no element of that type.
 		/// </summary>
 		public static T getElement<T>(this Document doc, string uniqueId) where T : Element
@@ -40,6 +32,14 @@ namespace BrareRio.DBUtils
 		public static Category getCategoryForBuiltIn(this Document doc, BuiltInCategory cat)
 		{
 			return Category.GetCategory(doc, cat);
+		}
+
+		/// <summary>
+		/// The project information element of the document.
+		/// </summary>
+		public static Element getProjectInfoElement(Document doc)
+		{
+			return doc.ProjectInformation;
 		}
 	}
 }

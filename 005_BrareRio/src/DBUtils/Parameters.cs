@@ -41,11 +41,11 @@ namespace BrareRio.DBUtils
         }
 
         /// <summary>
-        /// The parameter of the element with that name, or null.
+        /// The element's parameter of that name, or null.
         /// </summary>
         public static Parameter getParameterByName(Element element, string name)
         {
-            return element.get_Parameter(name);
+            return element == null ? null : element.LookupParameter(name);
         }
 
         /// <summary>

@@ -5,22 +5,24 @@ using System.Runtime.Serialization;
 namespace BrareRio.DBUtils
 {
 	/// <summary>
-	/// Finds a serialized type in the assemblies already loaded, by its name alone, so that data
-	/// written by another version of an add-in assembly still reads.
+	/// Finds a serialized type in the loaded assembly of the same name, whatever its version, so
+	/// that data stored by another version of the add-in still reads.
 	/// </summary>
 	public sealed class SimpleSerializationBinder : SerializationBinder
 	{
 		public override Type BindToType(string assemblyName, string typeName)
 		{
+			string name = new AssemblyName(assemblyName).Name;
 			foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
 			{
-				Type type = assembly.GetType(typeName);
-				if (type != null)
+				if (assembly.GetName().Name == name)
 				{
-					return type;
+					Type type = assembly.GetType(typeName);
+					if (type != null)
+						return type;
 				}
 			}
-			return Type.GetType(typeName + ", " + assemblyName);
+			return Type.GetType(typeName + ", " + name);
 		}
 	}
 }

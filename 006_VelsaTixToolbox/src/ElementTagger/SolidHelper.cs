@@ -8,11 +8,29 @@ using BrareRio.Utils;
 namespace VelsaTix.Toolbox.ElementTagger
 {
     /// <summary>
-    /// Solids for the concealment analysis: the outline of an element seen in a view, its
-    /// extrusion, and the checks of a solid.
+    /// Helpers on the solids and faces of elements: the outer loop of a face; for the concealment
+    /// analysis the outline of an element seen in a view, its extrusion, and the checks of a solid.
     /// </summary>
-    internal static class SolidHelper
+    public static class SolidHelper
     {
+        /// <summary>
+        /// The outer boundary of a face: its edge loop that encloses the largest area.
+        /// </summary>
+        public static CurveArray getOuterFaceLoop(Face face)
+        {
+            CurveArrArray loops = new CurveArrArray();
+            foreach (EdgeArray edgeLoop in face.EdgeLoops)
+            {
+                CurveArray loop = new CurveArray();
+                foreach (Edge edge in edgeLoop)
+                {
+                    loop.Append(edge.AsCurve());
+                }
+                loops.Append(loop);
+            }
+            return GeometryHelper.determineLargestAreaLoop(loops);
+        }
+
         /// <summary>
         /// The outline of the element as the view shows it: the convex hull of its edges projected
         /// into the view's cut plane, as a face in that plane. Null when it has no such outline.

@@ -202,11 +202,5 @@ namespace VelsaTix.Toolbox.ElementTagger
 			panel.Controls.AddRange(controls);
 			return panel;
 		}
-
-		private static void addRow(TableLayoutPanel table, string label, Control control)
-		{
-			table.Controls.Add(new Label { Text = label, AutoSize = true, Anchor = AnchorStyles.Left });
-			table.Controls.Add(control);
-		}
 	}
 }
