@@ -39,35 +39,53 @@ namespace Autodesk.Revit.DB
         public Reference GetEndPointReference(int index) { throw Curve.notSupported(); }
     }
 
-    /// <summary>Ray casting against the planar faces of one element.</summary>
+    /// <summary>
+    /// Ray casting against the planar faces of the target elements that the 3D view shows: each
+    /// face hit, or for the element target the nearest hit of each element as an element reference.
+    /// </summary>
     public partial class ReferenceIntersector
     {
-        private readonly ElementId m_target;
+        private readonly ICollection<ElementId> m_targets;
+        private readonly FindReferenceTarget m_targetType;
         private readonly View3D m_view;
 
         public ReferenceIntersector(ElementId targetElementId, FindReferenceTarget targetType, View3D view)
+            : this(new List<ElementId> { targetElementId }, targetType, view)
         {
-            if (targetType != FindReferenceTarget.Face)
+        }
+
+        public ReferenceIntersector(ICollection<ElementId> targetElementIds, FindReferenceTarget targetType, View3D view)
+        {
+            if (targetType != FindReferenceTarget.Face && targetType != FindReferenceTarget.Element)
                 throw Curve.notSupported();
-            m_target = targetElementId;
+            m_targets = targetElementIds;
+            m_targetType = targetType;
             m_view = view;
         }
 
-        /// <summary>The faces the ray meets from its origin on, nearest first.</summary>
+        /// <summary>The faces (or elements) the ray meets from its origin on, nearest first.</summary>
         public IList<ReferenceWithContext> Find(XYZ origin, XYZ direction)
         {
             XYZ d = direction.Normalize();
-            List<ReferenceWithContext> hits = new List<ReferenceWithContext>();
-            foreach (PlanarFace face in m_view.Document.GetElement(m_target).modelSolids().SelectMany(s => s.Faces.Cast<Face>()).OfType<PlanarFace>())
+            List<ReferenceWithContext> result = new List<ReferenceWithContext>();
+            foreach (Element element in m_targets.Select(id => m_view.Document.GetElement(id)).Where(e => e != null && m_view.shows(e)))
             {
-                double along = face.Normal.DotProduct(d);
-                if (Math.Abs(along) < 1e-12)
-                    continue;
-                double t = face.Normal.DotProduct(face.Origin - origin) / along;
-                if (t >= -1e-9 && face.Project(origin + d * t) != null)
-                    hits.Add(new ReferenceWithContext(face.Reference, t));
+                List<ReferenceWithContext> hits = new List<ReferenceWithContext>();
+                foreach (PlanarFace face in element.modelSolids().SelectMany(s => s.Faces.Cast<Face>()).OfType<PlanarFace>())
+                {
+                    double along = face.Normal.DotProduct(d);
+                    if (Math.Abs(along) < 1e-12)
+                        continue;
+                    double t = face.Normal.DotProduct(face.Origin - origin) / along;
+                    if (t >= -1e-9 && face.Project(origin + d * t) != null)
+                        hits.Add(new ReferenceWithContext(face.Reference, t));
+                }
+                if (m_targetType == FindReferenceTarget.Face)
+                    result.AddRange(hits);
+                else if (hits.Count > 0)
+                    result.Add(new ReferenceWithContext(new Reference(element), hits.Min(h => h.Proximity)));
             }
-            return hits.OrderBy(h => h.Proximity).ToList();
+            return result.OrderBy(h => h.Proximity).ToList();
         }
     }
 

@@ -18,6 +18,15 @@ namespace BrareRio.DBUtils
 			return elements;
 		}
 
+		/// <summary>
+		/// Adds the elements that the view shows, element types left out, to the set.
+		/// </summary>
+		public static void getElementsInView(Document doc, View view, ref ElementSet elements)
+		{
+			foreach (Element elem in new FilteredElementCollector(doc, view.Id).WhereElementIsNotElementType())
+				elements.Insert(elem);
+		}
+
 		public enum NumericComparisonType
 		{
 			Equals

@@ -14,6 +14,22 @@ namespace BrareRio.Utils
 		}
 
 		/// <summary>
+		/// The direction from the view's scene towards the viewer.
+		/// </summary>
+		public static XYZ getViewDirection(View view)
+		{
+			return view.ViewDirection;
+		}
+
+		/// <summary>
+		/// The plane through the view's origin, normal to its view direction.
+		/// </summary>
+		public static Plane getCutPlane(View view)
+		{
+			return new Plane(view.ViewDirection, view.Origin);
+		}
+
+		/// <summary>
 		/// Whether the view shows a category, or hides it by its own setting.
 		/// </summary>
 		public enum Visibility
