@@ -2,7 +2,8 @@
 // file is a model file (ModelFile.cs) whose root is <family>; the family is named after the file:
 //   <family category="OST_StructuralFraming">
 //     <familyParameter name="D" type="Length"/>            (type: a ParameterType; a BuiltInParameter
-//     <familyParameter name="ALL_MODEL_TYPE_COMMENTS" type="Text"/>          name makes it built-in)
+//     <familyParameter name="ALL_MODEL_TYPE_COMMENTS" type="Text"/>   name makes it built-in, a guid
+//                                                                      attribute a shared one)
 //     <familyType name="RO EN10210 Träger"><parameter name="D" double="0.1"/></familyType>
 //     <element .../>                                         (the family's own elements)
 //   </family>
@@ -40,6 +41,7 @@ namespace Autodesk.Revit.DB
 
         public Definition Definition { get; private set; }
         public StorageType StorageType { get; private set; }
+        public Guid GUID { get; internal set; }
     }
 
     public partial class FamilyType
@@ -194,7 +196,8 @@ namespace Autodesk.Revit.DB
             XElement root = family.m_definition != null ? new XElement(family.m_definition) : new XElement("family");
             if (family.m_definition == null)
                 foreach (Parameter p in symbols.SelectMany(s => s.m_parameters).GroupBy(p => p.Definition.Name).Select(g => g.First()))
-                    root.Add(new XElement("familyParameter", new XAttribute("name", p.Definition.Name), new XAttribute("type", parameterType(p.StorageType))));
+                    root.Add(new XElement("familyParameter", new XAttribute("name", p.Definition.Name), new XAttribute("type", parameterType(p.StorageType)),
+                        p.GUID == Guid.Empty ? null : new XAttribute("guid", p.GUID)));
             root.Name = "family";
             if (family.Category != null)
                 root.SetAttributeValue("category", (BuiltInCategory)family.Category.Id.IntegerValue);
@@ -265,6 +268,7 @@ namespace Autodesk.Revit.DB
                     if (p == null)
                     {
                         p = symbol.AddParameter(fp.Definition.Name, fp.StorageType, value);
+                        p.GUID = fp.GUID;
                         Parameter added = p;
                         target.change(symbol, () => symbol.m_parameters.Remove(added));
                     }
@@ -300,7 +304,7 @@ namespace Autodesk.Revit.DB
             {
                 ParameterType type;
                 Enum.TryParse((string)xml.Attribute("type") ?? "", out type);
-                manager.addParameter((string)xml.Attribute("name"), type);
+                manager.addParameter((string)xml.Attribute("name"), type).GUID = xml.Attribute("guid") == null ? Guid.Empty : new Guid((string)xml.Attribute("guid"));
             }
             Element reader = new Element();
             foreach (XElement xml in root.Elements("familyType"))
@@ -323,7 +327,8 @@ namespace Autodesk.Revit.DB
             root.Name = "family";
             root.SetAttributeValue("category", document.m_familyCategory);
             foreach (FamilyParameter p in document.FamilyManager.m_parameters)
-                root.Add(new XElement("familyParameter", new XAttribute("name", p.Definition.Name), new XAttribute("type", p.Definition.ParameterType)));
+                root.Add(new XElement("familyParameter", new XAttribute("name", p.Definition.Name), new XAttribute("type", p.Definition.ParameterType),
+                    p.GUID == Guid.Empty ? null : new XAttribute("guid", p.GUID)));
             foreach (FamilyType type in document.FamilyManager.m_types)
                 root.Add(new XElement("familyType", new XAttribute("name", type.Name),
                     type.m_values.Where(v => v.Value != null).Select(v => writeParameter(new Parameter(null, new InternalDefinition(v.Key),

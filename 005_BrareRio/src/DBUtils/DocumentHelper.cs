@@ -14,5 +14,21 @@ namespace BrareRio.DBUtils
 
 			return doc.GetElement(id);
 		}
+
+		/// <summary>
+		/// The element with the id when it is a T, else null.
+		/// </summary>
+		public static T getElement<T>(this Document doc, ElementId id) where T : Element
+		{
+			return getElement(doc, id) as T;
+		}
+
+		/// <summary>
+		/// The document's category of the built-in category.
+		/// </summary>
+		public static Category getCategoryForBuiltIn(this Document doc, BuiltInCategory category)
+		{
+			return Category.GetCategory(doc, category);
+		}
 	}
 }

@@ -13,6 +13,8 @@ using BrareRio.UI.Qt;
 using BrareRio.Utils;
 using BrareRio.DBUtils;
 using Result = Autodesk.Revit.UI.Result;
+using Transaction = Autodesk.Revit.DB.Transaction;
+using Units = BrareRio.Utils.Units;
 
 namespace VelsaTix.Toolbox.FamilyGenerator
 {
@@ -195,14 +197,14 @@ namespace VelsaTix.Toolbox.FamilyGenerator
                             setSymbolMaterial( categoryScope, material, newSymbol );
 
                             //Set aqua profile type
-                            if ( categoryScope == CategoryScope.BEAM ||
-                                 categoryScope == CategoryScope.COLUMN )
+                            if ( categoryScope == CategoryScope.CS_Beam ||
+                                 categoryScope == CategoryScope.CS_Column )
                             {
                                 try
                                 {
                                     // Only beams and columns carry the section string in
                                     // extensible storage; details and profiles get no entity.
-                                    Autodesk.Revit.DB.ExtensibleStorage.Schema schema = SchemaProvider.instance().getSchema( SchemaProvider.Schema.GENERAL );
+                                    Autodesk.Revit.DB.ExtensibleStorage.Schema schema = SchemaProvider.instance().getSchema( SchemaProvider.Schema.BimtoolsAquaDat );
 
                                     Autodesk.Revit.DB.ExtensibleStorage.Entity entity = new Autodesk.Revit.DB.ExtensibleStorage.Entity( schema );
                                     // The stored version number tells readers of the entity which
@@ -306,7 +308,7 @@ namespace VelsaTix.Toolbox.FamilyGenerator
                 {
                     switch ( categoryScope )
                     {
-                        case CategoryScope.BEAM:
+                        case CategoryScope.CS_Beam:
                             // Column layout of the mapping table: column 0 holds the profile name,
                             // then one block of four file-name columns (beam, column, detail,
                             // profile) per section flag value. With flags 0 a beam reads column 1;
@@ -314,15 +316,15 @@ namespace VelsaTix.Toolbox.FamilyGenerator
                             templateFileNameColumnIdx = 1 + sectionFlags * rowLength;
                             break;
 
-                        case CategoryScope.COLUMN:
+                        case CategoryScope.CS_Column:
                             templateFileNameColumnIdx = 2 + sectionFlags * rowLength;
                             break;
 
-                        case CategoryScope.DETAILS:
+                        case CategoryScope.CS_Detail:
                             templateFileNameColumnIdx = 3 + sectionFlags * rowLength;
                             break;
 
-                        case CategoryScope.STEEL_CATALOG:
+                        case CategoryScope.CS_Profile:
                             templateFileNameColumnIdx = 4 + sectionFlags * rowLength;
                             break;
 
@@ -396,19 +398,19 @@ namespace VelsaTix.Toolbox.FamilyGenerator
 
             switch ( categoryScope )
             {
-                case CategoryScope.BEAM:
+                case CategoryScope.CS_Beam:
                     familyName.Append( " Träger" );
                     break;
 
-                case CategoryScope.COLUMN:
+                case CategoryScope.CS_Column:
                     familyName.Append( " Stützen" );
                     break;
 
-                case CategoryScope.DETAILS:
+                case CategoryScope.CS_Detail:
                     familyName.Append( " Details" );
                     break;
 
-                case CategoryScope.STEEL_CATALOG:
+                case CategoryScope.CS_Profile:
                     familyName.Append( " Profile" );
                     break;
 
@@ -421,7 +423,7 @@ namespace VelsaTix.Toolbox.FamilyGenerator
 
         private string getTypeDescription( CategoryScope categoryScope, Material material )
         {
-            if ( categoryScope == CategoryScope.DETAILS )
+            if ( categoryScope == CategoryScope.CS_Detail )
                 return "";
 
             StringBuilder sb = new StringBuilder();
@@ -443,19 +445,19 @@ namespace VelsaTix.Toolbox.FamilyGenerator
 
             switch ( categoryScope )
             {
-                case CategoryScope.BEAM:
+                case CategoryScope.CS_Beam:
                     sb.Append( "Träger" );
                     break;
 
-                case CategoryScope.COLUMN:
+                case CategoryScope.CS_Column:
                     sb.Append( "Stütze" );
                     break;
 
-                case CategoryScope.DETAILS:
+                case CategoryScope.CS_Detail:
                     sb.Append( "Detail" );
                     break;
 
-                case CategoryScope.STEEL_CATALOG:
+                case CategoryScope.CS_Profile:
                     sb.Append( "Profil" );
                     break;
 
@@ -597,16 +599,16 @@ namespace VelsaTix.Toolbox.FamilyGenerator
         {
             switch ( categoryScope )
             {
-                case CategoryScope.BEAM:
+                case CategoryScope.CS_Beam:
                     return "beams";
 
-                case CategoryScope.COLUMN:
+                case CategoryScope.CS_Column:
                     return "columns";
 
-                case CategoryScope.DETAILS:
+                case CategoryScope.CS_Detail:
                     return "details";
 
-                case CategoryScope.STEEL_CATALOG:
+                case CategoryScope.CS_Profile:
                     return "profiles";
 
                 default:
@@ -618,16 +620,16 @@ namespace VelsaTix.Toolbox.FamilyGenerator
         {
             switch ( categoryScope )
             {
-                case CategoryScope.BEAM:
+                case CategoryScope.CS_Beam:
                     return "B_";
 
-                case CategoryScope.COLUMN:
+                case CategoryScope.CS_Column:
                     return "S_";
 
-                case CategoryScope.DETAILS:
+                case CategoryScope.CS_Detail:
                     return "D_";
 
-                case CategoryScope.STEEL_CATALOG:
+                case CategoryScope.CS_Profile:
                     return "P_";
 
                 default:
@@ -669,10 +671,10 @@ namespace VelsaTix.Toolbox.FamilyGenerator
             {
                 // Detail families hold their material in a shared parameter instead of the
                 // built-in structural material parameter.
-                if ( categoryScope == CategoryScope.DETAILS )
+                if ( categoryScope == CategoryScope.CS_Detail )
                 {
                     //Get shared parameter from DB
-                    SharedParameter parameterHelper = new SharedParameter( symbol.Document, SharedParameter.Parameter.MATERIAL );
+                    SharedParameter parameterHelper = new SharedParameter( symbol.Document, SharedParameter.Parameter.BiMTOOLS_StructuralMaterial );
                     Parameter sharedMaterialParam = parameterHelper.getElementParameter( symbol );
 
                     Debug.rvt_assert( sharedMaterialParam != null );

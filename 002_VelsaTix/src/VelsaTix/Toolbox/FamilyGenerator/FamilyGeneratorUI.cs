@@ -3,6 +3,7 @@ using Autodesk.Revit.DB;
 using Material = Autodesk.Revit.DB.Material;
 using BrareRio.UI.Qt;
 using System.Collections.Generic;
+using System.Windows.Forms;
 
 namespace VelsaTix.Toolbox.FamilyGenerator
 {
@@ -58,6 +59,23 @@ namespace VelsaTix.Toolbox.FamilyGenerator
 			return m_sectionDialog == null ? 0 : m_sectionDialog.getFlags();
 		}
 
+		/**
+		 * Asks for the section type and the materials by scope, then for the section itself.
+		 */
+		public virtual Result exec()
+		{
+			using(SectionTypeDialog typeDialog = new SectionTypeDialog())
+			{
+				if(typeDialog.exec() == Result.Rejected)
+				{
+					return Result.Rejected;
+				}
+				m_categoryScopes = typeDialog.getMaterialsByScope();
+				m_sectionDialog = createSectionDialog(typeDialog.getSectionType());
+			}
+			return m_sectionDialog.exec();
+		}
+
 		public virtual string getAquaString()
 		{
 			BrareRio.Debug.rvt_assert(m_sectionDialog != null);
@@ -80,44 +98,124 @@ namespace VelsaTix.Toolbox.FamilyGenerator
 		}
 	}
 
-	class ProfileSectionDialog : ISectionDialog
+	class ProfileSectionDialog : DialogWrapper, ISectionDialog
 	{
-		public virtual unsafe Result exec()
+		private static readonly string[] s_dimensionNames = { "D", "B", "S", "T", "R1", "R2", "B2", "T2" };
+
+		private readonly TextBox m_type = new TextBox { Name = "type", Width = 200 };
+		private readonly TextBox m_title = new TextBox { Name = "title", Width = 200 };
+		private readonly CheckBox m_radius = new CheckBox { Name = "radius", Text = "Radius", AutoSize = true };
+		private readonly CheckBox m_bezier = new CheckBox { Name = "bezier", Text = "Bézier", AutoSize = true };
+		private readonly TableLayoutPanel m_table = new TableLayoutPanel { Dock = DockStyle.Fill, AutoSize = true, ColumnCount = 2 };
+
+		/**
+		 * Asks for the profile type, the type name, the dimensions in metres, the flags, the Z
+		 * values and the offset of the reference point.
+		 */
+		public ProfileSectionDialog()
 		{
-			return Module1.ELBENOR_CSimpleProfile_execDialog(m_simpleProfile) == 1;
+			Text = "Profile Section";
+			addRow("Profile type", m_type);
+			addRow("Type name", m_title);
+			foreach(string name in s_dimensionNames)
+			{
+				addNumber(name + " [m]", name, 0);
+			}
+			addRow("", m_radius);
+			addRow("", m_bezier);
+			addNumber("Z1", "Z1", 0);
+			addNumber("Z2", "Z2", 0);
+			addNumber("Z3", "Z3", 0);
+			addNumber("Reference point Y offset [m]", "YM", -1000);
+			addNumber("Reference point Z offset [m]", "ZM", -1000);
+			Controls.Add(m_table);
+			addButtons(true);
 		}
 
-		public virtual unsafe Dictionary<string, double> getUserDimensionsMap()
+		public virtual string getType()
+		{
+			return m_simpleProfile.m_type;
+		}
+
+		public virtual string getTitle()
+		{
+			return m_simpleProfile.m_title;
+		}
+
+		public virtual UV getReferencePointOffset()
+		{
+			return new UV(m_simpleProfile.m_dYM, m_simpleProfile.m_dZM);
+		}
+
+		protected override void OnFormClosed(FormClosedEventArgs e)
+		{
+			base.OnFormClosed(e);
+			m_simpleProfile.m_type = m_type.Text;
+			m_simpleProfile.m_title = m_title.Text;
+			m_simpleProfile.m_dD = number("D");
+			m_simpleProfile.m_dB = number("B");
+			m_simpleProfile.m_dS = number("S");
+			m_simpleProfile.m_dT = number("T");
+			m_simpleProfile.m_dR1 = number("R1");
+			m_simpleProfile.m_dR2 = number("R2");
+			m_simpleProfile.m_dB2 = number("B2");
+			m_simpleProfile.m_dT2 = number("T2");
+			m_simpleProfile.m_dZ1 = number("Z1");
+			m_simpleProfile.m_dZ2 = number("Z2");
+			m_simpleProfile.m_dZ3 = number("Z3");
+			m_simpleProfile.m_dYM = number("YM");
+			m_simpleProfile.m_dZM = number("ZM");
+			m_simpleProfile.m_bRadius = m_radius.Checked;
+			m_simpleProfile.m_bBezier = m_bezier.Checked;
+		}
+
+		private void addRow(string label, Control control)
+		{
+			m_table.Controls.Add(new Label { Text = label, AutoSize = true, Anchor = AnchorStyles.Left });
+			m_table.Controls.Add(control);
+		}
+
+		private void addNumber(string label, string name, int minimum)
+		{
+			addRow(label, new NumericUpDown { Name = name, DecimalPlaces = 4, Increment = 0.001m, Minimum = minimum, Maximum = 1000, Width = 120 });
+		}
+
+		private double number(string name)
+		{
+			return (double)((NumericUpDown)m_table.Controls[name]).Value;
+		}
+
+		public virtual Dictionary<string, double> getUserDimensionsMap()
 		{
 			Dictionary<string, double> result = new Dictionary<string, double>();
 
-			result["D"] = m_simpleProfile->m_dD;
+			result["D"] = m_simpleProfile.m_dD;
 
 			// the aquarius dimension for diameter defines the radius...
-			if(m_simpleProfile->m_bRadius)
+			if(m_simpleProfile.m_bRadius)
 			{
 				// With m_bRadius set, the D value is halved, e.g. 40.0 becomes 20.0.
 				result["D"] = result["D"] * 0.5;
 			}
 
-			result["B"] = m_simpleProfile->m_dB;
-			result["S"] = m_simpleProfile->m_dS;
-			result["T"] = m_simpleProfile->m_dT;
-			result["R1"] = m_simpleProfile->m_dR1;
-			result["R2"] = m_simpleProfile->m_dR2;
-			result["B2"] = m_simpleProfile->m_dB2;
-			result["T2"] = m_simpleProfile->m_dT2;
+			result["B"] = m_simpleProfile.m_dB;
+			result["S"] = m_simpleProfile.m_dS;
+			result["T"] = m_simpleProfile.m_dT;
+			result["R1"] = m_simpleProfile.m_dR1;
+			result["R2"] = m_simpleProfile.m_dR2;
+			result["B2"] = m_simpleProfile.m_dB2;
+			result["T2"] = m_simpleProfile.m_dT2;
 
 			return result;
 		}
 
-		public virtual unsafe int getFlags()
+		public virtual int getFlags()
 		{
 			// Bit 1 is the only flag reported and it mirrors m_bRadius.
-			return m_simpleProfile->m_bRadius ? 1 : 0;
+			return m_simpleProfile.m_bRadius ? 1 : 0;
 		}
 
-		public virtual unsafe string getAquaString()
+		public virtual string getAquaString()
 		{
 			System.Text.StringBuilder str = new System.Text.StringBuilder();
 
@@ -132,30 +230,30 @@ namespace VelsaTix.Toolbox.FamilyGenerator
 			str.Append("PROF TYPE ");
 			str.Append(this.getAquaTypeString());
 
-			BrareRio.Debug.rvt_assert((BrareRio.Utils.Math.isGreater(m_simpleProfile->m_dZ1, 0) || BrareRio.Utils.Math.isGreater(m_simpleProfile->m_dZ2, 0) || BrareRio.Utils.Math.isGreater(m_simpleProfile->m_dZ3, 0)) == true);
+			BrareRio.Debug.rvt_assert((BrareRio.Utils.Math.isGreater(m_simpleProfile.m_dZ1, 0) || BrareRio.Utils.Math.isGreater(m_simpleProfile.m_dZ2, 0) || BrareRio.Utils.Math.isGreater(m_simpleProfile.m_dZ3, 0)) == true);
 
 			// Only strictly positive Z values are written; zero or negative ones are omitted.
-			if(BrareRio.Utils.Math.isGreater(m_simpleProfile->m_dZ1, 0))
+			if(BrareRio.Utils.Math.isGreater(m_simpleProfile.m_dZ1, 0))
 			{
-				double def = m_simpleProfile->m_dZ1;
+				double def = m_simpleProfile.m_dZ1;
 				str.Append(string.Format(" Z1 {0}", def.ToString("F", numberFormatInfo)));
 			}
-			if(BrareRio.Utils.Math.isGreater(m_simpleProfile->m_dZ2, 0))
+			if(BrareRio.Utils.Math.isGreater(m_simpleProfile.m_dZ2, 0))
 			{
-				double dZ2 = m_simpleProfile->m_dZ2;
+				double dZ2 = m_simpleProfile.m_dZ2;
 				str.Append(string.Format(" Z2 {0}", dZ2.ToString("F", numberFormatInfo)));
 			}
-			if(BrareRio.Utils.Math.isGreater(m_simpleProfile->m_dZ3, 0))
+			if(BrareRio.Utils.Math.isGreater(m_simpleProfile.m_dZ3, 0))
 			{
-				double dZ3 = m_simpleProfile->m_dZ3;
+				double dZ3 = m_simpleProfile.m_dZ3;
 				str.Append(string.Format(" Z3 {0}", dZ3.ToString("F", numberFormatInfo)));
 			}
 
 			str.Append(" DTYP");
 			// The DTYP suffix is " SP" for radius profiles and " S" otherwise.
-			str.Append(m_simpleProfile->m_bRadius ? " SP" : " S");
+			str.Append(m_simpleProfile.m_bRadius ? " SP" : " S");
 
-			if(m_simpleProfile->m_bBezier)
+			if(m_simpleProfile.m_bBezier)
 			{
 				// call here because we want to write everything to string...
 				foreach(KeyValuePair<string, double> kp in getUserDimensionsMap())
@@ -174,7 +272,19 @@ namespace VelsaTix.Toolbox.FamilyGenerator
 			return str.ToString();
 		}
 
-		private unsafe ELBENOR_CSimpleProfile* m_simpleProfile;
+		private SimpleProfile m_simpleProfile = new SimpleProfile();
+
+		/**
+		 * The values the dialog was closed with.
+		 */
+		private class SimpleProfile
+		{
+			public string m_type = "";
+			public string m_title = "";
+			public double m_dD, m_dB, m_dS, m_dT, m_dR1, m_dR2, m_dB2, m_dT2;
+			public double m_dZ1, m_dZ2, m_dZ3, m_dYM, m_dZM;
+			public bool m_bRadius, m_bBezier;
+		}
 
 		private string getAquaTypeString()
 		{
