@@ -247,7 +247,7 @@ namespace VelsaTix.Toolbox.FamilyGenerator
             {
                 Debug.rvt_assert( false );
                 Application.instance().logError(
-                    string.Format( "No family template found for profile {0}.", templateFileName ) );
+                    string.Format( "No family template found for profile {0}.", profileType ) );
                 MessageBox.critical( resProvider.GetString( "ERROR" ),
                         string.Format( resProvider.GetString( "TEMPLATE_NOT_FOUND" ), templateFileName ) );
                 return null;
