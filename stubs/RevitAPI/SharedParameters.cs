@@ -1,16 +1,18 @@
-// Stand-in for the host's API (Revit 2014 era), not the real product: shared parameter files and
-// parameter bindings. A shared parameter file is the host's tab-separated text:
-//   *GROUP  ID  NAME                       (header lines start with * or #)
-//   GROUP   1   BiMTOOLS
-//   *PARAM  GUID  NAME  DATATYPE  DATACATEGORY  GROUP  VISIBLE
-//   PARAM   5c9b...  BiMTOOLS_StructuralMaterial  MATERIAL      1  1
-// Binding a definition gives its parameter to the elements of the bound categories that exist
-// then (instances or types); elements added later do not get it.
+// Stand-in for the host's API (Revit 2014 era), not the real product: shared parameters. The
+// application reads the shared parameter file named by SharedParametersFilename, in the host's
+// tab-separated text form: "*GROUP" and "*PARAM" lines name the columns of the "GROUP" and "PARAM"
+// rows below them (ID, NAME; GUID, NAME, DATATYPE, GROUP), other lines are left out. A document's
+// parameter bindings give each element of the bound categories the parameter (the instances,
+// not the families, for an instance binding; the element types for a type binding), also the
+// elements added later; the model file keeps each binding as
+//   <binding name="BrareRio_SillProject" guid="..." type="Length" kind="instance" group="INVALID" categories="OST_Doors OST_Windows"/>
+// Not handled: project parameters without a GUID, ReInsert, hidden or read-only definitions.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 
 namespace Autodesk.Revit.DB
 {
@@ -22,114 +24,225 @@ namespace Autodesk.Revit.DB
         public Guid GUID { get; private set; }
     }
 
+    public partial class Definitions : IEnumerable<Definition>
+    {
+        internal readonly List<Definition> m_items = new List<Definition>();
+        public IEnumerator<Definition> GetEnumerator() { return m_items.GetEnumerator(); }
+        IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
+    }
+
     public partial class DefinitionGroup
     {
-        internal readonly List<Definition> m_definitions = new List<Definition>();
-        internal DefinitionGroup(string name) { Name = name; }
+        internal DefinitionGroup(string name) { Name = name; Definitions = new Definitions(); }
         public string Name { get; private set; }
-        public IEnumerable<Definition> Definitions { get { return m_definitions; } }
+        public Definitions Definitions { get; private set; }
     }
 
+    public partial class DefinitionGroups : IEnumerable<DefinitionGroup>
+    {
+        internal readonly List<DefinitionGroup> m_items = new List<DefinitionGroup>();
+        public IEnumerator<DefinitionGroup> GetEnumerator() { return m_items.GetEnumerator(); }
+        IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
+    }
+
+    /// <summary>A shared parameter file as read from disk.</summary>
     public partial class DefinitionFile
     {
-        internal readonly List<DefinitionGroup> m_groups = new List<DefinitionGroup>();
-        public string Filename { get; internal set; }
-        public IEnumerable<DefinitionGroup> Groups { get { return m_groups; } }
-
-        internal static DefinitionFile read(string fileName)
+        internal DefinitionFile(string fileName)
         {
-            DefinitionFile file = new DefinitionFile { Filename = fileName };
-            Dictionary<string, DefinitionGroup> groups = new Dictionary<string, DefinitionGroup>();
+            Filename = fileName;
+            Groups = new DefinitionGroups();
+            Dictionary<string, DefinitionGroup> byId = new Dictionary<string, DefinitionGroup>();
+            Dictionary<string, string[]> columns = new Dictionary<string, string[]>();
             foreach (string line in File.ReadAllLines(fileName))
             {
-                string[] f = line.Split('\t');
-                if (f[0] == "GROUP" && f.Length > 2)
-                    file.m_groups.Add(groups[f[1]] = new DefinitionGroup(f[2]));
-                else if (f[0] == "PARAM" && f.Length > 5)
+                string[] cells = line.Split('\t');
+                if (cells[0].StartsWith("*"))
+                {
+                    columns[cells[0].Substring(1)] = cells;
+                    continue;
+                }
+                string[] header;
+                if (!columns.TryGetValue(cells[0], out header))
+                    continue;
+                Func<string, string> cell = name => { int i = Array.IndexOf(header, name); return i > 0 && i < cells.Length ? cells[i] : ""; };
+                if (cells[0] == "GROUP")
+                {
+                    DefinitionGroup group = new DefinitionGroup(cell("NAME"));
+                    byId[cell("ID")] = group;
+                    Groups.m_items.Add(group);
+                }
+                else if (cells[0] == "PARAM")
                 {
                     ParameterType type;
-                    if (!Enum.TryParse(f[3], true, out type))
-                        type = ParameterType.Text;
-                    groups[f[5]].m_definitions.Add(new ExternalDefinition(f[2], new Guid(f[1]), type));
+                    if (!Enum.TryParse(cell("DATATYPE"), true, out type))
+                        throw new FormatException("Unknown data type " + cell("DATATYPE") + " in " + fileName);
+                    DefinitionGroup group = byId[cell("GROUP")];
+                    group.Definitions.m_items.Add(new ExternalDefinition(cell("NAME"), new Guid(cell("GUID")), type));
                 }
             }
-            return file;
         }
+
+        public string Filename { get; private set; }
+        public DefinitionGroups Groups { get; private set; }
     }
 
-    public abstract partial class Binding { }
+    public partial class Binding { }
 
-    public abstract partial class ElementBinding : Binding
+    public partial class ElementBinding : Binding
     {
-        protected ElementBinding(CategorySet categories) { Categories = categories; }
+        internal ElementBinding(CategorySet categories) { Categories = categories; }
         public CategorySet Categories { get; set; }
     }
 
-    public partial class InstanceBinding : ElementBinding { internal InstanceBinding(CategorySet categories) : base(categories) { } }
-    public partial class TypeBinding : ElementBinding { internal TypeBinding(CategorySet categories) : base(categories) { } }
+    public partial class InstanceBinding : ElementBinding
+    {
+        internal InstanceBinding(CategorySet categories) : base(categories) { }
+    }
 
+    public partial class TypeBinding : ElementBinding
+    {
+        internal TypeBinding(CategorySet categories) : base(categories) { }
+    }
+
+    /// <summary>The document's bound shared parameters, a definition and binding each.</summary>
     public partial class BindingMap
     {
         private readonly Document m_document;
-        internal readonly List<KeyValuePair<Definition, Binding>> m_items = new List<KeyValuePair<Definition, Binding>>();
+        private readonly List<KeyValuePair<InternalDefinition, ElementBinding>> m_items = new List<KeyValuePair<InternalDefinition, ElementBinding>>();
+        private readonly Dictionary<InternalDefinition, Guid> m_guids = new Dictionary<InternalDefinition, Guid>();
+
         internal BindingMap(Document document) { m_document = document; }
 
+        /// <summary>Binds the shared parameter; false when a parameter of that name is bound already.</summary>
         public bool Insert(Definition definition, Binding binding, BuiltInParameterGroup group)
         {
             ExternalDefinition external = definition as ExternalDefinition;
             ElementBinding elementBinding = binding as ElementBinding;
-            if (external == null || elementBinding == null || m_items.Any(i => i.Key.Name == definition.Name))
+            if (external == null || elementBinding == null)
+                throw new Exceptions.ArgumentException("The stand-in binds shared parameters to categories only.");
+            if (m_items.Any(i => i.Key.Name == external.Name))
                 return false;
-            KeyValuePair<Definition, Binding> item = new KeyValuePair<Definition, Binding>(definition, binding);
-            m_document.changeFamily(() => m_items.Remove(item));
-            m_items.Add(item);
-            StorageType storage = external.ParameterType == ParameterType.Text ? StorageType.String
-                : external.ParameterType == ParameterType.Material ? StorageType.ElementId
-                : external.ParameterType == ParameterType.Integer || external.ParameterType == ParameterType.YesNo ? StorageType.Integer : StorageType.Double;
-            foreach (Element element in m_document.elements.Where(e => e.Category != null && (e is ElementType) == (binding is TypeBinding)
-                && elementBinding.Categories.Cast<Category>().Any(c => c.Id == e.Category.Id) && e.get_Parameter(external.GUID) == null).ToList())
+            InternalDefinition internalDefinition = new InternalDefinition(external.Name) { ParameterType = external.ParameterType, ParameterGroup = group };
+            KeyValuePair<InternalDefinition, ElementBinding> item = new KeyValuePair<InternalDefinition, ElementBinding>(internalDefinition, elementBinding);
+            m_document.changeBindings(() => { m_items.Remove(item); m_guids.Remove(internalDefinition); });
+            add(item, external.GUID, true);
+            return true;
+        }
+
+        /// <summary>Unbinds the parameter of that name and takes it from the elements.</summary>
+        public bool Remove(Definition definition)
+        {
+            int index = m_items.FindIndex(i => definition != null && i.Key.Name == definition.Name);
+            if (index < 0)
+                return false;
+            KeyValuePair<InternalDefinition, ElementBinding> item = m_items[index];
+            Guid guid = m_guids[item.Key];
+            m_document.changeBindings(() => { m_items.Insert(index, item); m_guids[item.Key] = guid; });
+            m_items.RemoveAt(index);
+            m_guids.Remove(item.Key);
+            foreach (Element element in m_document.elements.ToList())
             {
-                Parameter p = element.AddParameter(external.Name, storage, null);
-                p.GUID = external.GUID;
-                m_document.change(element, () => element.m_parameters.Remove(p));
+                Parameter parameter = element.get_Parameter(guid);
+                if (parameter == null)
+                    continue;
+                m_document.change(element, () => element.m_parameters.Add(parameter));
+                element.m_parameters.Remove(parameter);
             }
             return true;
         }
 
-        public bool Remove(Definition definition)
+        public DefinitionBindingMapIterator ForwardIterator() { return new DefinitionBindingMapIterator(m_items); }
+
+        private void add(KeyValuePair<InternalDefinition, ElementBinding> item, Guid guid, bool undoable)
         {
-            int index = m_items.FindIndex(i => i.Key.Name == definition.Name);
-            if (index < 0)
-                return false;
-            KeyValuePair<Definition, Binding> item = m_items[index];
-            m_document.changeFamily(() => m_items.Insert(index, item));
-            m_items.RemoveAt(index);
-            foreach (Element element in m_document.elements)
-                foreach (Parameter p in element.m_parameters.Where(p => p.Definition.Name == definition.Name).ToList())
-                {
-                    m_document.change(element, () => element.m_parameters.Add(p));
-                    element.m_parameters.Remove(p);
-                }
-            return true;
+            m_items.Add(item);
+            m_guids[item.Key] = guid;
+            foreach (Element element in m_document.elements.ToList())
+                bind(element, item, undoable);
         }
 
-        public DefinitionBindingMapIterator ForwardIterator() { return new DefinitionBindingMapIterator(m_items.ToList()); }
+        /// <summary>Gives an element added to the document the parameters bound to its category.</summary>
+        internal void bindNew(Element element)
+        {
+            foreach (KeyValuePair<InternalDefinition, ElementBinding> item in m_items)
+                bind(element, item, false);
+        }
+
+        private void bind(Element element, KeyValuePair<InternalDefinition, ElementBinding> item, bool undoable)
+        {
+            Guid guid = m_guids[item.Key];
+            if (element.Category == null || !item.Value.Categories.Contains(element.Category)
+                || element is Family || (element is ElementType) != (item.Value is TypeBinding) || element.get_Parameter(guid) != null)
+                return;
+            Parameter parameter = new Parameter(element, item.Key, storageType(item.Key.ParameterType), null) { GUID = guid };
+            if (undoable)
+                m_document.change(element, () => element.m_parameters.Remove(parameter));
+            element.m_parameters.Add(parameter);
+        }
+
+        private static StorageType storageType(ParameterType type)
+        {
+            switch (type)
+            {
+                case ParameterType.Text: return StorageType.String;
+                case ParameterType.Integer:
+                case ParameterType.YesNo: return StorageType.Integer;
+                case ParameterType.Material: return StorageType.ElementId;
+                default: return StorageType.Double;
+            }
+        }
+
+        internal void read(XElement root)
+        {
+            foreach (XElement xml in root.Elements("binding"))
+            {
+                CategorySet categories = new CategorySet();
+                foreach (string name in ((string)xml.Attribute("categories") ?? "").Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+                    categories.Insert(m_document.getCategory((BuiltInCategory)Enum.Parse(typeof(BuiltInCategory), name)));
+                InternalDefinition definition = new InternalDefinition((string)xml.Attribute("name"))
+                {
+                    ParameterType = (ParameterType)Enum.Parse(typeof(ParameterType), (string)xml.Attribute("type") ?? "Length"),
+                    ParameterGroup = (BuiltInParameterGroup)Enum.Parse(typeof(BuiltInParameterGroup), (string)xml.Attribute("group") ?? "INVALID")
+                };
+                ElementBinding binding = (string)xml.Attribute("kind") == "type" ? (ElementBinding)new TypeBinding(categories) : new InstanceBinding(categories);
+                add(new KeyValuePair<InternalDefinition, ElementBinding>(definition, binding), new Guid((string)xml.Attribute("guid")), false);
+            }
+        }
+
+        internal void write(XElement root)
+        {
+            foreach (KeyValuePair<InternalDefinition, ElementBinding> item in m_items)
+                root.Add(new XElement("binding", new XAttribute("name", item.Key.Name), new XAttribute("guid", m_guids[item.Key]),
+                    new XAttribute("type", item.Key.ParameterType), new XAttribute("kind", item.Value is TypeBinding ? "type" : "instance"),
+                    new XAttribute("group", item.Key.ParameterGroup),
+                    new XAttribute("categories", string.Join(" ", item.Value.Categories.Cast<Category>().Select(c => (BuiltInCategory)c.Id.IntegerValue)))));
+        }
     }
 
     public partial class DefinitionBindingMapIterator
     {
-        private readonly List<KeyValuePair<Definition, Binding>> m_items;
+        private readonly List<KeyValuePair<InternalDefinition, ElementBinding>> m_items;
         private int m_index = -1;
-        internal DefinitionBindingMapIterator(List<KeyValuePair<Definition, Binding>> items) { m_items = items; }
+        internal DefinitionBindingMapIterator(List<KeyValuePair<InternalDefinition, ElementBinding>> items) { m_items = items.ToList(); }
         public bool MoveNext() { return ++m_index < m_items.Count; }
-        public Binding Current { get { return m_items[m_index].Value; } }
+        public object Current { get { return m_items[m_index].Value; } }
         public Definition Key { get { return m_items[m_index].Key; } }
     }
 
     public partial class Document
     {
-        private BindingMap m_bindings;
-        public BindingMap ParameterBindings { get { return m_bindings ?? (m_bindings = new BindingMap(this)); } }
+        private BindingMap m_parameterBindings;
+
+        public BindingMap ParameterBindings { get { return m_parameterBindings ?? (m_parameterBindings = new BindingMap(this)); } }
+
+        /// <summary>Records a change of the document's bindings so that a rollback can undo it.</summary>
+        internal void changeBindings(Action undo)
+        {
+            if (m_transaction == null)
+                throw new Exceptions.ModificationOutsideTransactionException("Attempt to modify the model outside of transaction.");
+            m_undo.Add(undo);
+        }
     }
 }
 
@@ -137,8 +250,8 @@ namespace Autodesk.Revit.Creation
 {
     public partial class Application
     {
-        public DB.InstanceBinding NewInstanceBinding(DB.CategorySet categories) { return new DB.InstanceBinding(categories); }
-        public DB.TypeBinding NewTypeBinding(DB.CategorySet categories) { return new DB.TypeBinding(categories); }
+        public DB.InstanceBinding NewInstanceBinding(DB.CategorySet categorySet) { return new DB.InstanceBinding(categorySet); }
+        public DB.TypeBinding NewTypeBinding(DB.CategorySet categorySet) { return new DB.TypeBinding(categorySet); }
     }
 }
 
@@ -146,12 +259,14 @@ namespace Autodesk.Revit.ApplicationServices
 {
     public partial class Application
     {
-        public string SharedParametersFilename { get; set; }
+        public string SharedParametersFilename { get; set; } = "";
 
-        /// <summary>The file SharedParametersFilename names, or null when there is none.</summary>
+        /// <summary>The shared parameter file named by SharedParametersFilename, or null when there is none.</summary>
         public DB.DefinitionFile OpenSharedParameterFile()
         {
-            return string.IsNullOrEmpty(SharedParametersFilename) || !File.Exists(SharedParametersFilename) ? null : DB.DefinitionFile.read(SharedParametersFilename);
+            if (string.IsNullOrEmpty(SharedParametersFilename) || !File.Exists(SharedParametersFilename))
+                return null;
+            return new DB.DefinitionFile(SharedParametersFilename);
         }
     }
 }

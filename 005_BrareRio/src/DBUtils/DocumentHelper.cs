@@ -26,9 +26,9 @@ namespace BrareRio.DBUtils
 		/// <summary>
 		/// The document's category of the built-in category.
 		/// </summary>
-		public static Category getCategoryForBuiltIn(this Document doc, BuiltInCategory category)
+		public static Category getCategoryForBuiltIn(this Document doc, BuiltInCategory cat)
 		{
-			return Category.GetCategory(doc, category);
+			return Category.GetCategory(doc, cat);
 		}
 	}
 }
