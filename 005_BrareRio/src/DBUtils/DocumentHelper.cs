@@ -16,6 +16,17 @@ namespace BrareRio.DBUtils
 		}
 
 		/// <summary>
+		/// The element with the unique id, or null when it names no element of that type.
+		/// </summary>
+		public static T getElement<T>(this Document doc, string uniqueId) where T : Element
+		{
+			if (doc == null || uniqueId == null)
+				return null;
+
+			return doc.GetElement(uniqueId) as T;
+		}
+
+		/// <summary>
 		/// The element with the id when it is a T, else null.
 		/// </summary>
 		public static T getElement<T>(this Document doc, ElementId id) where T : Element
