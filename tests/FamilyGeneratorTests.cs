@@ -97,18 +97,22 @@ namespace Toolbox.Tests
         }
 
         [Fact]
-        public void TheRadiusFlagTakesTheHalfTemplateOfEachScopeAndHalvesTheDiameter()
+        public void TheRadiusFlagTakesTheHalfTemplateOfEachScopeAndHalvesTheDiameterAndADetailHoldsItsMaterialInTheSharedParameter()
         {
-            run(tube("Beam", true, "Profile", true, "radius", true));
+            run(tube("Beam", true, "Profile", true, "Detail", true, "DetailMaterial", "S235", "radius", true));
 
             FamilySymbol beam = symbol("½ RO EN10210 Träger"), profile = symbol("½ RO EN10210 Profile");
             Assert.Equal((int)BuiltInCategory.OST_StructuralFraming, family("½ RO EN10210 Träger").Category.Id.IntegerValue);
             Assert.Equal((int)BuiltInCategory.OST_GenericModel, family("½ RO EN10210 Profile").Category.Id.IntegerValue);
+            Assert.Equal(0.159, beam.get_Parameter("ZM").AsDouble());
             Assert.Equal(0.159, profile.get_Parameter("ZM").AsDouble());
             Assert.Equal(0.08415 / 0.3048, beam.get_Parameter("D").AsDouble(), 9);
             Assert.Equal("Profil", profile.get_Parameter(BuiltInParameter.ALL_MODEL_DESCRIPTION).AsString());
             Assert.Equal("PROF TYPE WARM Z1 1.0 DTYP SP", beam.GetEntity(s_aqua).Get<string>("DatString"));
             Assert.False(profile.GetEntity(s_aqua).IsValid());
+            FamilySymbol detail = symbol("½ RO EN10210 Details");
+            Assert.Equal(new ElementId(10), detail.get_Parameter(BrareRio.SharedParameter.getParameterGUID(BrareRio.SharedParameter.Parameter.BiMTOOLS_StructuralMaterial)).AsElementId());
+            Assert.Null(detail.get_Parameter(BuiltInParameter.ALL_MODEL_DESCRIPTION).AsString());
         }
 
         [Fact]
