@@ -115,14 +115,14 @@ namespace VelsaTix.Toolbox.FamilyGenerator
 		public ProfileSectionDialog()
 		{
 			Text = "Profile Section";
-			addRow("Profile type", m_type);
-			addRow("Type name", m_title);
+			addRow(m_table, "Profile type", m_type);
+			addRow(m_table, "Type name", m_title);
 			foreach(string name in s_dimensionNames)
 			{
 				addNumber(name + " [m]", name, 0);
 			}
-			addRow("", m_radius);
-			addRow("", m_bezier);
+			addRow(m_table, "", m_radius);
+			addRow(m_table, "", m_bezier);
 			addNumber("Z1", "Z1", 0);
 			addNumber("Z2", "Z2", 0);
 			addNumber("Z3", "Z3", 0);
@@ -169,15 +169,9 @@ namespace VelsaTix.Toolbox.FamilyGenerator
 			m_simpleProfile.m_bBezier = m_bezier.Checked;
 		}
 
-		private void addRow(string label, Control control)
-		{
-			m_table.Controls.Add(new Label { Text = label, AutoSize = true, Anchor = AnchorStyles.Left });
-			m_table.Controls.Add(control);
-		}
-
 		private void addNumber(string label, string name, int minimum)
 		{
-			addRow(label, new NumericUpDown { Name = name, DecimalPlaces = 4, Increment = 0.001m, Minimum = minimum, Maximum = 1000, Width = 120 });
+			addRow(m_table, label, new NumericUpDown { Name = name, DecimalPlaces = 4, Increment = 0.001m, Minimum = minimum, Maximum = 1000, Width = 120 });
 		}
 
 		private double number(string name)

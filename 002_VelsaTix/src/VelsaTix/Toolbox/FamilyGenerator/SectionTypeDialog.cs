@@ -32,10 +32,9 @@ namespace VelsaTix.Toolbox.FamilyGenerator
 			m_documentMaterials = new FilteredElementCollector(doc).OfClass(typeof(Material)).Cast<Material>().ToList();
 
 			TableLayoutPanel table = new TableLayoutPanel { Dock = DockStyle.Fill, AutoSize = true, ColumnCount = 2 };
-			table.Controls.Add(new Label { Text = "Section type", AutoSize = true, Anchor = AnchorStyles.Left });
 			m_sectionType.Items.AddRange(new object[] { "Profile", "Compound" });
 			m_sectionType.SelectedIndex = 0;
-			table.Controls.Add(m_sectionType);
+			addRow(table, "Section type", m_sectionType);
 			for (int i = 0; i < s_scopeNames.Length; i++)
 			{
 				CategoryScope scope = (CategoryScope)i;
