@@ -152,19 +152,14 @@ namespace VelsaTix.Toolbox.FamilyGenerator
 			base.OnFormClosed(e);
 			m_simpleProfile.m_type = m_type.Text;
 			m_simpleProfile.m_title = m_title.Text;
-			m_simpleProfile.m_dD = number("D");
-			m_simpleProfile.m_dB = number("B");
-			m_simpleProfile.m_dS = number("S");
-			m_simpleProfile.m_dT = number("T");
-			m_simpleProfile.m_dR1 = number("R1");
-			m_simpleProfile.m_dR2 = number("R2");
-			m_simpleProfile.m_dB2 = number("B2");
-			m_simpleProfile.m_dT2 = number("T2");
-			m_simpleProfile.m_dZ1 = number("Z1");
-			m_simpleProfile.m_dZ2 = number("Z2");
-			m_simpleProfile.m_dZ3 = number("Z3");
-			m_simpleProfile.m_dYM = number("YM");
-			m_simpleProfile.m_dZM = number("ZM");
+			// Each number field m_dX holds the value of the box named X.
+			foreach(System.Reflection.FieldInfo field in typeof(SimpleProfile).GetFields())
+			{
+				if(field.FieldType == typeof(double))
+				{
+					field.SetValue(m_simpleProfile, number(field.Name.Substring(3)));
+				}
+			}
 			m_simpleProfile.m_bRadius = m_radius.Checked;
 			m_simpleProfile.m_bBezier = m_bezier.Checked;
 		}
