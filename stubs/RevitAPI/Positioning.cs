@@ -2,7 +2,7 @@
 // - Materials of elements: a type of class HostObjAttributes reads its layers from the model file
 //   (<layer function="Structure" material="20"/>, the first Structure layer is the structural one);
 //   GetMaterialIds gives the materials that the element's and its type's parameters name.
-//   Structural assets and aspects of materials are not in the stand-in: StructuralAssetId throws.
+//   Materials and their structural assets: Materials.cs.
 // - Failure handling: on Commit, elements of one category that the transaction changed and that
 //   share a non-empty Mark give a DuplicateValue warning; the transaction's failures preprocessor
 //   sees the warnings and may delete them; the others are printed. No other failure is posted.
@@ -15,16 +15,6 @@ using System.Xml.Linq;
 
 namespace Autodesk.Revit.DB
 {
-    public partial class Material
-    {
-        public ElementId StructuralAssetId { get { throw Curve.notSupported(); } }
-    }
-
-    public partial class PropertySetElement : Element
-    {
-        public Structure.StructuralAsset GetStructuralAsset() { throw Curve.notSupported(); }
-    }
-
     public enum MaterialFunctionAssignment { None, Structure, Substrate, Insulation, Finish1, Finish2, Membrane, StructuralDeck }
 
     public partial class CompoundStructureLayer
@@ -167,23 +157,5 @@ namespace Autodesk.Revit.DB
 
 namespace Autodesk.Revit.DB.Structure
 {
-    public enum StructuralMaterialType { Undefined, Steel, Concrete, Generic, Wood, Other, PrecastConcrete, Aluminum }
-    public enum StructuralAssetClass { Undefined, Basic, Generic, Metal, Concrete, Wood, Liquid, Gas, Plastic }
-
     public partial class Truss : Element { }
-
-    public partial class StructuralAsset
-    {
-        private StructuralAsset() { }
-        public StructuralAssetClass StructuralAssetClass { get; private set; }
-        public string SubClass { get; private set; }
-        public XYZ ShearModulus { get; private set; }
-        public double Density { get; private set; }
-        public XYZ YoungModulus { get; private set; }
-        public double MinimumYieldStress { get; private set; }
-        public double MinimumTensileStrength { get; private set; }
-        public XYZ ThermalExpansionCoefficient { get; private set; }
-        public double ConcreteCompression { get; private set; }
-        public double WoodBendingStrength { get; private set; }
-    }
 }

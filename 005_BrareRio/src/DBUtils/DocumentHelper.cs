@@ -32,19 +32,19 @@ namespace BrareRio.DBUtils
 		}
 
 		/// <summary>
+		/// The element with the id when it is a T, else null.
+		/// </summary>
+		public static T getElement<T>(this Document doc, ElementId id) where T : Element
+		{
+			return getElement(doc, id) as T;
+		}
+
+		/// <summary>
 		/// The document's category of the built-in category.
 		/// </summary>
 		public static Category getCategoryForBuiltIn(this Document doc, BuiltInCategory cat)
 		{
 			return Category.GetCategory(doc, cat);
-		}
-
-		/// <summary>
-		/// The element with the id if it is a T, else null.
-		/// </summary>
-		public static T getElement<T>(Document doc, ElementId id) where T : Element
-		{
-			return getElement(doc, id) as T;
 		}
 	}
 }
