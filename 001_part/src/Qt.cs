@@ -62,6 +62,9 @@ namespace BrareRio.UI.Qt
         /// <summary>Shows the dialog modally; Accepted when the user confirms it with OK.</summary>
         public Result exec()
         {
+            // The buttons come last in the tab order, so that the focus starts in the dialog's
+            // fields and Enter is OK.
+            m_buttons.TabIndex = Controls.Count;
             return ShowDialog() == DialogResult.OK ? Result.Accepted : Result.Rejected;
         }
     }
