@@ -340,7 +340,7 @@ namespace Autodesk.Revit.DB
             if (view == null)
                 throw new Exceptions.ArgumentException("The id is not the id of a view.");
             m_elements = document.elements.Where(e => !(e is ElementType) && !(e is View) && !(e is ProjectInfo) && !(e is Family) && !(e is SketchPlane)
-                && !view.m_hidden.Contains(e.Id) && (e.Category == null || view.GetVisibility(e.Category))).ToList();
+                && view.shows(e)).ToList();
         }
 
         public FilteredElementCollector OfClass(Type type) { return WherePasses(new ElementClassFilter(type)); }

@@ -185,7 +185,7 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    /// <summary>Convex polygons in a plane (Z = 0), counter-clockwise.</summary>
+    /// <summary>Polygons in a plane (Z = 0): the area of any simple one; clipping and subtracting of convex, counter-clockwise ones.</summary>
     internal static class Polygon
     {
         public static XYZ inFrame(Transform frame, XYZ p)

@@ -25,11 +25,7 @@ namespace Autodesk.Revit.DB
     {
         internal FamilyParameter(string name, ParameterType type)
         {
-            InternalDefinition definition = new InternalDefinition(name) { ParameterType = type };
-            BuiltInParameter bip;
-            if (Enum.TryParse(name, out bip) && bip != BuiltInParameter.INVALID)
-                definition.BuiltInParameter = bip;
-            Definition = definition;
+            Definition = new InternalDefinition(name) { ParameterType = type };
             switch (type)
             {
                 case ParameterType.Text: StorageType = StorageType.String; break;

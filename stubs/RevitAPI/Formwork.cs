@@ -28,11 +28,8 @@ namespace Autodesk.Revit.DB
             {
                 if (hole.Count < 3)
                     throw new FormatException("A hole needs three points.");
-                double area = 0;
-                for (int i = 0; i < hole.Count; i++)
-                    area += hole[i].X * hole[(i + 1) % hole.Count].Y - hole[(i + 1) % hole.Count].X * hole[i].Y;
                 // Clockwise, so that the side normals point into the hole, out of the solid.
-                if (area > 0)
+                if (Polygon.signedArea(hole) > 0)
                     hole.Reverse();
                 m_holes.Add(hole);
             }
@@ -64,18 +61,16 @@ namespace Autodesk.Revit.DB
                 }
                 ((PlanarFace)solid.Faces[0]).addHole(low.AsEnumerable().Reverse().ToList(), edges.Take(n).Reverse());
                 ((PlanarFace)solid.Faces[1]).addHole(high, edges.Skip(n).Take(n));
-                double area = 0;
                 for (int i = 0; i < n; i++)
                 {
                     int j = (i + 1) % n;
                     XYZ along = (low[j] - low[i]).Normalize();
                     solid.add(new PlanarFace(low[i], along.CrossProduct(t.BasisZ).Normalize(), along, new List<XYZ> { low[i], low[j], high[j], high[i] },
                         new[] { edges[i], edges[2 * n + j], edges[n + i], edges[2 * n + i] }, faceRef(faces + i)));
-                    area += hole[i].X * hole[j].Y - hole[j].X * hole[i].Y;
                 }
                 foreach (Edge e in edges)
                     solid.Edges.Append(e);
-                solid.Volume += area / 2 * (m_top - m_bottom);
+                solid.Volume += Polygon.signedArea(hole) * (m_top - m_bottom);
                 faces += n;
                 edgeCount += 3 * n;
             }

@@ -109,7 +109,13 @@ namespace Autodesk.Revit.DB
     public partial class InternalDefinition : Definition
     {
         private readonly string m_name;
-        internal InternalDefinition(string name) { m_name = name; }
+        internal InternalDefinition(string name)
+        {
+            m_name = name;
+            BuiltInParameter bip;
+            if (Enum.TryParse(name, out bip) && bip != BuiltInParameter.INVALID)
+                BuiltInParameter = bip;
+        }
         public override string Name { get { return m_name; } }
         public BuiltInParameter BuiltInParameter { get; internal set; } = BuiltInParameter.INVALID;
     }
@@ -243,11 +249,7 @@ namespace Autodesk.Revit.DB
         /// <summary>Adds a parameter to the element, as the model file or a binding does.</summary>
         public Parameter AddParameter(string name, StorageType storageType, object value)
         {
-            BuiltInParameter bip;
-            InternalDefinition definition = new InternalDefinition(name);
-            if (Enum.TryParse(name, out bip) && bip != BuiltInParameter.INVALID)
-                definition.BuiltInParameter = bip;
-            Parameter parameter = new Parameter(this, definition, storageType, value);
+            Parameter parameter = new Parameter(this, new InternalDefinition(name), storageType, value);
             m_parameters.Add(parameter);
             return parameter;
         }
