@@ -12,9 +12,7 @@ namespace BrareRio.DBUtils
 		public static ElementSet getElementsInActiveView(Document doc)
 		{
 			ElementSet elements = new ElementSet();
-			foreach (Element element in new FilteredElementCollector(doc, doc.ActiveView.Id).WhereElementIsNotElementType())
-				elements.Insert(element);
-
+			getElementsInView(doc, doc.ActiveView, ref elements);
 			return elements;
 		}
 

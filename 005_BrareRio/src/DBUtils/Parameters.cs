@@ -30,14 +30,7 @@ namespace BrareRio.DBUtils
         /// </summary>
         public static bool readParameter(Element element, BuiltInParameter parameterId, out string value)
         {
-            value = "";
-            Parameter parameter = element.get_Parameter(parameterId);
-            if (parameter == null || parameter.StorageType != StorageType.String)
-            {
-                return false;
-            }
-            value = parameter.AsString() ?? "";
-            return true;
+            return readParameter(element.get_Parameter(parameterId), out value);
         }
 
         /// <summary>
@@ -140,14 +133,7 @@ namespace BrareRio.DBUtils
         /// </summary>
         public static bool readParameter(Element element, BuiltInParameter parameterId, out ElementId value)
         {
-            value = ElementId.InvalidElementId;
-            Parameter parameter = element.get_Parameter(parameterId);
-            if (parameter == null || parameter.StorageType != StorageType.ElementId)
-            {
-                return false;
-            }
-            value = parameter.AsElementId();
-            return true;
+            return readParameter(element.get_Parameter(parameterId), out value);
         }
 
         public static bool hasParameter(Element element, BuiltInParameter parameterId)
