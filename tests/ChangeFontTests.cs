@@ -25,11 +25,6 @@ namespace Toolbox.Tests
             return document;
         }
 
-        private static IEnumerable<Control> all(Control control)
-        {
-            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(all(c)));
-        }
-
         private static IEnumerable<TreeNode> items(TreeNodeCollection nodes)
         {
             return nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(items(n.Nodes)));
@@ -37,12 +32,12 @@ namespace Toolbox.Tests
 
         private static TreeNode item(Form form, string text)
         {
-            return items(all(form).OfType<TreeView>().Single().Nodes).Single(n => n.Text == text);
+            return items(Dialogs.controls(form).OfType<TreeView>().Single().Nodes).Single(n => n.Text == text);
         }
 
         private static void set(Form form, string name, string text)
         {
-            all(form).Single(c => c.Name == name).Text = text;
+            Dialogs.controls(form).Single(c => c.Name == name).Text = text;
         }
 
         private static string font(Document document, int id)
@@ -86,9 +81,9 @@ namespace Toolbox.Tests
         {
             Document document = run(form =>
             {
-                all(form).OfType<TreeView>().Single().SelectedNode = item(form, "3.5mm Arial bold");
-                Assert.Equal("3.5", all(form).Single(c => c.Name == "size").Text);
-                Assert.Equal("255, 0, 0", all(form).Single(c => c.Name == "colour").Text);
+                Dialogs.controls(form).OfType<TreeView>().Single().SelectedNode = item(form, "3.5mm Arial bold");
+                Assert.Equal("3.5", Dialogs.controls(form).Single(c => c.Name == "size").Text);
+                Assert.Equal("255, 0, 0", Dialogs.controls(form).Single(c => c.Name == "colour").Text);
                 item(form, "5mm Times").Checked = item(form, "Radial 2.5mm Arial").Checked = true;
                 return form.AcceptButton;
             });
@@ -107,14 +102,14 @@ namespace Toolbox.Tests
         {
             run(form =>
             {
-                ComboBox filter = (ComboBox)all(form).Single(c => c.Name == "filter"), value = (ComboBox)all(form).Single(c => c.Name == "filterValue");
+                ComboBox filter = (ComboBox)Dialogs.controls(form).Single(c => c.Name == "filter"), value = (ComboBox)Dialogs.controls(form).Single(c => c.Name == "filterValue");
                 filter.SelectedIndex = filter.Items.IndexOf("Text Size");
                 Assert.Equal(new[] { "2.5", "3.5", "5" }, value.Items.Cast<string>().OrderBy(v => v));
                 value.SelectedItem = "2.5";
-                all(form).OfType<Button>().Single(b => b.Text == "Add filter").PerformClick();
+                Dialogs.controls(form).OfType<Button>().Single(b => b.Text == "Add filter").PerformClick();
                 // The tag family's label type is of that size too; its unused type is never shown.
                 Assert.Equal(new[] { "Dimension types", "Linear 2.5mm Arial", "Radial 2.5mm Arial", "Text types", "2.5mm Arial", "Tags", "Door Tag", "2.5mm Arial label" },
-                    items(all(form).OfType<TreeView>().Single().Nodes).Select(n => n.Text));
+                    items(Dialogs.controls(form).OfType<TreeView>().Single().Nodes).Select(n => n.Text));
                 return form.CancelButton;
             });
         }

@@ -71,13 +71,7 @@ namespace Toolbox.Tests
 
         private static Control find(Control parent, string nameOrText)
         {
-            foreach (Control c in parent.Controls)
-            {
-                Control found = c.Name == nameOrText || c.Text == nameOrText ? c : find(c, nameOrText);
-                if (found != null)
-                    return found;
-            }
-            return null;
+            return Dialogs.controls(parent).FirstOrDefault(c => c.Name == nameOrText || c.Text == nameOrText);
         }
 
         /// <summary>Each dimension: the start of its line, then its segment values (or its value), in feet.</summary>

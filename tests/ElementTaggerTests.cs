@@ -32,7 +32,7 @@ namespace Toolbox.Tests
         /// <summary>Checks every view of the view selection.</summary>
         private static IButtonControl views(Form form)
         {
-            CheckedListBox list = all(form).OfType<CheckedListBox>().Single();
+            CheckedListBox list = Dialogs.controls(form).OfType<CheckedListBox>().Single();
             Assert.Equal(new[] { "Level 1", "Section North" }, list.Items.Cast<string>());
             for (int i = 0; i < list.Items.Count; i++)
                 list.SetItemChecked(i, true);
@@ -41,17 +41,12 @@ namespace Toolbox.Tests
 
         private static T find<T>(Form form, string text) where T : Control
         {
-            return all(form).OfType<T>().Single(c => c.Text == text);
+            return Dialogs.controls(form).OfType<T>().Single(c => c.Text == text);
         }
 
         private static ComboBox box(Form form, int index)
         {
-            return all(form).OfType<ComboBox>().ElementAt(index);
-        }
-
-        private static IEnumerable<Control> all(Control control)
-        {
-            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(all(c)));
+            return Dialogs.controls(form).OfType<ComboBox>().ElementAt(index);
         }
 
         /// <summary>The tags of the view: "tagged element:tag type", in element order.</summary>
@@ -95,7 +90,7 @@ namespace Toolbox.Tests
                 Assert.Equal("Column Tag: Mark and Size", box(form, 3).Text);
                 Assert.Equal("Top left", box(form, 2).Text);
                 Assert.True(find<RadioButton>(form, "Selected views").Checked);
-                Assert.Equal(new[] { "Level 1", "Section North" }, all(form).OfType<ListBox>().Single(l => !(l is CheckedListBox)).Items.Cast<string>());
+                Assert.Equal(new[] { "Level 1", "Section North" }, Dialogs.controls(form).OfType<ListBox>().Single(l => !(l is CheckedListBox)).Items.Cast<string>());
                 return form.CancelButton;
             }));
             Assert.Equal(11, new FilteredElementCollector(Host.Started.Document).OfClass(typeof(IndependentTag)).GetElementCount());

@@ -17,13 +17,8 @@ namespace Toolbox.Tests
         /// <summary>Runs the button; the answer gets the dialog's number boxes (walls, floors, beams, angle) and returns the button to click.</summary>
         private static Result run(Func<Form, NumericUpDown[], IButtonControl> answer)
         {
-            using (new Dialogs(form => answer(form, all(form).OfType<NumericUpDown>().ToArray())))
+            using (new Dialogs(form => answer(form, Dialogs.controls(form).OfType<NumericUpDown>().ToArray())))
                 return Host.Started.run("PushButtonFormwork");
-        }
-
-        private static IEnumerable<Control> all(Control control)
-        {
-            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(all(c)));
         }
 
         /// <summary>The bottom and side areas written on the element, in ft², or null when it has none.</summary>
@@ -85,7 +80,7 @@ namespace Toolbox.Tests
             Host.Started.open(File.ReadAllText(Path.Combine(Host.Started.Folder, "..", "examples", "formwork.xml")).Replace("</model>", "<selection>10 12</selection></model>"));
             Assert.Equal(Result.Succeeded, run((form, numbers) =>
             {
-                all(form).OfType<RadioButton>().Single(b => b.Text == "Selected elements").Checked = true;
+                Dialogs.controls(form).OfType<RadioButton>().Single(b => b.Text == "Selected elements").Checked = true;
                 return Dialogs.ok(form);
             }));
             // Only the measured elements are neighbours: the slab's bottom loses the top of wall 10 alone.

@@ -165,6 +165,13 @@ namespace Toolbox.Tests
         public void Dispose() { m_timer.Dispose(); }
 
         public static IButtonControl ok(Form form) { return form.AcceptButton; }
+
+        /// <summary>The controls of the dialog, nested ones too.</summary>
+        public static System.Collections.Generic.IEnumerable<Control> controls(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(controls(c)));
+        }
+
         public static IButtonControl cancel(Form form) { return form.CancelButton; }
     }
 }

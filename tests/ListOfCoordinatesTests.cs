@@ -26,7 +26,7 @@ namespace Toolbox.Tests
             using (Opener opener = new Opener())
             using (Dialogs dialogs = new Dialogs(form =>
             {
-                ComboBox[] boxes = all(form).OfType<ComboBox>().Where(b => b.GetType() == typeof(ComboBox)).ToArray();
+                ComboBox[] boxes = Dialogs.controls(form).OfType<ComboBox>().Where(b => b.GetType() == typeof(ComboBox)).ToArray();
                 Assert.Equal("List Of Coordinates (*.bcl)", boxes.Single(b => b.DropDownStyle == ComboBoxStyle.DropDownList).Text);
                 boxes.Single(b => b.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
                 return save ? form.AcceptButton : form.CancelButton;
@@ -38,11 +38,6 @@ namespace Toolbox.Tests
             }
             lines = File.Exists(file + ".bcl") ? File.ReadAllLines(file + ".bcl") : null;
             return result;
-        }
-
-        private static System.Collections.Generic.IEnumerable<Control> all(Control control)
-        {
-            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(all(c)));
         }
 
         [Theory]
