@@ -71,7 +71,7 @@ namespace VelsaTix.Toolbox
         {
             foreach (SharedParameter.Parameter parameter in s_parameters)
             {
-                if (new SharedParameter(element.Document, parameter).getElementParameter(element) == null)
+                if (element.get_Parameter(SharedParameter.getParameterGUID(parameter)) == null)
                 {
                     return false;
                 }
@@ -104,7 +104,7 @@ namespace VelsaTix.Toolbox
             bool still = true;
             for (int i = 0; i < s_parameters.Length; i++)
             {
-                Parameter parameter = new SharedParameter(opening.Document, s_parameters[i]).getElementParameter(opening);
+                Parameter parameter = opening.get_Parameter(SharedParameter.getParameterGUID(s_parameters[i]));
                 if (parameter != null && (!parameter.HasValue || Math.Abs(parameter.AsDouble() - values[i]) > 1e-9))
                 {
                     parameter.Set(values[i]);
