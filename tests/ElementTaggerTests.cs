@@ -63,8 +63,13 @@ namespace Toolbox.Tests
             open("", 6);
             Assert.Equal(Result.Succeeded, run(form =>
             {
-                Assert.Equal(new[] { "StructuralColumns", "Walls" }, box(form, 0).Items.Cast<string>());
-                box(form, 0).SelectedIndex = 0;
+                Assert.Equal(new[] { "Floors", "GenericModel", "StructuralColumns", "StructuralFoundation", "Walls" }, box(form, 0).Items.Cast<string>());
+                box(form, 0).SelectedItem = "Floors";
+                Assert.Equal(new[] { "Floor Tag: Standard", "Floor Tag: Thickness" }, box(form, 3).Items.Cast<string>());
+                box(form, 3).SelectedIndex = 1;
+                box(form, 0).SelectedItem = "GenericModel";
+                box(form, 3).SelectedItem = "Generic Model Tag: Mark";
+                box(form, 0).SelectedItem = "StructuralColumns";
                 Assert.Equal(new[] { "Column Tag: Mark", "Column Tag: Mark and Size" }, box(form, 3).Items.Cast<string>());
                 box(form, 3).SelectedIndex = 1;
                 box(form, 2).SelectedItem = "Top left";
@@ -77,30 +82,33 @@ namespace Toolbox.Tests
                 }
                 return form.AcceptButton;
             }));
-            Assert.Equal("20:11 21:11 30:14 31:14 32:14 33:14", tags(6));
+            Assert.Equal("20:11 21:11 30:14 31:14 32:14 33:14 50:19 51:24 52:26", tags(6));
             // Column 32 stands behind wall 20 in the section.
-            Assert.Equal("20:11 21:11 30:14 31:14 33:14", tags(7));
+            Assert.Equal("20:11 21:11 30:14 31:14 33:14 50:19 51:24 52:26", tags(7));
             IndependentTag tag = new FilteredElementCollector(Host.Started.Document).OfClass(typeof(IndependentTag)).Cast<IndependentTag>()
                 .First(t => t.TaggedLocalElementId.IntegerValue == 30 && t.OwnerViewId.IntegerValue == 6);
+            Assert.Equal("Mark and Size", tag.Name);
             Assert.True(tag.HasLeader);
             Assert.True(tag.TagHeadPosition.IsAlmostEqualTo(new XYZ(24.5 - Math.Sqrt(0.5), 5.5 + Math.Sqrt(0.5), 4.5)), tag.TagHeadPosition.ToString());
 
             Assert.Equal(Result.Cancelled, run(form =>
             {
+                Assert.Equal("Floor Tag: Thickness", box(form, 3).Text);
+                box(form, 0).SelectedItem = "StructuralColumns";
                 Assert.Equal("Column Tag: Mark and Size", box(form, 3).Text);
                 Assert.Equal("Top left", box(form, 2).Text);
                 Assert.True(find<RadioButton>(form, "Selected views").Checked);
                 Assert.Equal(new[] { "Level 1", "Section North" }, Dialogs.controls(form).OfType<ListBox>().Single(l => !(l is CheckedListBox)).Items.Cast<string>());
                 return form.CancelButton;
             }));
-            Assert.Equal(11, new FilteredElementCollector(Host.Started.Document).OfClass(typeof(IndependentTag)).GetElementCount());
+            Assert.Equal(17, new FilteredElementCollector(Host.Started.Document).OfClass(typeof(IndependentTag)).GetElementCount());
         }
 
         [Theory]
-        [InlineData(null, "", "20:11 21:11 30:13 31:13 33:13")]
-        [InlineData("Tag all elements", "", "20:11 21:11 30:13 31:13 32:13 33:13")]  // concealed elements are tagged too
-        [InlineData("Selected elements only", "21 32 33", "21:11 33:13")]               // and of them the shown ones
-        [InlineData("Create tags", "", "30:13 31:13 33:13")]                             // walls disabled
+        [InlineData(null, "", "20:11 21:11 30:13 31:13 33:13 50:18 51:23 52:26")]
+        [InlineData("Tag all elements", "", "20:11 21:11 30:13 31:13 32:13 33:13 50:18 51:23 52:26")]  // concealed elements are tagged too
+        [InlineData("Selected elements only", "21 32 33", "21:11 33:13")]                               // and of them the shown ones
+        [InlineData("Create tags", "", "30:13 31:13 33:13 50:18 51:23 52:26")]                         // walls disabled
         public void TagsInTheCurrentViewByTheRules(string choice, string selection, string expected)
         {
             open(selection, 7);

@@ -81,6 +81,12 @@ namespace Autodesk.Revit.DB
         public TagOrientation TagOrientation { get; set; }
         public XYZ TagHeadPosition { get; set; }
 
+        /// <summary>A tag is named after its type.</summary>
+        public override string Name
+        {
+            get { Element type = Document == null ? null : Document.GetElement(GetTypeId()); return type != null ? type.Name : base.Name; }
+        }
+
         internal override void readXml(XElement xml)
         {
             TaggedLocalElementId = new ElementId((int)ModelFile.number(xml, "tagged", -1));
@@ -309,7 +315,9 @@ namespace Autodesk.Revit.Creation
         {
             { DB.BuiltInCategory.OST_Walls, DB.BuiltInCategory.OST_WallTags }, { DB.BuiltInCategory.OST_StructuralColumns, DB.BuiltInCategory.OST_StructuralColumnTags },
             { DB.BuiltInCategory.OST_StructuralFraming, DB.BuiltInCategory.OST_StructuralFramingTags }, { DB.BuiltInCategory.OST_Doors, DB.BuiltInCategory.OST_DoorTags },
-            { DB.BuiltInCategory.OST_Windows, DB.BuiltInCategory.OST_WindowTags }, { DB.BuiltInCategory.OST_Floors, DB.BuiltInCategory.OST_FloorTags }
+            { DB.BuiltInCategory.OST_Windows, DB.BuiltInCategory.OST_WindowTags }, { DB.BuiltInCategory.OST_Floors, DB.BuiltInCategory.OST_FloorTags },
+            { DB.BuiltInCategory.OST_GenericModel, DB.BuiltInCategory.OST_GenericModelTags }, { DB.BuiltInCategory.OST_StructuralFoundation, DB.BuiltInCategory.OST_StructuralFoundationTags },
+            { DB.BuiltInCategory.OST_Stairs, DB.BuiltInCategory.OST_StairsTags }
         };
     }
 }

@@ -30,7 +30,7 @@ namespace Autodesk.Revit.DB
     {
         INVALID = -1,
         OST_Walls = -2000011, OST_Windows = -2000014, OST_Doors = -2000023, OST_Floors = -2000032,
-        OST_FloorTags = -2000033, OST_Roofs = -2000035, OST_GenericModel = -2000151, OST_Stairs = -2000120,
+        OST_FloorTags = -2005026, OST_Roofs = -2000035, OST_GenericModel = -2000151, OST_Stairs = -2000120,
         OST_StairsRailing = -2000126, OST_Ramps = -2000180, OST_Sections = -2000200, OST_Grids = -2000220,
         OST_Levels = -2000240, OST_Dimensions = -2000260, OST_Views = -2000279, OST_TextNotes = -2000300,
         OST_GenericAnnotation = -2000150, OST_TitleBlocks = -2000280, OST_Elev = -2000535, OST_CLines = -2000530,
@@ -41,7 +41,8 @@ namespace Autodesk.Revit.DB
         OST_SharedBasePoint = -2001272, OST_ProjectInformation = -2003101, OST_Materials = -2000700,
         OST_Viewers = -2000278, OST_MultiCategoryTags = -2008014, OST_StructuralFramingTags = -2005015,
         OST_DoorTags = -2000460, OST_WindowTags = -2000480,
-        OST_WallTags = -2005011, OST_StructuralColumnTags = -2005018
+        OST_WallTags = -2005011, OST_StructuralColumnTags = -2005018, OST_GenericModelTags = -2005013,
+        OST_StructuralFoundationTags = -2005019, OST_StairsTags = -2005023
     }
 
     public partial class Category
