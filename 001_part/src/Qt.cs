@@ -33,12 +33,14 @@ namespace BrareRio.UI.Qt
             m_buttons.Dock = DockStyle.Bottom;
             m_buttons.FlowDirection = FlowDirection.RightToLeft;
             m_buttons.AutoSize = true;
-            Controls.Add(m_buttons);
         }
 
         /// <summary>Adds the OK button, and the Cancel button when the dialog can be cancelled.</summary>
         protected internal void addButtons(bool withCancel)
         {
+            // Added after the content, the button row is docked first, and the content docked
+            // Fill takes the space above it.
+            Controls.Add(m_buttons);
             if (withCancel)
             {
                 Button cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };

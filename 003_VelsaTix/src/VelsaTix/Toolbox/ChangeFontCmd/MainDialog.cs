@@ -49,7 +49,7 @@ namespace VelsaTix.Toolbox.ChangeFontCmd
 			// Roots and families carry no font: they stay, and go only when no child is left.
 			m_filterManager.setFlags(ElementTreeNodeFilterManager.FilterFlags.Remove_Childless);
 
-			FlowLayoutPanel filters = new FlowLayoutPanel { AutoSize = true, FlowDirection = FlowDirection.TopDown };
+			FlowLayoutPanel filters = new FlowLayoutPanel { AutoSize = true, FlowDirection = FlowDirection.TopDown, WrapContents = false };
 			filters.Controls.Add(new Label { Text = "Filter", AutoSize = true });
 			filters.Controls.Add(m_filter);
 			filters.Controls.Add(m_filterValue);

@@ -27,7 +27,7 @@ namespace VelsaTix.Toolbox.Positioning
 		public MainDialog()
 		{
 			Text = "Positioning";
-			FlowLayoutPanel options = new FlowLayoutPanel { FlowDirection = FlowDirection.TopDown, AutoSize = true };
+			FlowLayoutPanel options = new FlowLayoutPanel { FlowDirection = FlowDirection.TopDown, WrapContents = false, AutoSize = true };
 			options.Controls.AddRange(new Control[] { m_useLevelParam, m_considerGeometry, m_considerMaterial, m_keepExisting, m_selectedOnly, m_categories });
 			m_useLevelParam.Checked = m_settings.UseBrarerioLevelParameter;
 			m_considerGeometry.Checked = m_settings.ConsiderGeometry;
