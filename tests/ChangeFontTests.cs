@@ -71,9 +71,9 @@ namespace Toolbox.Tests
             }
             Assert.Equal(new[] { "Arial", "Arial" }, new[] { 11, 22 }.Select(id => font(document, id)));
             Assert.Equal(3.5 * MM, size(document, 11), 12);
-            // Written types are named after their font (black leaves a space); a linear dimension type adds its tick mark.
-            Assert.Equal("4,0mm Courier ", document.GetElement(new ElementId(10)).Name);
-            Assert.Equal("4,0mm Courier  Arrow 30 Degree", document.GetElement(new ElementId(21)).Name);
+            // Written types are named after their font (black is left out); a linear dimension type adds its tick mark.
+            Assert.Equal("4,0mm Courier", document.GetElement(new ElementId(10)).Name);
+            Assert.Equal("4,0mm Courier Arrow 30 Degree", document.GetElement(new ElementId(21)).Name);
         }
 
         [Fact]

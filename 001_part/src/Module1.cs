@@ -4384,7 +4384,7 @@ internal partial class Module1
 							IntPtr p = Marshal.ReAllocHGlobal(new IntPtr((void*)ptr), new IntPtr((int)(*__pexit_list_size * 4 + 8)));
 							ptr2 = (delegate*<void>*)((byte*)p.ToPointer() - (byte*)ptr + (byte*)ptr2);
 							ptr = (delegate*<void>*)p.ToPointer();
-							*__pexit_list_size = *__pexit_list_size + 4;
+							*__pexit_list_size = *__pexit_list_size + 2;
 						}
 					}
 					*ptr2 = func;

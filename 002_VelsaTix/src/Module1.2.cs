@@ -196,10 +196,8 @@ internal partial class Module1
             // was written.
             switch (Module1.cqg(value, null))
             {
-            // Partially checked is treated like unchecked, so the children of a partially checked
-            // item end up all unchecked, not left mixed.
+            // Partially checked leaves the children as they are.
             case (Int32)Qt.CheckState.Unchecked:
-            case (Int32)Qt.CheckState.PartiallyChecked:
                 for (Int32 i = 0; i < Module1.cww((QTreeWidgetItem*)c); ++i)
                 {
                     Module1.cwp(Module1.cwv((QTreeWidgetItem*)c, i), 0, Qt.CheckState.Unchecked);
@@ -225,22 +223,22 @@ internal partial class Module1
         Boolean all_checked = true;
         Boolean none_checked = true;
         Int32 checked_count = 0;
-        // Children that are partially checked count as checked here, because only Unchecked clears
-        // all_checked.
+        // A partially checked child clears both all_checked and none_checked.
         for (Int32 i = 0; i < Module1.cww((QTreeWidgetItem*)c); ++i)
         {
-            if (Module1.cwy(Module1.cwv((QTreeWidgetItem*)c, i), 0) == Qt.CheckState.Unchecked)
+            Qt.CheckState state = Module1.cwy(Module1.cwv((QTreeWidgetItem*)c, i), 0);
+            if (state != Qt.CheckState.Checked)
             {
                 all_checked = false;
             }
-            else
+            if (state != Qt.CheckState.Unchecked)
             {
                 checked_count++;
                 none_checked = false;
             }
 
-            // As soon as both a checked and an unchecked child have been seen, the result is
-            // fixed, and the rest are not read.
+            // As soon as the children are seen to be mixed, the result is fixed, and the rest are
+            // not read.
             if (!all_checked && !none_checked)
             {
                 return Qt.CheckState.PartiallyChecked;
@@ -253,8 +251,7 @@ internal partial class Module1
             return Qt.CheckState.Unchecked;
         }
 
-        // This is reached only if every child counts as checked. For example, children {Checked,
-        // PartiallyChecked} give Checked.
+        // This is reached only if every child is checked.
         if (all_checked)
         {
             return Qt.CheckState.Checked;

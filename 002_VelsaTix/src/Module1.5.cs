@@ -640,11 +640,11 @@ internal partial class Module1 {
                             }
                             *__pexit_list_size = count + extra;
                         } catch (System.OutOfMemoryException) {
-                            // If the large growth fails, a smaller attempt adds only 8 bytes.
+                            // If the large growth fails, a smaller attempt adds only 8 bytes, two entries.
                             IntPtr block = Marshal.ReAllocHGlobal(new IntPtr((void*)begin), new IntPtr((int)(*__pexit_list_size * 4u + 8u)));
                             end = (delegate*<void>*)((nint)block.ToPointer() - (nint)begin + (nint)end);
                             begin = (delegate*<void>*)block.ToPointer();
-                            *__pexit_list_size = *__pexit_list_size + 4u;
+                            *__pexit_list_size = *__pexit_list_size + 2u;
                         }
                     }
                     *end = func;

@@ -626,10 +626,10 @@ internal partial class Module1
                         }
                     }
                 }
-                else
+                else if (i == (int)global::Qt.CheckState.Unchecked)
                 {
-                    // Both Unchecked and PartiallyChecked reach this branch, and both mark every
-                    // direct child Unchecked.
+                    // Unchecked marks every direct child Unchecked; PartiallyChecked leaves them
+                    // as they are.
                     for (int x = 0; x < QTreeWidgetItem_childCount((global::QTreeWidgetItem*)c); ++x)
                     {
                         QTreeWidgetItem_setCheckState(QTreeWidgetItem_child((global::QTreeWidgetItem*)c, x), 0, global::Qt.CheckState.Unchecked);
@@ -640,8 +640,8 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Derives a parent's check state from its direct children. Partially checked children count as
-    /// checked here. For example, with 3 children of which 1 is checked, the result is
+    /// Derives a parent's check state from its direct children. A partially checked child makes the
+    /// result partial. For example, with 3 children of which 1 is checked, the result is
     /// PartiallyChecked. With no children, num is 0 and fullUncheck stays true, so the result is
     /// Unchecked.
     /// </summary>
@@ -658,11 +658,11 @@ internal partial class Module1
                 ++num;
                 fullUncheck = false;
             }
-            else
+            if (state != global::Qt.CheckState.Checked)
                 fullCheck = false;
 
-            // Once both checked and unchecked children have been seen, the result can only be
-            // PartiallyChecked, so scanning stops early.
+            // Once the children are seen to be mixed, the result can only be PartiallyChecked,
+            // so scanning stops early.
             if (!fullCheck && !fullUncheck)
                 break;
         }

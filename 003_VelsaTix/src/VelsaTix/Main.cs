@@ -175,10 +175,10 @@ namespace VelsaTix.bimtools_cpp
       //setup the qt translator
       BrareRio.UI.Qt.QtInitializer.initializeQtApp("BiMTOOLS");  // needed for QTranslator
 
-      // Any language code other than "0", "1" or "2" falls back to "1", so the file names below
-      // only ever see those three values.
+      // Any language code other than "0", "1", "2" or "3" falls back to "1", so the file names
+      // below only ever see those four values.
       string lang = BrareRio.ResourceHelper.getBrarerioLanguageForCulture(BrareRio.ResourceHelper.getCurrentCulture(), "1");
-      if (lang != "0" && lang != "1" && lang != "2")
+      if (lang != "0" && lang != "1" && lang != "2" && lang != "3")
         lang = "1";
 
       string path = getBrarerioDllPath();
@@ -189,8 +189,7 @@ namespace VelsaTix.bimtools_cpp
 
       string QT_translator_path = Path.Combine(path, "qt_en.qm");
 
-      // Code "2" has no branch of its own and keeps the qt_en.qm default; the "3" branch is never
-      // reached because of the fallback above.
+      // Code "2" has no branch of its own and keeps the qt_en.qm default.
       if (lang == "0")
         QT_translator_path = Path.Combine(path, "qt_de.qm");
       else if (lang == "1")

@@ -258,6 +258,7 @@ namespace BrareRio.DBUtils
 		public void write(ElementTreeNode startNode)
 		{
 			FamilyDocumentManager familyDocumentManager = new FamilyDocumentManager();
+			this.m_effectiveProperty = default(TProperty);
 			this.m_iterator.traverse(startNode, this);
 			foreach (Document current in this.m_modifiedExternalDocuments)
 			{

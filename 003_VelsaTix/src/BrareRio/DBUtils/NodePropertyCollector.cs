@@ -31,9 +31,9 @@ namespace BrareRio.DBUtils
         // override the virtual clone function to ensure that the right instance type is returned
         public virtual IElementTreeNodeVisitor clone()
         {
-            // The clone shares the same result dictionary, not a copy, but gets a fresh default
-            // prototype instead of this one.
-            NodePropertyCollector<TProperty, TIterator> c = new NodePropertyCollector<TProperty, TIterator>();
+            // The clone shares the same result dictionary, not a copy, and reads with a copy of this
+            // prototype.
+            NodePropertyCollector<TProperty, TIterator> c = new NodePropertyCollector<TProperty, TIterator>((TProperty)m_prototype.clone());
             c.m_param2Nodes = m_param2Nodes;
 
             return c;

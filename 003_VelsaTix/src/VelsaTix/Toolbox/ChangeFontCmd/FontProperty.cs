@@ -154,7 +154,7 @@ namespace VelsaTix.Toolbox.ChangeFontCmd
                 if (Parameters.readParameter(nodeElement, BuiltInParameter.TEXT_FONT, out fontName))
                     m_fontName = fontName;
                 else
-                    m_fontName = "";
+                    m_fontName = null;
 
                 // Read values are left in the document's internal units (feet), unlike the
                 // millimetre values written by subWriteProperty.
@@ -553,10 +553,6 @@ namespace VelsaTix.Toolbox.ChangeFontCmd
 
             if (m_fontColor != null)
             {
-                // The separating space is added before the black check, so black leaves a trailing
-                // space while the re-read branch below adds nothing for black.
-                namebuilder.Append(" ");
-
                 Int32 red = (Int32)(m_fontColor & 0xFF);
                 Int32 green = (Int32)((m_fontColor >> 8) & 0xFF);
                 Int32 blue = (Int32)((m_fontColor >> 16) & 0xFF);
@@ -571,6 +567,7 @@ namespace VelsaTix.Toolbox.ChangeFontCmd
                                          green.ToString(format),
                                          blue.ToString(format));
                     }
+                    namebuilder.Append(" ");
                     namebuilder.Append(strColor);
                 }
             }
