@@ -59,11 +59,17 @@ namespace Toolbox.Tests
         }
 
         [Fact]
-        public void ChangedElementGetsItsAreasResetAlsoAfterACancelledDialog()
+        public void ChangedElementGetsItsAreasResetAlsoAfterACancelledDialogAndAChangedType()
         {
             Document document = Host.Started.open(File.ReadAllText(Path.Combine(Host.Started.Folder, "..", "examples", "formwork.xml")));
             Assert.Equal(Result.Succeeded, run((form, numbers) => Dialogs.ok(form)));
             Assert.Equal(Result.Cancelled, run((form, numbers) => Dialogs.cancel(form)));
+            using (Transaction transaction = new Transaction(document, "Edit type"))
+            {
+                transaction.Start();
+                document.GetElement(new ElementId(14)).Name = "1 x 1 b";   // the column type, which has no areas
+                transaction.Commit();
+            }
             using (Transaction transaction = new Transaction(document, "Edit"))
             {
                 transaction.Start();
@@ -72,6 +78,24 @@ namespace Toolbox.Tests
             }
             Assert.Equal(new[] { 0.0, 0.0 }, areas(10));
             Assert.Equal(new[] { 80.0, 40.0 }, areas(12));
+        }
+
+        [Fact]
+        public void ChangedElementGetsItsAreasResetAlsoAfterAFailedCalculation()
+        {
+            // The areas are bound to walls only, so the calculation fails at the slab; wall 10 has areas from before.
+            string binding = "<binding name='BrareRio_FormworkArea_{0}' guid='{1}' type='Area' kind='instance' categories='OST_Walls'/>";
+            Document document = Host.Started.open(File.ReadAllText(Path.Combine(Host.Started.Folder, "..", "examples", "formwork.xml"))
+                .Replace("string=\"W1\"/>", "string=\"W1\"/><parameter name='BrareRio_FormworkArea_Side' double='220' guid='1a5c29e1-26db-430c-b3d9-548afa9cb3c1'/>")
+                .Replace("</model>", string.Format(binding, "Bottom", "ab94d75f-b837-422a-bab1-64507d300dcb") + string.Format(binding, "Side", "1a5c29e1-26db-430c-b3d9-548afa9cb3c1") + "</model>"));
+            Assert.Equal(Result.Failed, run((form, numbers) => Dialogs.ok(form)));
+            using (Transaction transaction = new Transaction(document, "Edit"))
+            {
+                transaction.Start();
+                document.GetElement(new ElementId(10)).LookupParameter("ALL_MODEL_MARK").Set("W1b");
+                transaction.Commit();
+            }
+            Assert.Equal(new[] { 0.0, 0.0 }, areas(10));
         }
 
         [Fact]

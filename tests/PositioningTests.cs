@@ -72,7 +72,9 @@ namespace Toolbox.Tests
         [Fact]
         public void EqualElementsShareANumberAndAnotherMaterialOrVolumeGetsTheNextByTheDialogsSettings()
         {
-            Document document = open();
+            // Column 31 is drawn 0.3 ft off its insertion point, so its volume is 10.000000000000004 ft³.
+            Document document = open("<location point=\"20 0 0\" rotation=\"0\"/>\n    <box min=\"0 0 0\" max=\"1 1 10\"/>",
+                "<location point=\"20 0 0\" rotation=\"0\"/>\n    <box min=\"0.3 0.3 0\" max=\"1.3 1.3 10\"/>");
             Assert.Equal(Result.Succeeded, run("C-XXX", 10, 5, 2));
             Assert.Equal(new[] { "C-10", "C-10", "C-15", "C-20", "B-001", "B-001" }, marks(document, 30, 31, 32, 33, 40, 41));
         }

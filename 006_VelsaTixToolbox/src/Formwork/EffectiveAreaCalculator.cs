@@ -473,7 +473,8 @@ namespace VelsaTix.Toolbox.Formwork
                 IList<XYZ> workingpts = BrareRio.DBUtils.CurveGeometryHelper.toPolygon(simpleCurve);
 
                 List<UV> ProjectedPoints;
-                project2Face(face, workingpts, out ProjectedPoints);
+                if (!project2Face(face, workingpts, out ProjectedPoints))
+                    return -1;
                 bool ctrl;
                 // The sign is flipped and the absolute value taken below, so loop orientation does
                 // not change the stored area.

@@ -95,19 +95,12 @@ namespace VelsaTix.Toolbox.Formwork
                             clearFormworkParameters(elem);
                         }
                     }
+                    transaction.Commit();
                 }
                 catch (Exception exc)
                 {
+                    // Leaving the using rolls back the clearing done before the exception.
                     Application.instance().logError("FormworkAreasUpdater: An excpetion occured during the transaction:" + Environment.NewLine + exc.Message);
-                    // This return skips turning the flag back on, so after an exception the
-                    // updater stays off until setEnabled is called.
-                    return;
-                }
-                finally
-                {
-                    // Runs on both paths, so the partial clearing done before an exception is kept
-                    // too.
-                    transaction.Commit();
                 }
             }
 
@@ -128,11 +121,11 @@ namespace VelsaTix.Toolbox.Formwork
                 SharedParameter parameterBottomHelper = new SharedParameter(tDocument, SharedParameter.Parameter.BrareRio_FormworkArea_Bottom);
                 Parameter waagerecht = parameterBottomHelper.getElementParameter(tElement);
 
-                //set to zero, doesn't fire the updater again
-                if (!BrareRio.Utils.Math.isAlmostEqualTo(0.0, senkrecht.AsDouble(), 0.001))
+                //set to zero, doesn't fire the updater again; types of these categories have no areas
+                if (senkrecht != null && !BrareRio.Utils.Math.isAlmostEqualTo(0.0, senkrecht.AsDouble(), 0.001))
                     senkrecht.Set(0.0);
 
-                if (!BrareRio.Utils.Math.isAlmostEqualTo(0.0, waagerecht.AsDouble(), 0.001))
+                if (waagerecht != null && !BrareRio.Utils.Math.isAlmostEqualTo(0.0, waagerecht.AsDouble(), 0.001))
                     waagerecht.Set(0.0);
             }
         }

@@ -64,42 +64,47 @@ namespace VelsaTix.Toolbox.Formwork
             // Main part of the command
             //
 
-            using (Autodesk.Revit.DB.Transaction trans = new Autodesk.Revit.DB.Transaction(RevitDocument, "FormworkCmd"))
+            try
             {
-                bool success;
-                trans.Start();
-                // The settings are saved inside the same transaction as the calculation, so one
-                // commit stores both the settings and the computed areas.
-                saveDialogDataToProject(data);
-
-                FormworkCalculator calculator = new FormworkCalculator(revit, constraints);
-
-                success = calculator.determineFormworkAreas();
-                // The transaction is committed even when the calculation reports failure, so
-                // partial results and the saved settings are kept.
-                trans.Commit();
-
-                if (!success)
+                using (Autodesk.Revit.DB.Transaction trans = new Autodesk.Revit.DB.Transaction(RevitDocument, "FormworkCmd"))
                 {
-                    Debug.rvt_assert(false);
-                    Application.instance().logError("Failed to determine the Formwork area for element.");
-                }
-                else
-                {
-                    Application.instance().logError("The Formwork areas were calculated successfully.");
-                }
+                    bool success;
+                    trans.Start();
+                    // The settings are saved inside the same transaction as the calculation, so one
+                    // commit stores both the settings and the computed areas.
+                    saveDialogDataToProject(data);
 
-                // Show Dialog to user (if necessary)
-                if (calculator.HasNSelements)
-                {
-                    ResourceProvider provider = ResourceMgr.instance().getProvider();
-                    BrareRio.UI.Qt.MessageBox.warning(provider.GetString("FormworkAreas"), provider.GetString("FormworkAreas_Warning"));
-                    Application.instance().logError("Some elements were ignored during the calculation of the Formwork areas.");
+                    FormworkCalculator calculator = new FormworkCalculator(revit, constraints);
+
+                    success = calculator.determineFormworkAreas();
+                    // The transaction is committed even when the calculation reports failure, so
+                    // partial results and the saved settings are kept.
+                    trans.Commit();
+
+                    if (!success)
+                    {
+                        Debug.rvt_assert(false);
+                        Application.instance().logError("Failed to determine the Formwork area for element.");
+                    }
+                    else
+                    {
+                        Application.instance().logMessage("The Formwork areas were calculated successfully.");
+                    }
+
+                    // Show Dialog to user (if necessary)
+                    if (calculator.HasNSelements)
+                    {
+                        ResourceProvider provider = ResourceMgr.instance().getProvider();
+                        BrareRio.UI.Qt.MessageBox.warning(provider.GetString("FormworkAreas"), provider.GetString("FormworkAreas_Warning"));
+                        Application.instance().logError("Some elements were ignored during the calculation of the Formwork areas.");
+                    }
                 }
             }
-
-            // Enable the Updater
-            FormworkAreasUpdater.setEnabled(true);
+            finally
+            {
+                // Enable the Updater, also after an exception
+                FormworkAreasUpdater.setEnabled(true);
+            }
 
             return Result.Succeeded;
         }

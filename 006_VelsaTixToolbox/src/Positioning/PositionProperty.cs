@@ -70,15 +70,13 @@ namespace VelsaTix.Toolbox.Positioning
         }
 
         /// <summary>
-        /// Volume is hashed exactly while subEquals compares it with a 0.001 tolerance, so two
-        /// elements that compare equal can still land in different hash buckets and get separate
-        /// numbers.
+        /// Volume is left out, as subEquals compares it with a 0.001 tolerance, so two elements
+        /// that compare equal land in the same hash bucket.
         /// </summary>
         public override Int32 GetHashCode()
         {
             int hash = 2 * m_category.GetHashCode();
             hash += 3 * m_elementTypeId.GetHashCode();
-            hash += 5 * m_elementVolume.GetHashCode();
 
             // Material only enters the hash when it also enters equality, so hash and equality
             // stay consistent on this field.

@@ -216,13 +216,14 @@ namespace VelsaTix.Toolbox.Positioning
             : base(settings, cat, level2positions)
         {
             m_levelString = lvlString;
+            resetSerial();
         }
         #endregion
         #region OVERRIDES
 
         /// <summary>
-        /// Runs from the base constructor before m_levelString is assigned, so at that point only
-        /// entries under the empty-string key count.
+        /// Runs from the base constructor before m_levelString is assigned, and again from this
+        /// class's constructor once it is, so that the numbers kept on its own level count.
         /// </summary>
         protected override void subResetSerial()
         {

@@ -31,6 +31,7 @@ public class PositioningCmd : BrareRio.ExternalCommandBase
     /// </summary>    
 	protected override Result subExecute(ExternalCommandData revit, ref string message, ElementSet elements)
     {
+        Transaction transaction = null;
         try
         {
             // deactivate the positioning updater, so this command does not trigger the position update mechanism
@@ -103,7 +104,7 @@ public class PositioningCmd : BrareRio.ExternalCommandBase
                 level2posMap = new Dictionary<string, Dictionary<PositionProperty, uint>>();
             }
 
-            Transaction transaction = new Transaction(this.RevitDocument);
+            transaction = new Transaction(this.RevitDocument);
             FailureHandlingOptions failHandlingOpts = transaction.GetFailureHandlingOptions();
             // Several elements may get the same mark, for example elements sharing one position
             // property. The DuplicateValue warnings this raises are removed so no failure dialog
@@ -210,6 +211,10 @@ public class PositioningCmd : BrareRio.ExternalCommandBase
         catch (Exception e)
         {
             BrareRio.Application.instance().logError("BiMTOOLS - Positioning command: An exception occurred:" + Environment.NewLine + e.Message);
+            if (transaction != null && transaction.HasStarted())
+            {
+                transaction.RollBack();
+            }
             PositioningUpdater.setEnabled(true);
             return Result.Failed;
         }
@@ -298,9 +303,10 @@ public class PositioningCmd : BrareRio.ExternalCommandBase
                     stringCreator.increaseSerial();
                 }
             }
-            catch
+            catch (Exception e)
             {
-                // suppress errors
+                // the other elements are still numbered
+                BrareRio.Application.instance().logError("BiMTOOLS - Positioning: An exception occurred.", e);
             }
         }
     }
@@ -361,9 +367,10 @@ public class PositioningCmd : BrareRio.ExternalCommandBase
                     stringCreator.increaseSerial();
                 }
             }
-            catch
+            catch (Exception e)
             {
-                // suppress any serious errors here
+                // the other groups are still numbered
+                BrareRio.Application.instance().logError("BiMTOOLS - Positioning: An exception occurred.", e);
             }
         }
         trans.Commit();
