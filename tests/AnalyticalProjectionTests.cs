@@ -34,6 +34,20 @@ namespace Toolbox.Tests
             Assert.Equal(new[] { AnalyticalProjectionType.Center }, projections(document, 6));
         }
 
+        [Fact]
+        public void a_new_floor_gets_its_sketch_components_on_auto_detect()
+        {
+            Document document = Host.Started.open(Model);
+            ElementId copy;
+            using (Transaction transaction = new Transaction(document, "Copy"))
+            {
+                transaction.Start();
+                copy = ElementTransformUtils.CopyElement(document, new ElementId(4), XYZ.Zero).Single();
+                transaction.Commit();
+            }
+            Assert.Equal(new[] { AnalyticalProjectionType.AutoDetect, AnalyticalProjectionType.AutoDetect }, projections(document, copy.IntegerValue));
+        }
+
         private static AnalyticalProjectionType[] projections(Document document, int id)
         {
             return document.GetElement(new ElementId(id)).GetAnalyticalModel().GetAnalyticalModelSketchComponents().Select(c => c.GetAnalyticalProjectionType()).ToArray();

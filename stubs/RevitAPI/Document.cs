@@ -1,5 +1,5 @@
 // Stand-in for the host's API (Revit 2014 era), not the real product: the document, its views,
-// transactions with undo, element collectors and the application object.
+// transactions with undo, element collectors, copies of elements in place and the application object.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -286,6 +286,32 @@ namespace Autodesk.Revit.DB
         }
 
         partial void runUpdaters(IList<ElementId> added, IList<ElementId> modified);
+    }
+
+    public static partial class ElementTransformUtils
+    {
+        /// <summary>
+        /// Adds in the open transaction a copy of the element, all that the model file holds of it,
+        /// under a new id. Only a copy in place (a zero translation) is handled.
+        /// </summary>
+        public static ICollection<ElementId> CopyElement(Document document, ElementId elementToCopy, XYZ translation)
+        {
+            Element source = document.GetElement(elementToCopy);
+            if (source == null)
+                throw new Exceptions.ArgumentException("The element " + elementToCopy + " does not exist.");
+            if (!translation.IsZeroLength())
+                throw Curve.notSupported();
+            if (!document.IsModifiable)
+                throw new Exceptions.ModificationOutsideTransactionException("Attempt to modify the model outside of transaction.");
+            Element copy = document.addElement((Element)Activator.CreateInstance(source.GetType(), true),
+                source.Category == null ? BuiltInCategory.INVALID : (BuiltInCategory)source.Category.Id.IntegerValue, source.Name);
+            copy.m_parameters.Clear();
+            ModelFile.readElement(copy, ModelFile.writeElement(source));
+            FamilyInstance instance = copy as FamilyInstance;
+            if (instance != null && instance.m_hostId != null)
+                instance.Host = document.GetElement(instance.m_hostId);
+            return new List<ElementId> { copy.Id };
+        }
     }
 
     public partial class ElementFilter

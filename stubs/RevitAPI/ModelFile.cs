@@ -45,18 +45,7 @@ namespace Autodesk.Revit.DB
             }
             // Types, levels and hosts refer to other elements: read them when all exist.
             foreach (XElement xml in root.Elements("element"))
-            {
-                Element element = document.GetElement(new ElementId((int)number(xml, "id", -1)));
-                element.setTypeId(new ElementId((int)number(xml, "type", -1)));
-                element.LevelId = new ElementId((int)number(xml, "level", -1));
-                foreach (XElement p in xml.Elements("parameter"))
-                    readParameter(element, p);
-                foreach (XElement e in xml.Elements("entity"))
-                    ExtensibleStorage.Entity.read(element, e);
-                element.readXml(xml);
-                element.readGeometry(xml);
-                Structure.AnalyticalModel.read(element, xml);
-            }
+                readElement(document.GetElement(new ElementId((int)number(xml, "id", -1))), xml);
             foreach (FamilyInstance instance in document.elements.OfType<FamilyInstance>().Where(i => i.m_hostId != null))
                 instance.Host = document.GetElement(instance.m_hostId);
             document.ParameterBindings.read(root);
@@ -77,24 +66,7 @@ namespace Autodesk.Revit.DB
         {
             XElement root = new XElement("model");
             foreach (Element element in document.elements)
-            {
-                XElement xml = new XElement("element", new XAttribute("id", element.Id), new XAttribute("class", element.GetType().Name));
-                if (element.Category != null)
-                    xml.SetAttributeValue("category", (BuiltInCategory)element.Category.Id.IntegerValue);
-                xml.SetAttributeValue("name", element.Name);
-                xml.SetAttributeValue("uniqueId", element.UniqueId);
-                if (element.GetTypeId().IntegerValue >= 0) xml.SetAttributeValue("type", element.GetTypeId());
-                if (element.LevelId.IntegerValue >= 0) xml.SetAttributeValue("level", element.LevelId);
-                foreach (Parameter p in element.m_parameters)
-                    xml.Add(writeParameter(p));
-                foreach (ExtensibleStorage.Entity e in element.m_entities.Values)
-                    xml.Add(e.write());
-                xml.Add(element.m_unreadEntities.Values);
-                element.writeXml(xml);
-                element.writeGeometry(xml);
-                Structure.AnalyticalModel.write(element, xml);
-                root.Add(xml);
-            }
+                root.Add(writeElement(element));
             document.ParameterBindings.write(root);
             if (document.SelectedIds.Count > 0)
                 root.Add(new XElement("selection", string.Join(" ", document.SelectedIds)));
@@ -102,6 +74,40 @@ namespace Autodesk.Revit.DB
                 root.Add(new XElement("activeView", document.ActiveView.Id));
             writeFamily(document, root);
             return root;
+        }
+
+        /// <summary>What an element of the file holds besides its id, class, category, name and unique id.</summary>
+        internal static void readElement(Element element, XElement xml)
+        {
+            element.setTypeId(new ElementId((int)number(xml, "type", -1)));
+            element.LevelId = new ElementId((int)number(xml, "level", -1));
+            foreach (XElement p in xml.Elements("parameter"))
+                readParameter(element, p);
+            foreach (XElement e in xml.Elements("entity"))
+                ExtensibleStorage.Entity.read(element, e);
+            element.readXml(xml);
+            element.readGeometry(xml);
+            Structure.AnalyticalModel.read(element, xml);
+        }
+
+        internal static XElement writeElement(Element element)
+        {
+            XElement xml = new XElement("element", new XAttribute("id", element.Id), new XAttribute("class", element.GetType().Name));
+            if (element.Category != null)
+                xml.SetAttributeValue("category", (BuiltInCategory)element.Category.Id.IntegerValue);
+            xml.SetAttributeValue("name", element.Name);
+            xml.SetAttributeValue("uniqueId", element.UniqueId);
+            if (element.GetTypeId().IntegerValue >= 0) xml.SetAttributeValue("type", element.GetTypeId());
+            if (element.LevelId.IntegerValue >= 0) xml.SetAttributeValue("level", element.LevelId);
+            foreach (Parameter p in element.m_parameters)
+                xml.Add(writeParameter(p));
+            foreach (ExtensibleStorage.Entity e in element.m_entities.Values)
+                xml.Add(e.write());
+            xml.Add(element.m_unreadEntities.Values);
+            element.writeXml(xml);
+            element.writeGeometry(xml);
+            Structure.AnalyticalModel.write(element, xml);
+            return xml;
         }
 
         static partial void readFamily(Document document, XElement root);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
 using BrareRio;
@@ -27,9 +28,10 @@ namespace BrareRio.Toolbox.Commands
 		    UpdaterRegistry.RegisterUpdater(updater);
 
 		    ElementClassFilter floorFilter = new ElementClassFilter(typeof(Floor));
-		    // Fires on any change to any Floor, so the updater also reacts to edits of existing
-		    // floors, not only newly created ones.
+		    // Fires on newly created floors and on any change to any Floor, so the updater also
+		    // reacts to edits of existing floors.
 		    UpdaterRegistry.AddTrigger(updater.GetUpdaterId(), floorFilter, Element.GetChangeTypeAny());
+		    UpdaterRegistry.AddTrigger(updater.GetUpdaterId(), floorFilter, Element.GetChangeTypeElementAddition());
 		}
 
 		/// <summary>
@@ -98,7 +100,7 @@ namespace BrareRio.Toolbox.Commands
 
 
 		/// <summary>
-		/// Runs inside the transaction that triggered it; each sketch component of a changed
+		/// Runs inside the transaction that triggered it; each sketch component of a new or changed
 		/// floor's analytical model gets AutoDetect projection.
 		/// </summary>
 		public void Execute(UpdaterData data)
@@ -109,8 +111,8 @@ namespace BrareRio.Toolbox.Commands
 			SubTransaction subT = new SubTransaction(doc);
 			subT.Start();
 
-			// For each modified element...
-			foreach (ElementId addedFloorId in data.GetModifiedElementIds())
+			// For each added or modified element...
+			foreach (ElementId addedFloorId in data.GetAddedElementIds().Concat(data.GetModifiedElementIds()))
 			{
 				Floor floor = doc.GetElement(addedFloorId) as Floor;
 				// A null result means the id is not a Floor, and the id is skipped.
