@@ -108,8 +108,14 @@ namespace VelsaTix.Toolbox.ElementTagger
                                 // Only the two elements being compared are shown in the ray view,
                                 // and they are hidden again afterwards.
                                 rayView.UnhideElements(temp_ids);
-                                relativelyForemostElement = analyzer.findForemostElement(e, e2, n_view, intersectPoint);
-                                rayView.HideElements(temp_ids);
+                                try
+                                {
+                                    relativelyForemostElement = analyzer.findForemostElement(e, e2, n_view, intersectPoint);
+                                }
+                                finally
+                                {
+                                    rayView.HideElements(temp_ids);
+                                }
                             }
                             catch (System.Exception ex)
                             {

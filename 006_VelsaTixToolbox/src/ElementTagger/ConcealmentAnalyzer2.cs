@@ -124,8 +124,14 @@ namespace VelsaTix.Toolbox.ElementTagger
                                 List<ElementId> temp_ids = new List<ElementId>();
                                 temp_ids.Add(e.Id); temp_ids.Add(e2.Id);
                                 rayView.UnhideElements(temp_ids);
-                                relativelyForemostElement = analyzer.findForemostElement(e, e2, n_view, intersectPoint);
-                                rayView.HideElements(temp_ids);
+                                try
+                                {
+                                    relativelyForemostElement = analyzer.findForemostElement(e, e2, n_view, intersectPoint);
+                                }
+                                finally
+                                {
+                                    rayView.HideElements(temp_ids);
+                                }
                             }
                             catch (System.Exception ex)
                             {
@@ -169,12 +175,15 @@ namespace VelsaTix.Toolbox.ElementTagger
                         }
                         finally
                         {
-                            // A fully covered s2 is reported and dropped from all later passes.
-                            // The same element can be added more than once if it is found
-                            // concealed again.
+                            // A fully covered s2 is dropped from all later passes, and reported
+                            // when it was requested. The same element can be added more than once
+                            // if it is found concealed again.
                             if (SolidHelper.hasZeroVolume(s2))
                             {
-                                resultList.Add(e2.Id);
+                                if (elementIds.Contains(e2.Id))
+                                {
+                                    resultList.Add(e2.Id);
+                                }
                             }
                             else
                             {
@@ -185,7 +194,10 @@ namespace VelsaTix.Toolbox.ElementTagger
                             // unchanged. The inner loop then ends because solidQueue is empty.
                             if (SolidHelper.hasZeroVolume(s))
                             {
-                                resultList.Add(e.Id);
+                                if (elementIds.Contains(e.Id))
+                                {
+                                    resultList.Add(e.Id);
+                                }
                                 // Add the remaining elements to the queue so that their 
                                 // intersection can be calculated in the next iteration.
                                 while (solidQueue.Count > 0)

@@ -124,8 +124,8 @@ namespace VelsaTix.Toolbox.ElementTagger
                 {
                     tempVisibleCategories.Insert(elem1.Category);
                 }
-                else if (ViewHelper.getVisibility(m_view, elem2.Category)
-                        == ViewHelper.Visibility.NOT_SET_HIDDEN)
+                if (ViewHelper.getVisibility(m_view, elem2.Category)
+                    == ViewHelper.Visibility.NOT_SET_HIDDEN)
                 {
                     tempVisibleCategories.Insert(elem2.Category);
                 }
@@ -191,8 +191,13 @@ namespace VelsaTix.Toolbox.ElementTagger
                     {
                         ElementId id = reference.ElementId;
                         double distance = rwc.Proximity;
-                        elem2DistanceDictionary[id] = distance;
-                        // If an element is hit more than once, its nearest hit is kept.
+                        // If an element is hit more than once, its nearest hit is kept, also in
+                        // the cache.
+                        double cached;
+                        if (!elem2DistanceDictionary.TryGetValue(id, out cached) || BrareRio.Utils.Math.isLess(distance, cached))
+                        {
+                            elem2DistanceDictionary[id] = distance;
+                        }
                         if (id == elem1.Id)
                         {
                             if (BrareRio.Utils.Math.isLess(distance, d1))

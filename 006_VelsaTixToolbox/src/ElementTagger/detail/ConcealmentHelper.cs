@@ -44,7 +44,10 @@ namespace VelsaTix.Toolbox.ElementTagger.detail
             try
             {
                 // A failure here still returns the view, with the elements possibly not hidden.
-                view.HideElements(toHide);
+                if (toHide.Count > 0)
+                {
+                    view.HideElements(toHide);
+                }
             }
             catch
             {
