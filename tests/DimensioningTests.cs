@@ -97,6 +97,19 @@ namespace Toolbox.Tests
             Assert.True(h.Document.ActiveView.SketchPlane.GetPlane().Normal.IsAlmostEqualTo(XYZ.BasisZ));
         }
 
+        [Fact]
+        public void DimensionsTheGridsThatCrossASection()
+        {
+            // A section at x = -5 looking east (its right is -y): grid C crosses it at y = 25,
+            // grids A and B run along it.
+            Host h = Host.Started;
+            h.open(Model.Replace("<activeView>5", "<element id='4' class='ViewSection' category='OST_Views' name='S' viewType='Section' viewDirection='-1 0 0' upDirection='0 0 1' origin='-5 0 0' scale='100'>"
+                + "<cropBox min='-30 0 -50' max='10 15 0' origin='-5 0 0' basisX='0 -1 0' basisY='0 0 1' basisZ='-1 0 0'/></element><activeView>4"));
+            using (new Dialogs(choose(false, "Grids")))
+                Assert.Equal(Result.Succeeded, h.run("PushButtonDimensioning", "-5 -15 3\n"));
+            Assert.Equal("-5 -15: 5 20", dimensions(h.Document));
+        }
+
         [Theory]
         // Along y every wall has its faces at y = 0 and 20: one value.
         [InlineData("", true, new[] { "Wall Intersections" }, "15 -5: 20")]

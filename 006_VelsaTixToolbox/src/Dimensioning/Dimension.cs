@@ -162,7 +162,16 @@ namespace VelsaTix.Toolbox.Dimensioning
          SubTransaction subTr = new SubTransaction(m_doc);
          subTr.Start();
 
-         Autodesk.Revit.DB.Dimension curDim = m_doc.Create.NewDimension(m_doc.ActiveView, dimLine, cleanedRefs);
+         Autodesk.Revit.DB.Dimension curDim;
+         try
+         {
+            curDim = m_doc.Create.NewDimension(m_doc.ActiveView, dimLine, cleanedRefs);
+         }
+         catch (Exception)
+         {
+            subTr.RollBack();
+            throw;
+         }
 
          List<int> zeroLengthSegments = new List<int>();
          for (int i = 0; i < curDim.Segments.Size; i++)

@@ -40,7 +40,7 @@ namespace VelsaTix.Toolbox.Dimensioning
                     {
                         // The grid line is taken into the crop box coordinates of the active view
                         // before comparing with the direction.
-                        Transform trfm = m_doc.ActiveView.CropBox.Transform;
+                        Transform trfm = m_doc.ActiveView.CropBox.Transform.Inverse;
                         Line orthoLine = grid.Curve.CreateTransformed(trfm) as Line;
                         if (orthoLine == null)
                         {
