@@ -63,7 +63,7 @@ namespace Toolbox.Tests
         public void ButtonCreatesBeamAndColumnTypesWithDimensionsMaterialAndSectionString()
         {
             Assert.Equal(new[] { "New Section", "Profile Section" },
-                run(tube("Beam", true, "BeamMaterial", "S235", "Column", true, "ColumnMaterial", "C30/37", "YM", -0.05)));
+                run(tube("Beam", true, "BeamMaterial", "S235", "Column", true, "ColumnMaterial", "C30/37", "YM", -0.05, "ZM", 0.03)));
 
             FamilySymbol beam = symbol("RO EN10210 Träger"), column = symbol("RO EN10210 Stützen");
             Assert.Equal("RO 168.3x8 S235", beam.Name);
@@ -71,6 +71,7 @@ namespace Toolbox.Tests
             Assert.Equal(0.1683 / 0.3048, beam.get_Parameter("D").AsDouble(), 9);
             Assert.Equal(0.008 / 0.3048, column.get_Parameter("T").AsDouble(), 9);
             Assert.Equal(0.05 / 0.3048, beam.get_Parameter("YM").AsDouble(), 9);
+            Assert.Equal(-0.03 / 0.3048, beam.get_Parameter("ZM").AsDouble(), 9);
             Assert.Equal(new ElementId(10), beam.get_Parameter(BuiltInParameter.STRUCTURAL_MATERIAL_PARAM).AsElementId());
             Assert.Equal(new ElementId(12), column.get_Parameter(BuiltInParameter.STRUCTURAL_MATERIAL_PARAM).AsElementId());
             Assert.Equal("RO 168.3x8", beam.get_Parameter(BuiltInParameter.ALL_MODEL_TYPE_COMMENTS).AsString());

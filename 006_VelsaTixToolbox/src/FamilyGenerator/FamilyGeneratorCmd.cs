@@ -85,8 +85,8 @@ namespace VelsaTix.Toolbox.FamilyGenerator
 
                 //Create new family type
                 string familyTypeName = sectionDlg.getTitle();
-                // With an empty title no type is created and nothing more happens for this scope,
-                // so the template family stays loaded and unchanged.
+                // With an empty title no type is created and the family document is closed, so the
+                // template family stays loaded and unchanged.
                 if ( !string.IsNullOrWhiteSpace( familyTypeName ) )
                 {
                     string tName = familyTypeName;
@@ -125,6 +125,7 @@ namespace VelsaTix.Toolbox.FamilyGenerator
                                 t.RollBack();
                                 // The transaction is rolled back first, so no half-set type is
                                 // left in the template document.
+                                templateDoc.Close( false );
                                 continue; //go on to the next structure
                             }
                         }
@@ -135,6 +136,7 @@ namespace VelsaTix.Toolbox.FamilyGenerator
                             Debug.rvt_assert( false );
                             Application.instance().logError( "Transaction failed" );
                             MessageBox.critical( resProvider.GetString( "ERROR" ), resProvider.GetString( "FAMILY_TYPE_CREATION_FAILED" ) );
+                            templateDoc.Close( false );
                             continue; //go on to the next structure
                         }
                     }
@@ -225,6 +227,10 @@ namespace VelsaTix.Toolbox.FamilyGenerator
                         tModifySymbol.Commit();
                     }
                 }
+                else
+                {
+                    templateDoc.Close( false );
+                }
             }
 
             return Result.Succeeded;
@@ -249,7 +255,7 @@ namespace VelsaTix.Toolbox.FamilyGenerator
                 Application.instance().logError(
                     string.Format( "No family template found for profile {0}.", profileType ) );
                 MessageBox.critical( resProvider.GetString( "ERROR" ),
-                        string.Format( resProvider.GetString( "TEMPLATE_NOT_FOUND" ), templateFileName ) );
+                        string.Format( resProvider.GetString( "TEMPLATE_NOT_FOUND" ), profileType ) );
                 return null;
             }
 
@@ -575,8 +581,8 @@ namespace VelsaTix.Toolbox.FamilyGenerator
                     try
                     {
                         //The sign needs to be inverted from UI to here
-                        familyMgr.Set( yOffsetParam, System.Math.Abs( Units.m2ft( referencePointOffset.U ) ) );
-                        familyMgr.Set( zOffsetParam, System.Math.Abs( Units.m2ft( referencePointOffset.V ) ) );
+                        familyMgr.Set( yOffsetParam, -Units.m2ft( referencePointOffset.U ) );
+                        familyMgr.Set( zOffsetParam, -Units.m2ft( referencePointOffset.V ) );
                     }
                     catch ( Exception exc )
                     {
