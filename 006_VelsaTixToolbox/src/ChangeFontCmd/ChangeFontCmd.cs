@@ -22,8 +22,9 @@ namespace VelsaTix.Toolbox.ChangeFontCmd
 				}
 				return Result.Succeeded;
 			}
-			catch
+			catch( Exception ex )
 			{
+				message = ex.Message;
 				return Result.Failed;
 			}
 		}
@@ -37,8 +38,7 @@ namespace VelsaTix.Toolbox.ChangeFontCmd
 		/// </returns>
 		private string GetParameterInformation( Autodesk.Revit.DB.Parameter para, Document document )
 		{
-			// The "\\t" appends a literal backslash and t, not a tab character.
-			string paraName = para.Definition.Name + "\\t";
+			string paraName = para.Definition.Name + "\t";
 
 			switch( para.StorageType )
 			{
