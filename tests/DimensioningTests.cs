@@ -115,6 +115,18 @@ namespace Toolbox.Tests
             Assert.Equal(expected, dimensions(h.Document));
         }
 
+        [Fact]
+        public void AWallEdgeCrossingATurnedCropBoxCountsThoughItsEndsLieOutside()
+        {
+            Host h = Host.Started;
+            // The crop box turned by 45° about the middle of wall 11, whose edges along y end outside it.
+            h.open(Model.Replace("<cropBox min='-10 -10 0' max='40 30 10'/>", "<cropBox min='-6 -6 0' max='6 6 10' origin='12.5 10 0' "
+                + "basisX='0.70710678 0.70710678 0' basisY='-0.70710678 0.70710678 0' basisZ='0 0 1'/>"));
+            using (new Dialogs(choose(false, "Wall Intersections")))
+                Assert.Equal(Result.Succeeded, h.run("PushButtonDimensioning", "12.5 5 0\n"));
+            Assert.Equal("12.5 5: 1", dimensions(h.Document));
+        }
+
         [Theory]
         [InlineData("<activeView>5", "<activeView>6", "", Result.Failed, "Error")]                         // a 3D view
         [InlineData("<cropBox", "<hidden>2 10 11 12 20 21 22</hidden><cropBox", "", Result.Failed, "Error")] // a view that shows nothing

@@ -114,5 +114,26 @@ namespace Toolbox.Tests
             // The bottom less the large hole; the outer sides and those of the large hole.
             Assert.Equal(new[] { 400.0 - 64, 4 * 20.0 + 4 * 8 }, areas(10));
         }
+
+        [Fact]
+        public void AreasBoundBeforeAnyElementExistsAreNotBoundAgain()
+        {
+            // A new model whose template binds both areas already, as the button does.
+            Host.Started.open("<model>" + VIEW + string.Concat(new[] { SharedParameter.Parameter.BrareRio_FormworkArea_Bottom, SharedParameter.Parameter.BrareRio_FormworkArea_Side }
+                .Select(p => "<binding name='" + p + "' guid='" + SharedParameter.getParameterGUID(p) + "' type='Area' group='PG_QUANTITIES' "
+                    + "categories='OST_StructuralFraming OST_StructuralColumns OST_Floors OST_StructuralFoundation OST_Walls'/>")) + "</model>");
+            TextWriter error = Console.Error;
+            StringWriter log = new StringWriter();
+            Console.SetError(log);
+            try
+            {
+                Assert.Equal(Result.Succeeded, run((form, numbers) => Dialogs.ok(form)));
+            }
+            finally
+            {
+                Console.SetError(error);
+            }
+            Assert.DoesNotContain("Failed to bind", log.ToString());
+        }
     }
 }

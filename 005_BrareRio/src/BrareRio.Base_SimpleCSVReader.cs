@@ -36,9 +36,12 @@ namespace BrareRio
             FileStream filestream = new FileStream(path, FileMode.Open, FileAccess.Read);
             using (var streamReader = new StreamReader(filestream, Encoding.Default))
             {
-                // For an empty file ReadLine returns null and the Split below throws a
-                // NullReferenceException.
+                // An empty file gives an empty table.
                 string line = streamReader.ReadLine();
+                if (line == null)
+                {
+                    return dataTable;
+                }
                 foreach (string column in line.Split(separator))
                 {
                     dataTable.Columns.Add(column.Trim());

@@ -368,8 +368,6 @@ namespace BrareRio
         {
             try
             {
-                // Only a definition actually found on an element is removed; a binding with no
-                // elements carrying the parameter is left in place.
                 Definition internalDefinition = getInternalDefinitionMatch();
                 if (internalDefinition != null)
                 {
@@ -450,9 +448,8 @@ namespace BrareRio
         /// <returns>Returns Definition or null if an error occurred.</returns>
         private Definition getInternalDefinitionMatch()
         {
-            // A match needs a binding whose definition name equals the external name and at least
-            // one element in a bound category that carries the parameter; a binding with no
-            // elements yields null.
+            // A match is a binding whose definition name equals the external name, also when no
+            // element in its categories exists yet.
             try
             {
                 var definition = getDefinition();
@@ -482,6 +479,7 @@ namespace BrareRio
                             }
                         }
                     }
+                    return definitionBinding;
                 }
                 return null;
             }
@@ -507,11 +505,17 @@ namespace BrareRio
                 // saved and restored around opening the embedded file.
                 string orgSharedParameterPath = app.SharedParametersFilename;
                 app.SharedParametersFilename = path;
-                var definitionFile = app.OpenSharedParameterFile();
-                // Restored right after opening, before the groups are walked, so the user's
-                // setting comes back even if walking the definitions throws; if
-                // OpenSharedParameterFile itself throws, the temporary path stays set.
-                app.SharedParametersFilename = orgSharedParameterPath;
+                DefinitionFile definitionFile;
+                try
+                {
+                    definitionFile = app.OpenSharedParameterFile();
+                }
+                finally
+                {
+                    // Restored right after opening, before the groups are walked, also when
+                    // opening throws.
+                    app.SharedParametersFilename = orgSharedParameterPath;
+                }
                 foreach (var definitionGroup in definitionFile.Groups)
                 {
                     foreach (ExternalDefinition extDefinition in definitionGroup.Definitions)
@@ -554,6 +558,7 @@ namespace BrareRio
                     // GetTempFileName creates an empty uniquely named file, which is then
                     // overwritten with the resource contents.
                     tempPath = Path.GetTempFileName();
+                    using (spStream)
                     using (var spFile = File.OpenWrite(tempPath))
                     {
                         spStream.CopyTo(spFile);

@@ -16,6 +16,9 @@ namespace BrareRio
         [DllImport("advapi32.dll", EntryPoint = "RegQueryValueEx")]
         private static extern int RegQueryValueEx_DllImport(IntPtr hKey, string lpValueName, int lpReserved, out uint lpType, System.Text.StringBuilder lpData, ref uint lpcbData);
 
+        [DllImport("advapi32.dll", EntryPoint = "RegCloseKey")]
+        private static extern int RegCloseKey_DllImport(IntPtr hKey);
+
         /// <summary>
         /// Read specific key value in registry
         /// </summary>
@@ -53,6 +56,7 @@ namespace BrareRio
                         // be empty.
                         strValue = s.ToString();
                     }
+                    RegCloseKey_DllImport(subKey);
                 }
             }
             catch (Exception e)
@@ -121,30 +125,32 @@ namespace BrareRio
         {
             try
             {
-                Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(strkey);
-                if (key != null && key.GetValue("Experimental") != null)
+                using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(strkey))
                 {
-                    // Both string and DWORD forms are accepted; only "1" or 1 enables the mode,
-                    // and any other kind means disabled.
-                    if (key.GetValueKind("Experimental") == Microsoft.Win32.RegistryValueKind.String)
+                    if (key != null && key.GetValue("Experimental") != null)
                     {
-                        string value = (string)key.GetValue("Experimental");
-                        return value == "1";
-                    }
-                    else if (key.GetValueKind("Experimental") == Microsoft.Win32.RegistryValueKind.DWord)
-                    {
-                        int value = (int)key.GetValue("Experimental");
-                        return value == 1;
+                        // Both string and DWORD forms are accepted; only "1" or 1 enables the mode,
+                        // and any other kind means disabled.
+                        if (key.GetValueKind("Experimental") == Microsoft.Win32.RegistryValueKind.String)
+                        {
+                            string value = (string)key.GetValue("Experimental");
+                            return value == "1";
+                        }
+                        else if (key.GetValueKind("Experimental") == Microsoft.Win32.RegistryValueKind.DWord)
+                        {
+                            int value = (int)key.GetValue("Experimental");
+                            return value == 1;
+                        }
+                        else
+                        {
+                            return false;
+                        }
                     }
                     else
                     {
+                        // Non-experimental mode by default
                         return false;
                     }
-                }
-                else
-                {
-                    // Non-experimental mode by default
-                    return false;
                 }
             }
             catch (Exception e)

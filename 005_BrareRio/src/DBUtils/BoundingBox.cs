@@ -157,7 +157,7 @@ namespace BrareRio.DBUtils
         /// </summary>
         public void rotate(Autodesk.Revit.DB.XYZ axis, double angle)
         {
-            Autodesk.Revit.DB.Transform rotation = Autodesk.Revit.DB.Transform.CreateRotationAtPoint(axis, angle, m_box.Transform.Origin);
+            Autodesk.Revit.DB.Transform rotation = Autodesk.Revit.DB.Transform.CreateRotation(axis, angle);
             // In local terms this rotation is about the origin, so it has no translation; the
             // origin is still cleared in case of rounding drift.
             Debug.rvt_assert(rotation.Origin.IsAlmostEqualTo(Autodesk.Revit.DB.XYZ.Zero));
@@ -198,7 +198,7 @@ namespace BrareRio.DBUtils
 			}
             // Axis markers: X, Y and Z have lengths of 1, 2 and 3 tenths of the local diagonal, so
             // the axes can be told apart.
-            Autodesk.Revit.DB.XYZ origin = inverse.OfPoint(getCenterPoint());
+            Autodesk.Revit.DB.XYZ origin = getCenterPoint();
             double len = m_box.Max.DistanceTo(m_box.Min) / 10;
             creator.newModelLine(origin, origin + m_box.Transform.BasisX.Normalize() * len);
             creator.newModelLine(origin, origin + m_box.Transform.BasisY.Normalize() * len * 2);
@@ -212,20 +212,9 @@ namespace BrareRio.DBUtils
         /// <returns>The 8 corner points in the metric x: -1..1 ; y: -1..1 ; z: -1..1</returns>
         public IList<Autodesk.Revit.DB.XYZ> getCornerPoints(bool modelCoordinates=false)
         {
-            // Model-coordinate corners come from only two transformed points, so under rotation
-            // they mark an axis-aligned box spanned by those two points, not the real rotated
-            // corners.
-            Autodesk.Revit.DB.XYZ min;
-            Autodesk.Revit.DB.XYZ max;
-            if (modelCoordinates)
-            {
-                getMinMaxInModelCoordinates(out min, out max);
-            }
-            else
-            {
-                min = m_box.Min;
-                max = m_box.Max;
-            }
+            // Model-coordinate corners are the local corners, each transformed.
+            Autodesk.Revit.DB.XYZ min = m_box.Min;
+            Autodesk.Revit.DB.XYZ max = m_box.Max;
 
             System.Collections.Generic.List<Autodesk.Revit.DB.XYZ> list = new System.Collections.Generic.List<Autodesk.Revit.DB.XYZ>();
             // The order is deliberate: each corner differs from the one before it in one
@@ -245,6 +234,10 @@ namespace BrareRio.DBUtils
             Autodesk.Revit.DB.XYZ v6 = new Autodesk.Revit.DB.XYZ(max.X, min.Y, min.Z);
             list.Add(v6);
             
+            if (modelCoordinates)
+            {
+                return list.Select(m_box.Transform.OfPoint).ToList();
+            }
             return list;
         }
 
@@ -287,14 +280,13 @@ namespace BrareRio.DBUtils
             Autodesk.Revit.DB.XYZ min = null;
             Autodesk.Revit.DB.XYZ max = null;
             getMinMaxInModelCoordinates(out min, out max);
-            // These planes are world-axis-aligned through the model-space min and max, not the
-            // box's rotated faces.
-            boundaries.Add(new Autodesk.Revit.DB.Plane(Autodesk.Revit.DB.XYZ.BasisX, min));
-            boundaries.Add(new Autodesk.Revit.DB.Plane(Autodesk.Revit.DB.XYZ.BasisY, min));
-            boundaries.Add(new Autodesk.Revit.DB.Plane(Autodesk.Revit.DB.XYZ.BasisZ, min));
-            boundaries.Add(new Autodesk.Revit.DB.Plane(Autodesk.Revit.DB.XYZ.BasisX, max));
-            boundaries.Add(new Autodesk.Revit.DB.Plane(Autodesk.Revit.DB.XYZ.BasisY, max));
-            boundaries.Add(new Autodesk.Revit.DB.Plane(Autodesk.Revit.DB.XYZ.BasisZ, max));
+            // The box's faces: planes along its own axes through the model-space min and max.
+            boundaries.Add(new Autodesk.Revit.DB.Plane(m_box.Transform.BasisX, min));
+            boundaries.Add(new Autodesk.Revit.DB.Plane(m_box.Transform.BasisY, min));
+            boundaries.Add(new Autodesk.Revit.DB.Plane(m_box.Transform.BasisZ, min));
+            boundaries.Add(new Autodesk.Revit.DB.Plane(m_box.Transform.BasisX, max));
+            boundaries.Add(new Autodesk.Revit.DB.Plane(m_box.Transform.BasisY, max));
+            boundaries.Add(new Autodesk.Revit.DB.Plane(m_box.Transform.BasisZ, max));
             Debug.rvt_assert(boundaries.Count == 6);
 
             foreach (Autodesk.Revit.DB.Plane plane in boundaries)

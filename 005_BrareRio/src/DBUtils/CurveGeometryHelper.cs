@@ -57,8 +57,8 @@ namespace BrareRio.DBUtils {
 
         // Every ordered pair is visited, so each unordered pair is tested twice with the roles
         // swapped. Overlap parameters are stored only for curve1, and the swapped visit stores
-        // them for the other curve. Equal and Superset entries are likewise recorded from both
-        // sides.
+        // them for the other curve. Equal entries are likewise recorded from both sides; a
+        // contained curve is recorded once under its container, by the Superset or Subset visit.
         foreach ( Curve curve2 in curves ) {
           Debug.rvt_assert(null != curve2);
           if ( null == curve2 ) {
@@ -97,7 +97,9 @@ namespace BrareRio.DBUtils {
                 if ( !containedCurves.ContainsKey(curve1) ) {
                   containedCurves.Add(curve1, new List<Curve>());
                 }
-                containedCurves[curve1].Add(curve2);
+                if ( !containedCurves[curve1].Contains(curve2) ) {
+                  containedCurves[curve1].Add(curve2);
+                }
                 continue;
               } // End case: Superset.
             // Subset with no intersection points means curve1 lies inside curve2, so it is
@@ -109,7 +111,9 @@ namespace BrareRio.DBUtils {
                   if ( !containedCurves.ContainsKey(curve2) ) {
                     containedCurves.Add(curve2, new List<Curve>());
                   }
-                  containedCurves[curve2].Add(curve1);
+                  if ( !containedCurves[curve2].Contains(curve1) ) {
+                    containedCurves[curve2].Add(curve1);
+                  }
                   continue;
                 } else {
                   if ( !intersectionPoints.ContainsKey(curve1) ) {
@@ -616,10 +620,12 @@ namespace BrareRio.DBUtils {
         foreach ( double weight in otherN.Weights ) {
           weights.Add(weight);
         }
+        weights.Reverse();
 
+        // The knots are mirrored within their span and taken in reverse order.
         List<double> knots = new List<double>();
         foreach ( double knot in otherN.Knots ) {
-          knots.Add(knot);
+          knots.Insert(0, otherN.Knots[0] + otherN.Knots[otherN.Knots.Count - 1] - knot);
         }
 
         NurbSpline n = NurbSpline.Create(controlPoints, weights, knots, otherN.Degree, otherN.isClosed, otherN.isRational);

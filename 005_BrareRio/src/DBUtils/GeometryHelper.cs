@@ -453,13 +453,12 @@ namespace BrareRio.DBUtils
                     IList<XYZ> firstEdge = edgeLoop[0].Tessellate();
                     Outline outline = new Outline(firstEdge[0], firstEdge[0]);
 
-                    for (int i = 0; i < edgeLoop.Count - 1; i++)
+                    for (int i = 0; i < edgeLoop.Count; i++)
                     {
-                        foreach (XYZ pt in firstEdge)
+                        foreach (XYZ pt in edgeLoop[i].Tessellate())
                         {
                             outline.AddPoint(pt);
                         }
-                        firstEdge = edgeLoop[i + 1].Tessellate();
                     }
                     outlines.Add(outline);
                 }

@@ -142,9 +142,8 @@ namespace BrareRio.DBUtils
 					else
 						geoElem = instance.GetSymbolGeometry();
 
-					// Assigned, not appended: with several instances only the last instance's
-					// edges survive.
-					edges = collectEdges(geoElem);
+					foreach (GeometryObject edge in collectEdges(geoElem))
+						edges.Add(edge);
 				}
 			}
 
@@ -200,8 +199,8 @@ namespace BrareRio.DBUtils
 					else
 						geoElem = instance.GetSymbolGeometry();
 
-					// Replaces rather than appends, so only the last instance's faces are kept.
-					faces = collectFaces(geoElem);
+					foreach (GeometryObject face in collectFaces(geoElem))
+						faces.Add(face);
 				}
 			}
 
@@ -256,8 +255,8 @@ namespace BrareRio.DBUtils
 					else
 						geoElem = instance.GetSymbolGeometry();
 
-					// Replaces rather than appends, so only the last instance's solids are kept.
-					solids = collectSolids(geoElem);
+					foreach (GeometryObject solid in collectSolids(geoElem))
+						solids.Add(solid);
 				}
 			}
 

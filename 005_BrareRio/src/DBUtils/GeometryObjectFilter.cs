@@ -109,10 +109,9 @@ namespace BrareRio.DBUtils
 			if (m_normal == null || m_direction == null)
 				throw new ArgumentNullException();
 
-			// Only the same direction is rejected; an opposite direction still passes.
-			if (m_direction.IsAlmostEqualTo(m_normal))
+			if (GeometryHelper.isParallel(m_direction, m_normal))
 				throw new ArgumentException(
-					"Direction must not be equal to plane normal.");
+					"Direction must not be parallel to plane normal.");
 		}
 
 		protected override bool subPassesFilter(GeometryObject geo)

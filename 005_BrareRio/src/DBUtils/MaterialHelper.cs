@@ -63,7 +63,7 @@ namespace BrareRio.DBUtils {
             }
 
             // type overwrite parameter section==================================
-            param = type.get_Parameter(DBParameter.STRUCTURAL_MATERIAL_PARAM);
+            param = type == null ? null : type.get_Parameter(DBParameter.STRUCTURAL_MATERIAL_PARAM);
             if (param != null) {
                 ElementId outMatId = ElementId.InvalidElementId;
                 if (Parameters.readParameter(param, out outMatId)) {

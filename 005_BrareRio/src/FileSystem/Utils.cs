@@ -116,10 +116,10 @@ namespace BrareRio.FileSystem
 				}
 				else
 				{
-					// For a path that does not exist, a uniquely named probe file is written into
-					// its parent folder and deleted again.
+					// For a folder, a uniquely named probe file is written into it, for a path that
+					// does not exist into its parent folder, and deleted again.
 					string testFile = System.IO.Path.Combine(
-						System.IO.Path.GetDirectoryName(sFileFullPath),
+						Directory.Exists(sFileFullPath) ? sFileFullPath : System.IO.Path.GetDirectoryName(sFileFullPath),
 						Guid.NewGuid().ToString());
 
 					using (TextWriter tw = new StreamWriter(testFile))

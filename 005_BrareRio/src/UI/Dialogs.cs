@@ -32,22 +32,23 @@ namespace BrareRio.UI
 
 		public static string selectPath(string description, string startPath)
 		{
-			FolderBrowserDialog dialog = new FolderBrowserDialog();
+			using (FolderBrowserDialog dialog = new FolderBrowserDialog())
+			{
+				dialog.Description = description;
+				dialog.RootFolder	= Environment.SpecialFolder.MyComputer;
+				if (String.IsNullOrEmpty(startPath))
+					dialog.SelectedPath	= Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
+				else
+					dialog.SelectedPath = removeTrailingSlash(startPath);
+				dialog.ShowNewFolderButton	= false;
 
-			dialog.Description = description;
-			dialog.RootFolder	= Environment.SpecialFolder.MyComputer;
-			if (String.IsNullOrEmpty(startPath))
-				dialog.SelectedPath	= Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles);
-			else
-				dialog.SelectedPath = removeTrailingSlash(startPath);
-			dialog.ShowNewFolderButton	= false;
+				// Cancel or closing the dialog gives null, never an empty string.
+				DialogResult res = dialog.ShowDialog();
+				if (res != DialogResult.OK)
+					return null;
 
-			// Cancel or closing the dialog gives null, never an empty string.
-			DialogResult res = dialog.ShowDialog();
-			if (res != DialogResult.OK)
-				return null;
-
-			return dialog.SelectedPath;
+				return dialog.SelectedPath;
+			}
 		}
 
 		/// <summary>
