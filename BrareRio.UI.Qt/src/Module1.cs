@@ -619,12 +619,12 @@ internal partial class Module1
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[DllImport("", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern void bqr(QWidget* P0);
+	internal unsafe static extern void HideWidget(QWidget* P0);
 
 	[DllImport("", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern void bqs(QWidget* P0);
+	internal unsafe static extern void ShowWidget(QWidget* P0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -780,12 +780,12 @@ internal partial class Module1
 	[DllImport("", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal unsafe static extern ushort* brq(QString* P0);
+	internal unsafe static extern ushort* StringUtf16(QString* P0);
 
 	[SuppressUnmanagedCodeSecurity]
 	[DllImport("", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
-	internal unsafe static extern int brr(QDialog* P0);
+	internal unsafe static extern int ExecDialog(QDialog* P0);
 
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[DllImport("", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
@@ -800,7 +800,7 @@ internal partial class Module1
 	[SuppressUnmanagedCodeSecurity]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[DllImport("", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
-	internal unsafe static extern void bru(QDialog* P0, int P1);
+	internal unsafe static extern void DoneDialog(QDialog* P0, int P1);
 
 	[DllImport("", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
@@ -3475,7 +3475,7 @@ internal partial class Module1
 	/// a negative value means the call was already handled. This class owns 3 method ids. Ids 0 to
 	/// 2 are dispatched here, and the rest are shifted down by 3 for a derived class.
 	/// </summary>
-	internal unsafe static int bio(ElementSelectionWidget* P0, QMetaObject.Call _CallType, int _CallId, void** _CallParams)
+	internal unsafe static int DispatchElementSelectionWidgetMessage(ElementSelectionWidget* P0, QMetaObject.Call _CallType, int _CallId, void** _CallParams)
 	{
 		int num = bqi((QWidget*)P0, _CallType, _CallId, _CallParams);
 		if (num < 0)
@@ -3493,7 +3493,7 @@ internal partial class Module1
 		return num;
 	}
 
-	internal unsafe static ElementSelectionWidget.Scope biw(ElementSelectionWidget* P0)
+	internal unsafe static ElementSelectionWidget.Scope GetElementSelectionScope(ElementSelectionWidget* P0)
 	{
 		return (ElementSelectionWidget.Scope)(*(int*)((int)P0 + 24));
 	}
@@ -3518,16 +3518,16 @@ internal partial class Module1
 	/// <summary>
 	/// Copies UTF-16 text up to the first null character. Any text after an embedded null is lost.
 	/// </summary>
-	internal unsafe static string bjd(QString* qstring)
+	internal unsafe static string QStringToString(QString* qstring)
 	{
-		return new string((char*)brq((QString*)qstring));
+		return new string((char*)StringUtf16(qstring));
 	}
 
 	/// <summary>
-	/// Same chain as bio, but this dialog class owns 5 method ids. For example, id 6 left by the
-	/// base becomes 1 for the next class.
+	/// Same chain as DispatchElementSelectionWidgetMessage, but this dialog class owns 5 method
+	/// ids. For example, id 6 left by the base becomes 1 for the next class.
 	/// </summary>
-	internal unsafe static int bjj(RevitNativeDialog* P0, QMetaObject.Call _CallType, int _CallId, void** _CallParams)
+	internal unsafe static int DispatchRevitNativeDialogMessage(RevitNativeDialog* P0, QMetaObject.Call _CallType, int _CallId, void** _CallParams)
 	{
 		int num = bsa((ELBENOR_QT_Dialog*)P0, _CallType, _CallId, _CallParams);
 		if (num < 0)
@@ -3550,34 +3550,35 @@ internal partial class Module1
 	/// in the view at once. The order matters: focusing before hiding would let the dialog keep the
 	/// focus.
 	/// </summary>
-	internal unsafe static void bjl(RevitNativeDialog* P0)
+	internal unsafe static void HideForPicking(RevitNativeDialog* P0)
 	{
-		bqr((QWidget*)P0);
+		HideWidget((QWidget*)P0);
 		SetFocus((HWND__*)RevitProcess.instance().getMainWindowHandle());
 	}
 
 	/// <summary>
-	/// Shows the dialog again and then raises or activates it, the reverse of bjl.
+	/// Shows the dialog again and then raises or activates it, the reverse of HideForPicking.
 	/// </summary>
-	internal unsafe static void bjm(RevitNativeDialog* P0)
+	internal unsafe static void ShowAfterPicking(RevitNativeDialog* P0)
 	{
-		bqs((QWidget*)P0);
+		ShowWidget((QWidget*)P0);
 		brw((QWidget*)P0);
 	}
 
 	/// <summary>
-	/// The finished flag is set before the base done call so that the exec loop in bjr stops after
-	/// this return. Without it the dialog would simply be shown again.
+	/// The finished flag is set before the base done call so that the exec loop in
+	/// ExecRevitNativeDialog stops after this return. Without it the dialog would simply be shown
+	/// again.
 	/// </summary>
-	internal unsafe static void bjo(RevitNativeDialog* P0, int _Result)
+	internal unsafe static void RevitNativeDialogDone(RevitNativeDialog* P0, int _Result)
 	{
 		*(sbyte*)((int)P0 + 24) = 1;
-		bru((QDialog*)P0, (int)_Result);
+		DoneDialog((QDialog*)P0, _Result);
 	}
 
 	/// <summary>
-	/// The finished flag is set before the base call for the same reason as in bjo, so the exec
-	/// loop treats this as the real end.
+	/// The finished flag is set before the base call for the same reason as in
+	/// RevitNativeDialogDone, so the exec loop treats this as the real end.
 	/// </summary>
 	internal unsafe static void bjp(RevitNativeDialog* P0)
 	{
@@ -3586,8 +3587,8 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// The finished flag is set before the base call for the same reason as in bjo, so the exec
-	/// loop treats this as the real end.
+	/// The finished flag is set before the base call for the same reason as in
+	/// RevitNativeDialogDone, so the exec loop treats this as the real end.
 	/// </summary>
 	internal unsafe static void bjq(RevitNativeDialog* P0)
 	{
@@ -3601,19 +3602,19 @@ internal partial class Module1
 	/// dialog; it is entered again. The flag is cleared first so that a finish from an earlier run
 	/// does not end this one at once.
 	/// </summary>
-	internal unsafe static int bjr(RevitNativeDialog* P0)
+	internal unsafe static int ExecRevitNativeDialog(RevitNativeDialog* P0)
 	{
 		*(sbyte*)((int)P0 + 24) = 0;
 		int result;
 		do
 		{
-			result = brr((QDialog*)P0);
+			result = ExecDialog((QDialog*)P0);
 		}
 		while (*(sbyte*)((int)P0 + 24) == 0);
 		return result;
 	}
 
-	internal unsafe static RevitNativeDialog.ManualFile* bjs(RevitNativeDialog* P0)
+	internal unsafe static RevitNativeDialog.ManualFile* GetManualFile(RevitNativeDialog* P0)
 	{
 		return (RevitNativeDialog.ManualFile*)((int)P0 + 28);
 	}
@@ -3623,13 +3624,13 @@ internal partial class Module1
 	/// hiding. It is cleared first so that a guard built with hide false never shows the dialog on
 	/// release.
 	/// </summary>
-	internal unsafe static DialogHider* bjt(DialogHider* P0, RevitNativeDialog* dlg, [MarshalAs(UnmanagedType.U1)] bool hide)
+	internal unsafe static DialogHider* ConstructDialogHider(DialogHider* P0, RevitNativeDialog* dlg, [MarshalAs(UnmanagedType.U1)] bool hide)
 	{
 		*(int*)P0 = (int)dlg;
 		*(sbyte*)((int)P0 + 4) = 0;
 		if (hide)
 		{
-			bqr((QWidget*)dlg);
+			HideWidget((QWidget*)dlg);
 			SetFocus((HWND__*)RevitProcess.instance().getMainWindowHandle());
 			*(sbyte*)((int)P0 + 4) = 1;
 		}
@@ -3640,12 +3641,12 @@ internal partial class Module1
 	/// Restores the dialog only if this guard hid it. The flag is then cleared, so a second release
 	/// does nothing.
 	/// </summary>
-	internal unsafe static void bju(DialogHider* P0)
+	internal unsafe static void ReleaseDialogHider(DialogHider* P0)
 	{
 		if (*(sbyte*)((int)P0 + 4) != 0)
 		{
 			RevitNativeDialog* ptr = (RevitNativeDialog*)(*(int*)P0);
-			bqs((QWidget*)ptr);
+			ShowWidget((QWidget*)ptr);
 			brw((QWidget*)ptr);
 			*(sbyte*)((int)P0 + 4) = 0;
 		}
@@ -3654,10 +3655,10 @@ internal partial class Module1
 	/// <summary>
 	/// Shows the dialog again without checking the flag, and marks the guard as not hidden.
 	/// </summary>
-	internal unsafe static void bjv(DialogHider* P0)
+	internal unsafe static void ShowHiddenDialog(DialogHider* P0)
 	{
 		RevitNativeDialog* ptr = (RevitNativeDialog*)(*(int*)P0);
-		bqs((QWidget*)ptr);
+		ShowWidget((QWidget*)ptr);
 		brw((QWidget*)ptr);
 		*(sbyte*)((int)P0 + 4) = 0;
 	}
@@ -3666,9 +3667,9 @@ internal partial class Module1
 	/// Hides the dialog again through an existing guard and marks it hidden, so a later release
 	/// shows it.
 	/// </summary>
-	internal unsafe static void bjw(DialogHider* P0)
+	internal unsafe static void HideDialogAgain(DialogHider* P0)
 	{
-		bqr((QWidget*)(*(int*)P0));
+		HideWidget((QWidget*)(*(int*)P0));
 		SetFocus((HWND__*)RevitProcess.instance().getMainWindowHandle());
 		*(sbyte*)((int)P0 + 4) = 1;
 	}
@@ -3678,7 +3679,7 @@ internal partial class Module1
 	/// </summary>
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal unsafe static void bjz(msclr.oc* P0)
+	internal unsafe static void FreeXYZHandle(msclr.oc* P0)
 	{
 		IntPtr intPtr = new IntPtr(*(int*)P0);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -3688,7 +3689,7 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[SecurityCritical]
-	internal unsafe static void bka(msclr.od* P0)
+	internal unsafe static void FreeUIDocumentHandle(msclr.od* P0)
 	{
 		IntPtr intPtr = new IntPtr(*(int*)P0);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -3697,12 +3698,13 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Sits on top of the dialog chain in bjj and owns 2 ids. The count must match the number of
-	/// declared slots and signals, or the ids seen by derived classes shift.
+	/// Sits on top of the dialog chain in DispatchRevitNativeDialogMessage and owns 2 ids. The
+	/// count must match the number of declared slots and signals, or the ids seen by derived
+	/// classes shift.
 	/// </summary>
-	internal unsafe static int bkf(DirectionPickerDialog* P0, QMetaObject.Call _CallType, int _CallId, void** _CallParams)
+	internal unsafe static int DispatchDirectionPickerDialogMessage(DirectionPickerDialog* P0, QMetaObject.Call _CallType, int _CallId, void** _CallParams)
 	{
-		int num = bjj((RevitNativeDialog*)P0, _CallType, _CallId, _CallParams);
+		int num = DispatchRevitNativeDialogMessage((RevitNativeDialog*)P0, _CallType, _CallId, _CallParams);
 		if (num < 0)
 		{
 			return num;
@@ -3736,14 +3738,14 @@ internal partial class Module1
 	/// Returns the stored direction scaled to unit length. A zero-length stored vector has no
 	/// defined direction.
 	/// </summary>
-	internal unsafe static Autodesk.Revit.DB.XYZ bko(DirectionPickerDialog* P0)
+	internal unsafe static Autodesk.Revit.DB.XYZ GetPickedDirection(DirectionPickerDialog* P0)
 	{
-		return bkq((msclr.oc*)((int)P0 + 56)).Normalize();
+		return GetXYZFromHandle((msclr.oc*)((int)P0 + 56)).Normalize();
 	}
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal unsafe static msclr.oc* bkp(msclr.oc* P0, Autodesk.Revit.DB.XYZ t)
+	internal unsafe static msclr.oc* SetXYZHandleTarget(msclr.oc* P0, Autodesk.Revit.DB.XYZ t)
 	{
 		IntPtr intPtr = new IntPtr(*(int*)P0);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -3752,7 +3754,7 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static Autodesk.Revit.DB.XYZ bkq(msclr.oc* P0)
+	internal unsafe static Autodesk.Revit.DB.XYZ GetXYZFromHandle(msclr.oc* P0)
 	{
 		IntPtr intPtr = new IntPtr(*(int*)P0);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -3760,7 +3762,7 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static UIDocument bkr(msclr.od* P0)
+	internal unsafe static UIDocument GetUIDocumentFromHandle(msclr.od* P0)
 	{
 		IntPtr intPtr = new IntPtr(*(int*)P0);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -3768,7 +3770,7 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static UIDocument bks(msclr.od* P0)
+	internal unsafe static UIDocument ReadUIDocumentFromHandle(msclr.od* P0)
 	{
 		IntPtr intPtr = new IntPtr(*(int*)P0);
 		GCHandle gCHandle = (GCHandle)intPtr;
