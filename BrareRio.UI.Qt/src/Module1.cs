@@ -1365,13 +1365,13 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool aoa(ap* P0, ap* _Right)
 	{
-		return ((byte)(*(int*)P0 == *(int*)_Right ? 1 : 0) != 0) ? true : false;
+		return *(int*)P0 == *(int*)_Right;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool aob(aq* P0, aq* _Right)
 	{
-		return ((byte)(*(int*)P0 == *(int*)_Right ? 1 : 0) != 0) ? true : false;
+		return *(int*)P0 == *(int*)_Right;
 	}
 
 	internal unsafe static void aoc(ca* P0)
@@ -1428,7 +1428,7 @@ internal partial class Module1
 		{
 			ptr = (char*)((int)_Right);
 		}
-		return ((atc(_Left, 0u, (uint)(*(int*)((int)_Left + 16)), ptr, num) < 0) ? true : false) ? true : false;
+		return atc(_Left, 0u, (uint)(*(int*)((int)_Left + 16)), ptr, num) < 0;
 	}
 
 	/// <summary>
@@ -1516,7 +1516,7 @@ internal partial class Module1
 		{
 			ptr = (sbyte*)((int)_Right);
 		}
-		return ((auk(_Left, 0u, (uint)(*(int*)((int)_Left + 16)), ptr, num) < 0) ? true : false) ? true : false;
+		return auk(_Left, 0u, (uint)(*(int*)((int)_Left + 16)), ptr, num) < 0;
 	}
 
 	/// <summary>
@@ -1547,7 +1547,7 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool apc(ao* P0, ao* _Right)
 	{
-		return ((byte)(*(int*)P0 == *(int*)_Right ? 1 : 0) != 0) ? true : false;
+		return *(int*)P0 == *(int*)_Right;
 	}
 
 	internal unsafe static cm._Node* ape(bz* P0)
@@ -2447,7 +2447,7 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool awp(fm* P0, fm* _Right)
 	{
-		return ((byte)((byte)(*(int*)P0 == *(int*)_Right ? 1 : 0) == 0 ? 1 : 0) != 0) ? true : false;
+		return *(int*)P0 != *(int*)_Right;
 	}
 
 	internal unsafe static void awq(gt* P0)
@@ -2644,7 +2644,7 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool ayo(ff* P0, uint* _Left, uint* _Right)
 	{
-		return ((uint)(*(int*)_Left) < (uint)(*(int*)_Right) ? true : false) ? true : false;
+		return (uint)(*(int*)_Left) < (uint)(*(int*)_Right);
 	}
 
 	internal unsafe static void ayp(ik* P0)
@@ -2665,13 +2665,13 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool ays(ez* P0, ez* _Right)
 	{
-		return ((byte)(*(int*)P0 == *(int*)_Right ? 1 : 0) != 0) ? true : false;
+		return *(int*)P0 == *(int*)_Right;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool ayu(fc* P0, fc* _Right)
 	{
-		return ((byte)(*(int*)P0 == *(int*)_Right ? 1 : 0) != 0) ? true : false;
+		return *(int*)P0 == *(int*)_Right;
 	}
 
 	internal unsafe static ig._Node* ayw(ht* P0)
@@ -3181,7 +3181,7 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool bee(ft* P0, ft* _Right)
 	{
-		return ((byte)((byte)(*(int*)P0 == *(int*)_Right ? 1 : 0) == 0 ? 1 : 0) != 0) ? true : false;
+		return *(int*)P0 != *(int*)_Right;
 	}
 
 	internal unsafe static void bek(jv* P0)
@@ -3204,7 +3204,7 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool bem(fs* P0, fs* _Right)
 	{
-		return ((byte)((byte)(*(int*)P0 == *(int*)_Right ? 1 : 0) == 0 ? 1 : 0) != 0) ? true : false;
+		return *(int*)P0 != *(int*)_Right;
 	}
 
 	/// <summary>
@@ -3729,8 +3729,7 @@ internal partial class Module1
 		uint num = (uint)(*(int*)((int)P0 + 40));
 		if (num != 0)
 		{
-			byte b = ((_Result == 2) ? ((byte)1) : ((byte)0));
-			bsq((QWidget*)num, b != 0);
+			bsq((QWidget*)num, _Result == 2);
 		}
 	}
 
@@ -3778,13 +3777,12 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Calls bsi, a bool-returning Qt list-data query, on the list; the nested conditionals only
-	/// return its result as is.
+	/// Calls bsi, a bool-returning Qt list-data query, on the list and returns its result.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool bkt(oi* P0)
 	{
-		return ((bsi((QListData*)P0) ? true : false) ? true : false) ? true : false;
+		return bsi((QListData*)P0);
 	}
 
 	/// <summary>
@@ -3988,7 +3986,7 @@ internal partial class Module1
 		{
 			bool num = Interlocked.Decrement(ref akk) == 0;
 			bma();
-			if ((byte)(num ? 1 : 0) != 0)
+			if (num)
 			{
 				bmc();
 			}
@@ -4066,7 +4064,7 @@ internal partial class Module1
 		{
 			if (flag)
 			{
-				bme((LanguageSupport*)P0, (Exception)innerException);
+				bme(P0, innerException);
 			}
 			blb(bml((ot*)P0), innerException);
 		}
@@ -4074,9 +4072,9 @@ internal partial class Module1
 		{
 			if (flag)
 			{
-				bme((LanguageSupport*)P0, (Exception)null);
+				bme(P0, null);
 			}
-			blb(bml((ot*)P0), (Exception)null);
+			blb(bml((ot*)P0), null);
 		}
 	}
 
