@@ -1074,7 +1074,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void alq(SmartAssertContext* P0, AssertionLevel P1)
+	internal unsafe static void SetAssertionLevel(SmartAssertContext* P0, AssertionLevel P1)
 	{
 		*(int*)((int)P0 + 92) = (int)P1;
 	}
@@ -1104,7 +1104,7 @@ internal partial class Module1
 		return (ba*)((int)P0 + 64);
 	}
 
-	internal unsafe static AssertionLevel aly(SmartAssertContext* P0)
+	internal unsafe static AssertionLevel GetAssertionLevel(SmartAssertContext* P0)
 	{
 		return (AssertionLevel)(*(int*)((int)P0 + 92));
 	}
@@ -3833,22 +3833,22 @@ internal partial class Module1
 		return __native_dllmain_reason != 1u && __native_dllmain_reason != 0u;
 	}
 
-	internal static void bla(Exception innerException, Exception nestedException)
+	internal static void ThrowNestedModuleLoadException(Exception innerException, Exception nestedException)
 	{
 		throw new ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n", innerException, nestedException);
 	}
 
-	internal static void blb(string errorMessage)
+	internal static void ThrowModuleLoadException(string errorMessage)
 	{
 		throw new ModuleLoadException(errorMessage);
 	}
 
-	internal static void blb(string errorMessage, Exception innerException)
+	internal static void ThrowModuleLoadException(string errorMessage, Exception innerException)
 	{
 		throw new ModuleLoadException(errorMessage, innerException);
 	}
 
-	internal static void blc(EventHandler handler)
+	internal static void AddModuleUninitializerHandler(EventHandler handler)
 	{
 		ModuleUninitializer._ModuleUninitializer.AddHandler(handler);
 	}
@@ -3858,7 +3858,7 @@ internal partial class Module1
 	/// bytes.
 	/// </summary>
 	[SecuritySafeCritical]
-	internal unsafe static Guid bld(_GUID* P0)
+	internal unsafe static Guid ToManagedGuid(_GUID* P0)
 	{
 		return new Guid((uint)(*(int*)P0), (ushort)(*(short*)((int)P0 + 4)), (ushort)(*(short*)((int)P0 + 6)), *(byte*)((int)P0 + 8), *(byte*)((int)P0 + 9), *(byte*)((int)P0 + 10), *(byte*)((int)P0 + 11), *(byte*)((int)P0 + 12), *(byte*)((int)P0 + 13), *(byte*)((int)P0 + 14), *(byte*)((int)P0 + 15));
 	}
@@ -3934,7 +3934,7 @@ internal partial class Module1
 	[SecurityCritical]
 	internal unsafe static void blu(LanguageSupport* P0)
 	{
-		bmk((ot*)P0, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+		SetStringHandleTarget((ot*)P0, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
 		bll();
 	}
 
@@ -3942,8 +3942,8 @@ internal partial class Module1
 	[SecurityCritical]
 	internal unsafe static void bly(LanguageSupport* P0)
 	{
-		bmk((ot*)P0, "The C++ module failed to load during registration for the unload events.\n");
-		blc(new EventHandler(bmd));
+		SetStringHandleTarget((ot*)P0, "The C++ module failed to load during registration for the unload events.\n");
+		AddModuleUninitializerHandler(new EventHandler(OnDomainUnload));
 	}
 
 	[SecurityCritical]
@@ -3980,7 +3980,7 @@ internal partial class Module1
 	[PrePrepareMethod]
 	[ReliabilityContract(System.Runtime.ConstrainedExecution.Consistency.WillNotCorruptState, System.Runtime.ConstrainedExecution.Cer.Success)]
 	[SecurityCritical]
-	internal static void bmd(object source, EventArgs arguments)
+	internal static void OnDomainUnload(object source, EventArgs arguments)
 	{
 		if (ajz != 0 && Interlocked.Exchange(ref ajp, 1) == 0)
 		{
@@ -4000,7 +4000,7 @@ internal partial class Module1
 	[SecurityCritical]
 	[DebuggerStepThrough]
 	[ReliabilityContract(System.Runtime.ConstrainedExecution.Consistency.WillNotCorruptState, System.Runtime.ConstrainedExecution.Cer.Success)]
-	internal unsafe static void bme(LanguageSupport* P0, Exception innerException)
+	internal unsafe static void CleanupAfterLoadFailure(LanguageSupport* P0, Exception innerException)
 	{
 		try
 		{
@@ -4013,25 +4013,25 @@ internal partial class Module1
 		}
 		catch (Exception nestedException)
 		{
-			bla(innerException, nestedException);
+			ThrowNestedModuleLoadException(innerException, nestedException);
 		}
 		catch
 		{
-			bla(innerException, null);
+			ThrowNestedModuleLoadException(innerException, null);
 		}
 	}
 
 	[SecurityCritical]
-	internal unsafe static LanguageSupport* bmf(LanguageSupport* P0)
+	internal unsafe static LanguageSupport* ConstructLanguageSupport(LanguageSupport* P0)
 	{
-		bmi((ot*)P0);
+		AllocateStringHandle((ot*)P0);
 		return P0;
 	}
 
 	[SecurityCritical]
-	internal unsafe static void bmg(LanguageSupport* P0)
+	internal unsafe static void DestroyLanguageSupport(LanguageSupport* P0)
 	{
-		bmj((ot*)P0);
+		FreeStringHandle((ot*)P0);
 	}
 
 	/// <summary>
@@ -4048,7 +4048,7 @@ internal partial class Module1
 		RuntimeHelpers.PrepareConstrainedRegions();
 		try
 		{
-			bmk((ot*)P0, "The C++ module failed to load.\n");
+			SetStringHandleTarget((ot*)P0, "The C++ module failed to load.\n");
 			RuntimeHelpers.PrepareConstrainedRegions();
 			try
 			{
@@ -4064,26 +4064,26 @@ internal partial class Module1
 		{
 			if (flag)
 			{
-				bme(P0, innerException);
+				CleanupAfterLoadFailure(P0, innerException);
 			}
-			blb(bml((ot*)P0), innerException);
+			ThrowModuleLoadException(GetStringFromHandle((ot*)P0), innerException);
 		}
 		catch
 		{
 			if (flag)
 			{
-				bme(P0, null);
+				CleanupAfterLoadFailure(P0, null);
 			}
-			blb(bml((ot*)P0), null);
+			ThrowModuleLoadException(GetStringFromHandle((ot*)P0), null);
 		}
 	}
 
 	/// <summary>
-	/// Allocates a handle with no target yet. bmk sets the message string on it later.
+	/// Allocates a handle with no target yet. SetStringHandleTarget sets the message string on it later.
 	/// </summary>
 	[SecuritySafeCritical]
 	[DebuggerStepThrough]
-	internal unsafe static ot* bmi(ot* P0)
+	internal unsafe static ot* AllocateStringHandle(ot* P0)
 	{
 		IntPtr intPtr = (IntPtr)GCHandle.Alloc((object)null);
 		*(int*)P0 = (int)intPtr.ToPointer();
@@ -4092,7 +4092,7 @@ internal partial class Module1
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal unsafe static void bmj(ot* P0)
+	internal unsafe static void FreeStringHandle(ot* P0)
 	{
 		IntPtr intPtr = new IntPtr(*(int*)P0);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -4102,7 +4102,7 @@ internal partial class Module1
 
 	[SecurityCritical]
 	[DebuggerStepThrough]
-	internal unsafe static ot* bmk(ot* P0, string t)
+	internal unsafe static ot* SetStringHandleTarget(ot* P0, string t)
 	{
 		IntPtr intPtr = new IntPtr(*(int*)P0);
 		GCHandle gCHandle = (GCHandle)intPtr;
@@ -4111,7 +4111,7 @@ internal partial class Module1
 	}
 
 	[SecuritySafeCritical]
-	internal unsafe static string bml(ot* P0)
+	internal unsafe static string GetStringFromHandle(ot* P0)
 	{
 		IntPtr intPtr = new IntPtr(*(int*)P0);
 		GCHandle gCHandle = (GCHandle)intPtr;
