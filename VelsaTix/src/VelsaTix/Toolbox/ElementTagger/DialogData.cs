@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Autodesk.Revit.ApplicationServices;
 using Autodesk.Revit.DB;
 
 namespace VelsaTix.Toolbox.ElementTagger
@@ -9,14 +8,14 @@ namespace VelsaTix.Toolbox.ElementTagger
 	/// Serializable so the tagging settings can be stored and restored; Version is set to 1 by both
 	/// constructors.
 	/// </summary>
-	[global::System.Serializable()]
+	[Serializable]
 	public class DialogData
 	{
 		public int Version;
 		public bool SelectedElementsOnly;
 		public bool IgnoreConcealedElements;
-		public global::System.Collections.Generic.Dictionary<BuiltInCategory, CategorySettings> CategorySettings;
-		public global::System.Collections.Generic.List<string> ViewGUIDs;
+		public Dictionary<BuiltInCategory, CategorySettings> CategorySettings;
+		public List<string> ViewGUIDs;
 		
 		public DialogData()
 		{
@@ -29,7 +28,7 @@ namespace VelsaTix.Toolbox.ElementTagger
 	}
 	
 	
-	[global::System.Serializable()]
+	[Serializable]
 	public class CategorySettings
 	{
 		public int Version;
