@@ -117,13 +117,13 @@ namespace VelsaTix.UI {
         /// </summary>
         readonly HashSet<double> m_supportedValues;
 
-        readonly ConverterStub m_converter;
+        readonly DoubleStringConverter m_converter;
 
         public DoubleParameterFilterDefinition(BuiltInParameter param, IList<ElementTreeNode> model) {
             m_param = param;
             m_comparisonTypes = new HashSet<NumericComparisonType>();
             m_supportedValues = new HashSet<double>();
-            m_converter = new ConverterStub();
+            m_converter = new DoubleStringConverter();
 
             m_comparisonTypes.Add(NumericComparisonType.Equals);
 

@@ -20,7 +20,7 @@ namespace VelsaTix.UI
 	/// <summary>
 	/// Numbers as invariant text; twelve significant digits hide the rounding of unit conversions.
 	/// </summary>
-	internal class ConverterStub
+	internal class DoubleStringConverter
 	{
 		public string valueToString(double value)
 		{
