@@ -19,7 +19,7 @@ namespace BrareRio
       /// Shares the other holder's dictionary instead of copying it, so later adds or removes on
       /// either holder show in both.
       /// </summary>
-      public PropertyHolder op_Assign(PropertyHolder other)
+      public PropertyHolder assign(PropertyHolder other)
       {
         this.m_properties = other.m_properties;
         return this;
@@ -76,7 +76,7 @@ namespace BrareRio
         this.hideChildren = false;
       }
 
-      public NodeVisualizationSettings op_Assign(NodeVisualizationSettings other)
+      public NodeVisualizationSettings assign(NodeVisualizationSettings other)
       {
         this.hide = other.hide;
         this.hideChildren = other.hideChildren;
@@ -175,7 +175,7 @@ namespace BrareRio
 
       /// <summary>
       /// Children are cloned deeply, but the property dictionary is shared with the source through
-      /// op_Assign while the visibility flags are copied.
+      /// assign while the visibility flags are copied.
       /// </summary>
       protected void cloneBase(ElementTreeNode clone)
       {
@@ -186,8 +186,8 @@ namespace BrareRio
         }
 
         clone.isExternalElement = this.isExternalElement;
-        clone.m_propertyHolder.op_Assign(m_propertyHolder);
-        clone.m_visSettings.op_Assign(m_visSettings);
+        clone.m_propertyHolder.assign(m_propertyHolder);
+        clone.m_visSettings.assign(m_visSettings);
       }
 
       protected virtual void Dispose(bool disposing)
