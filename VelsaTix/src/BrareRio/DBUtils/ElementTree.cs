@@ -14,12 +14,9 @@ namespace BrareRio.DBUtils
 		public virtual void traverse(ElementTreeNode node, IElementTreeNodeVisitor visitor)
 		{
 			visitor.visitElementTreeNode(node);
-			using (IEnumerator<ElementTreeNode> enumerator = node.getChildren().GetEnumerator())
+			foreach (ElementTreeNode child in node.getChildren())
 			{
-				while (enumerator.MoveNext())
-				{
-					this.traverse(enumerator.Current, visitor);
-				}
+				this.traverse(child, visitor);
 			}
 		}
 	}
@@ -35,12 +32,9 @@ namespace BrareRio.DBUtils
 		public virtual void traverse(ElementTreeNode node, IElementTreeNodeVisitor visitor)
 		{
 			visitor.visitElementTreeNode(node);
-			using (IEnumerator<ElementTreeNode> enumerator = node.getChildren().GetEnumerator())
+			foreach (ElementTreeNode child in node.getChildren())
 			{
-				while (enumerator.MoveNext())
-				{
-					this.traverse(enumerator.Current, visitor.clone());
-				}
+				this.traverse(child, visitor.clone());
 			}
 		}
 	}
@@ -68,12 +62,9 @@ namespace BrareRio.DBUtils
 		{
 			if (startNodes != null && prop != null)
 			{
-				using (IEnumerator<ElementTreeNode> enumerator = startNodes.GetEnumerator())
+				foreach (ElementTreeNode startNode in startNodes)
 				{
-					while (enumerator.MoveNext())
-					{
-						this.write_(enumerator.Current, prop);
-					}
+					this.write_(startNode, prop);
 				}
 				this.reloadExternalFamilies();
 				return;
@@ -161,12 +152,9 @@ namespace BrareRio.DBUtils
 			if (startNodes != null && prop != null)
 			{
 				this.m_prop = prop;
-				using (IEnumerator<ElementTreeNode> enumerator = startNodes.GetEnumerator())
+				foreach (ElementTreeNode startNode in startNodes)
 				{
-					while (enumerator.MoveNext())
-					{
-						this.write_(enumerator.Current);
-					}
+					this.write_(startNode);
 				}
 				this.reloadExternalFamilies();
 				return;
@@ -230,7 +218,7 @@ namespace BrareRio.DBUtils
 		{
 			return new TopDownPropertyWriter<TProperty>(this.m_projectDoc)
 			{
-				m_effectiveProperty = ((this.m_effectiveProperty != null) ? ((TProperty)((object)this.m_effectiveProperty.clone())) : default(TProperty)),
+				m_effectiveProperty = ((this.m_effectiveProperty != null) ? (TProperty)this.m_effectiveProperty.clone() : default(TProperty)),
 				m_modifiedExternalDocuments = this.m_modifiedExternalDocuments
 			};
 		}
@@ -244,7 +232,7 @@ namespace BrareRio.DBUtils
 			IElementProperty property = node.getPropertyHolder().getProperty(typeof(TProperty));
 			if (property != null && property.isPropertyValid())
 			{
-				this.m_effectiveProperty = (TProperty)((object)property.clone());
+				this.m_effectiveProperty = (TProperty)property.clone();
 			}
 			if (this.m_effectiveProperty != null && this.m_effectiveProperty.writeProperty(node) && node.IsExternalElement)
 			{
@@ -290,7 +278,7 @@ namespace BrareRio.DBUtils
 				return false;
 			}
 			// The filter applies only to elements that have the given built-in parameter.
-			return global::BrareRio.DBUtils.Parameters.hasParameter(node.getElement(), this.m_revitParam);
+			return Parameters.hasParameter(node.getElement(), this.m_revitParam);
 		}
 		
 		public bool matchesElement(ElementTreeNode node)
