@@ -59,11 +59,11 @@ namespace VelsaTix
       string result = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
       result = Path.Combine(result, "BrareRio");
       result = Path.Combine(result, "BiMTOOLS");
-      string family = "2014";
+      string versionFolder = "2014";
       if (BrareRio.CurrentProcess.Information.Is64Bit())
-        family += "_X64";
+        versionFolder += "_X64";
 
-      return Path.Combine(result, family);
+      return Path.Combine(result, versionFolder);
     }
 
     /// <summary>
@@ -134,12 +134,12 @@ namespace VelsaTix
       {
         // get the override visibility button
         IList<RibbonItem> items = panel.GetItems();
-        foreach (RibbonItem tem in items)
+        foreach (RibbonItem item in items)
         {
-          if (tem.Name == "Override_Visibility_SplitButton")
+          if (item.Name == "Override_Visibility_SplitButton")
           {
             // get the button we're interested in
-            result = tem as SplitButton;
+            result = item as SplitButton;
 
             // ensure that it is not null
             BrareRio.Debug.rvt_assert(result != null);
