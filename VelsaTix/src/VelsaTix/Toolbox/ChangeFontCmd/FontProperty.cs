@@ -431,10 +431,10 @@ namespace VelsaTix.Toolbox.ChangeFontCmd
                         {
                             // Reads the element again inside the open transaction so the name
                             // reflects the values just written.
-                            FontProperty cloneProeprty = new FontProperty();
-                            if (cloneProeprty.readProperty(node))
+                            FontProperty cloneProperty = new FontProperty();
+                            if (cloneProperty.readProperty(node))
                             {
-                                var strNewName = buildFontName(cloneProeprty);
+                                var strNewName = buildFontName(cloneProperty);
                                 // Assigning only on change avoids a needless rename; a name
                                 // already used by another style can make the setter throw, which
                                 // lands in the catch below.
