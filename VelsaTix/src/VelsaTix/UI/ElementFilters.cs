@@ -3,7 +3,6 @@ using Autodesk.Revit.UI;
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
-using System.Windows;
 
 using BrareRio.DBUtils;
 using NumericComparisonType = BrareRio.DBUtils.Filtering.NumericComparisonType;

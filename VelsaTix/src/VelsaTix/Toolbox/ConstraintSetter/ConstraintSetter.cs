@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Windows.Threading;
 
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
