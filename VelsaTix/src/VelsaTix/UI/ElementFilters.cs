@@ -3,7 +3,6 @@ using Autodesk.Revit.UI;
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
-using System.Windows;
 
 using BrareRio.DBUtils;
 using NumericComparisonType = BrareRio.DBUtils.Filtering.NumericComparisonType;
@@ -117,13 +116,13 @@ namespace VelsaTix.UI {
         /// </summary>
         readonly HashSet<double> m_supportedValues;
 
-        readonly ConverterStub m_converter;
+        readonly DoubleStringConverter m_converter;
 
         public DoubleParameterFilterDefinition(BuiltInParameter param, IList<ElementTreeNode> model) {
             m_param = param;
             m_comparisonTypes = new HashSet<NumericComparisonType>();
             m_supportedValues = new HashSet<double>();
-            m_converter = new ConverterStub();
+            m_converter = new DoubleStringConverter();
 
             m_comparisonTypes.Add(NumericComparisonType.Equals);
 
