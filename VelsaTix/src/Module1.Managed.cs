@@ -129,29 +129,29 @@ internal partial class Module1
 	/// Maps an element's built-in category to the category used for its tags. Categories not listed
 	/// here return INVALID, and callers need to check for it.
 	/// </summary>
-	internal static global::Autodesk.Revit.DB.BuiltInCategory MapTagCategory(global::Autodesk.Revit.DB.BuiltInCategory elementCategory)
+	internal static BuiltInCategory MapTagCategory(BuiltInCategory elementCategory)
 	{
 		switch (elementCategory)
 		{
-			case global::Autodesk.Revit.DB.BuiltInCategory.OST_GenericModel:
-				return (global::Autodesk.Revit.DB.BuiltInCategory)(-2005013);
-			case global::Autodesk.Revit.DB.BuiltInCategory.OST_StructuralColumns:
-				return (global::Autodesk.Revit.DB.BuiltInCategory)(-2005018);
-			case global::Autodesk.Revit.DB.BuiltInCategory.OST_StructuralFraming:
-				return (global::Autodesk.Revit.DB.BuiltInCategory)(-2005015);
-			case global::Autodesk.Revit.DB.BuiltInCategory.OST_StructuralFoundation:
-				return (global::Autodesk.Revit.DB.BuiltInCategory)(-2005019);
+			case BuiltInCategory.OST_GenericModel:
+				return BuiltInCategory.OST_GenericModelTags;
+			case BuiltInCategory.OST_StructuralColumns:
+				return BuiltInCategory.OST_StructuralColumnTags;
+			case BuiltInCategory.OST_StructuralFraming:
+				return BuiltInCategory.OST_StructuralFramingTags;
+			case BuiltInCategory.OST_StructuralFoundation:
+				return BuiltInCategory.OST_StructuralFoundationTags;
 			// This case is written as a raw numeric category value, not a named enum member.
-			case (global::Autodesk.Revit.DB.BuiltInCategory)(-2000175):
-				return (global::Autodesk.Revit.DB.BuiltInCategory)(-2000917);
-			case global::Autodesk.Revit.DB.BuiltInCategory.OST_Stairs:
-				return (global::Autodesk.Revit.DB.BuiltInCategory)(-2005023);
-			case global::Autodesk.Revit.DB.BuiltInCategory.OST_Floors:
-				return (global::Autodesk.Revit.DB.BuiltInCategory)(-2005026);
-			case global::Autodesk.Revit.DB.BuiltInCategory.OST_Walls:
-				return (global::Autodesk.Revit.DB.BuiltInCategory)(-2005011);
+			case (BuiltInCategory)(-2000175):
+				return (BuiltInCategory)(-2000917);
+			case BuiltInCategory.OST_Stairs:
+				return BuiltInCategory.OST_StairsTags;
+			case BuiltInCategory.OST_Floors:
+				return BuiltInCategory.OST_FloorTags;
+			case BuiltInCategory.OST_Walls:
+				return BuiltInCategory.OST_WallTags;
 			default:
-				return global::Autodesk.Revit.DB.BuiltInCategory.INVALID;
+				return BuiltInCategory.INVALID;
 		}
 	}
 
@@ -190,35 +190,21 @@ internal partial class Module1
 
 	internal static IList<IElementFilterDefinition> BuildElementFilterDefinitions(IList<ElementTreeNode> model)
 	{
-		List<IElementFilterDefinition> list;
-		StringParameterFilterDefinition stringDefinition;
-		DoubleParameterFilterDefinition convertedDefinition;
-		DoubleParameterFilterDefinition doubleDefinition;
-		BoolParameterFilterDefinition firstBoolDefinition;
-		BoolParameterFilterDefinition secondBoolDefinition;
-		BoolParameterFilterDefinition thirdBoolDefinition;
-		BoolParameterFilterDefinition fourthBoolDefinition;
-		list = new List<IElementFilterDefinition>();
+		List<IElementFilterDefinition> list = new List<IElementFilterDefinition>();
 		// The order of the definitions here is the order in which the filters are offered.
-		stringDefinition = new StringParameterFilterDefinition((BuiltInParameter)(-1006300), model);
-		list.Add(stringDefinition);
-		convertedDefinition = new DoubleParameterFilterDefinition((BuiltInParameter)(-1006301), model);
+		list.Add(new StringParameterFilterDefinition(BuiltInParameter.TEXT_FONT, model));
+		DoubleParameterFilterDefinition convertedDefinition = new DoubleParameterFilterDefinition(BuiltInParameter.TEXT_SIZE, model);
 		// Values entered in millimetres are converted to feet for the parameter, and read back
 		// from feet into millimetres, so 304.8 mm maps to 1 ft.
 		convertedDefinition.ToParameterUnitConversion = new DoubleParameterFilterDefinition.UnitConversionDelegate(Units.mm2ft);
 		convertedDefinition.FromParameterUnitConversion = new DoubleParameterFilterDefinition.UnitConversionDelegate(Units.ft2mm);
 		list.Add(convertedDefinition);
 		// This double filter has no unit conversion, so its values pass through unchanged.
-		doubleDefinition = new DoubleParameterFilterDefinition((BuiltInParameter)(-1006327), model);
-		list.Add(doubleDefinition);
-		firstBoolDefinition = new BoolParameterFilterDefinition((BuiltInParameter)(-1006311), model);
-		list.Add(firstBoolDefinition);
-		secondBoolDefinition = new BoolParameterFilterDefinition((BuiltInParameter)(-1006312), model);
-		list.Add(secondBoolDefinition);
-		thirdBoolDefinition = new BoolParameterFilterDefinition((BuiltInParameter)(-1006313), model);
-		list.Add(thirdBoolDefinition);
-		fourthBoolDefinition = new BoolParameterFilterDefinition((BuiltInParameter)(-1150213), model);
-		list.Add(fourthBoolDefinition);
+		list.Add(new DoubleParameterFilterDefinition(BuiltInParameter.TEXT_WIDTH_SCALE, model));
+		list.Add(new BoolParameterFilterDefinition(BuiltInParameter.TEXT_STYLE_BOLD, model));
+		list.Add(new BoolParameterFilterDefinition(BuiltInParameter.TEXT_STYLE_ITALIC, model));
+		list.Add(new BoolParameterFilterDefinition(BuiltInParameter.TEXT_STYLE_UNDERLINE, model));
+		list.Add(new BoolParameterFilterDefinition(BuiltInParameter.LEADER_LINE_STYLE_SHOW, model));
 		return list;
 	}
 }
