@@ -224,18 +224,15 @@ namespace VelsaTix.Toolbox.FamilyGenerator
 			// Only strictly positive Z values are written; zero or negative ones are omitted.
 			if(BrareRio.Utils.Math.isGreater(m_simpleProfile.m_dZ1, 0))
 			{
-				double def = m_simpleProfile.m_dZ1;
-				str.Append(string.Format(" Z1 {0}", def.ToString("F", numberFormatInfo)));
+				str.Append(string.Format(" Z1 {0}", m_simpleProfile.m_dZ1.ToString("F", numberFormatInfo)));
 			}
 			if(BrareRio.Utils.Math.isGreater(m_simpleProfile.m_dZ2, 0))
 			{
-				double dZ2 = m_simpleProfile.m_dZ2;
-				str.Append(string.Format(" Z2 {0}", dZ2.ToString("F", numberFormatInfo)));
+				str.Append(string.Format(" Z2 {0}", m_simpleProfile.m_dZ2.ToString("F", numberFormatInfo)));
 			}
 			if(BrareRio.Utils.Math.isGreater(m_simpleProfile.m_dZ3, 0))
 			{
-				double dZ3 = m_simpleProfile.m_dZ3;
-				str.Append(string.Format(" Z3 {0}", dZ3.ToString("F", numberFormatInfo)));
+				str.Append(string.Format(" Z3 {0}", m_simpleProfile.m_dZ3.ToString("F", numberFormatInfo)));
 			}
 
 			str.Append(" DTYP");
