@@ -18,7 +18,7 @@ internal partial class Module1
         // Qt meta-call convention: the base class handles the indices it owns first and returns
         // what is left. A negative result means the call was fully handled, so it is passed up
         // unchanged.
-        r = (Int32)Module1.cxo((QObject*)c, (QMetaObject.Call)f, (Int32)r, s);
+        r = Module1.ObjectMetacall((QObject*)c, f, r, s);
         if (r < 0)
         {
             return r;
@@ -30,15 +30,15 @@ internal partial class Module1
         {
             // This class owns two meta methods, numbered 0 and 1 after the base indices are
             // removed. Only those two are dispatched here.
-            if (r < (Int32)2)
+            if (r < 2)
             {
-                Module1.cch((QObject*)c, QMetaObject.Call.InvokeMetaMethod, (Int32)r, s);
+                Module1.FilterWidgetManager_qt_static_metacall((QObject*)c, QMetaObject.Call.InvokeMetaMethod, r, s);
             }
 
             // The result is reduced by this class's method count for every InvokeMetaMethod call,
             // dispatched or not, so a derived class sees indices relative to its own methods. For
             // example, 3 left after the base returns 1.
-            r = r - (Int32)2;
+            r = r - 2;
         }
 
         return r;
@@ -61,7 +61,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe Int32 InvokeMetaCallOnElementTreeFilterWidget(VelsaTix.UI.ElementTreeFilterWidget* c, QMetaObject.Call f, Int32 r, void** s)
     {
-        r = (Int32)Module1.csj((QWidget*)c, (QMetaObject.Call)f, (Int32)r, s);
+        r = Module1.WidgetMetacall((QWidget*)c, f, r, s);
         if (r < 0)
         {
             return r;
@@ -71,14 +71,14 @@ internal partial class Module1
         {
             // This widget owns three meta methods (0 to 2), one more than the manager and the
             // dialogs.
-            if (r < (Int32)3)
+            if (r < 3)
             {
-                Module1.ccm((QObject*)c, QMetaObject.Call.InvokeMetaMethod, (Int32)r, s);
+                Module1.ElementTreeFilterWidget_qt_static_metacall((QObject*)c, QMetaObject.Call.InvokeMetaMethod, r, s);
             }
 
             // Subtracting 3 keeps derived indices aligned. For example, 4 left after the base
             // becomes 1.
-            r = r - (Int32)3;
+            r = r - 3;
         }
 
         return r;
@@ -93,10 +93,10 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void SetModel(VelsaTix.UI.ElementTreeWidget* c, IList<SofDb.ElementTreeNode> model)
     {
-        // The node list handle sits at offset 36 of the widget. The list is stored before ccw is
-        // called.
+        // The node list handle sits at offset 36 of the widget. The list is stored before
+        // UpdateElementTree is called.
         Module1.SetNodeList((NodeListHandle*)((nint)c + 36), model);
-        Module1.ccw(c);
+        Module1.UpdateElementTree(c);
     }
 
     /// <summary>
@@ -110,7 +110,7 @@ internal partial class Module1
         m.Add(model);
 
         Module1.SetNodeList((NodeListHandle*)((nint)c + 36), m);
-        Module1.ccw(c);
+        Module1.UpdateElementTree(c);
     }
 
     /// <summary>
@@ -162,7 +162,7 @@ internal partial class Module1
             {
                 if (_element_widget_item != null)
                 {
-                    returnValue = Module1.cdj(_element_widget_item, child_element);
+                    returnValue = Module1.ConstructElementTreeWidgetItem(_element_widget_item, child_element);
                 }
                 else
                 {
@@ -176,7 +176,7 @@ internal partial class Module1
             }
 
             // The new item is attached under this item in the order of getChildren.
-            Module1.cwj((QTreeWidgetItem*)c, (QTreeWidgetItem*)returnValue);
+            Module1.AddChildItem((QTreeWidgetItem*)c, (QTreeWidgetItem*)returnValue);
         }
     }
 
@@ -187,26 +187,26 @@ internal partial class Module1
     {
         // The value is stored first, so the item's own state is already updated before any child
         // is touched.
-        Module1.cwo((QTreeWidgetItem*)c, (Int32)column, (Int32)role, value);
+        Module1.SetTreeItemData((QTreeWidgetItem*)c, column, role, value);
 
         // inheritance checkboxes
         if (role == (Int32)Qt.ItemDataRole.CheckStateRole && column == 0)
         {
             // The new check state is read back from the stored value, so it matches exactly what
             // was written.
-            switch (Module1.cqg(value, null))
+            switch (Module1.VariantToInt(value, null))
             {
             // Partially checked leaves the children as they are.
             case (Int32)Qt.CheckState.Unchecked:
-                for (Int32 i = 0; i < Module1.cww((QTreeWidgetItem*)c); ++i)
+                for (Int32 i = 0; i < Module1.TreeItemChildCount((QTreeWidgetItem*)c); ++i)
                 {
-                    Module1.cwp(Module1.cwv((QTreeWidgetItem*)c, i), 0, Qt.CheckState.Unchecked);
+                    Module1.SetTreeItemCheckState(Module1.TreeItemChild((QTreeWidgetItem*)c, i), 0, Qt.CheckState.Unchecked);
                 }
                 break;
             case (Int32)Qt.CheckState.Checked:
-                for (Int32 i = 0; i < Module1.cww((QTreeWidgetItem*)c); ++i)
+                for (Int32 i = 0; i < Module1.TreeItemChildCount((QTreeWidgetItem*)c); ++i)
                 {
-                    Module1.cwp(Module1.cwv((QTreeWidgetItem*)c, i), 0, Qt.CheckState.Checked);
+                    Module1.SetTreeItemCheckState(Module1.TreeItemChild((QTreeWidgetItem*)c, i), 0, Qt.CheckState.Checked);
                 }
                 break;
             default:
@@ -224,9 +224,9 @@ internal partial class Module1
         Boolean none_checked = true;
         Int32 checked_count = 0;
         // A partially checked child clears both all_checked and none_checked.
-        for (Int32 i = 0; i < Module1.cww((QTreeWidgetItem*)c); ++i)
+        for (Int32 i = 0; i < Module1.TreeItemChildCount((QTreeWidgetItem*)c); ++i)
         {
-            Qt.CheckState state = Module1.cwy(Module1.cwv((QTreeWidgetItem*)c, i), 0);
+            Qt.CheckState state = Module1.TreeItemCheckState(Module1.TreeItemChild((QTreeWidgetItem*)c, i), 0);
             if (state != Qt.CheckState.Checked)
             {
                 all_checked = false;
@@ -266,7 +266,7 @@ internal partial class Module1
     internal static unsafe void SetAllChildrenChecked(VelsaTix.UI.ElementTreeWidgetItem* c, Boolean @checked)
     {
         // The state applies to column 0 only, the same column that OnItemDataChanged passes on.
-        for (Int32 i = 0; i < Module1.cww((QTreeWidgetItem*)c); ++i)
+        for (Int32 i = 0; i < Module1.TreeItemChildCount((QTreeWidgetItem*)c); ++i)
         {
             var child = Qt.CheckState.Unchecked;
             if (@checked)
@@ -274,7 +274,7 @@ internal partial class Module1
                 child = Qt.CheckState.Checked;
             }
 
-            Module1.cwp(Module1.cwv((QTreeWidgetItem*)c, i), 0, child);
+            Module1.SetTreeItemCheckState(Module1.TreeItemChild((QTreeWidgetItem*)c, i), 0, child);
         }
     }
 
@@ -540,7 +540,7 @@ internal partial class Module1
             // Storage is full when the end equals the capacity end.
             if ((Int32)tmp_last_pos == *(Int32*)((nint)c + 8))
             {
-                Module1.cey(c, 1u);
+                Module1.ReservePointerVector(c, 1u);
             }
 
             // The address is rebuilt from the index against the possibly new begin, so a
@@ -567,7 +567,7 @@ internal partial class Module1
             // directly.
             if ((Int32)tmp_last_pos == *(Int32*)((nint)c + 8))
             {
-                Module1.cey(c, 1u);
+                Module1.ReservePointerVector(c, 1u);
             }
 
             var tmp_dest = (VelsaTix.UI.detail.FilterWidgetManager**)*(Int32*)((nint)c + 4);
@@ -596,8 +596,8 @@ internal partial class Module1
         // still reset to zero.
         if (*(Int32*)(c) != 0)
         {
-            Module1.cwc((std._Container_base0*)c);
-            // The storage pointed to by begin is released after cwc is called.
+            Module1.OrphanAllIterators((std._Container_base0*)c);
+            // The storage pointed to by begin is released after OrphanAllIterators is called.
             Module1.delete((void*)*(Int32*)(c));
         }
 
@@ -764,7 +764,7 @@ internal partial class Module1
     {
         if (*(Int32*)(c) != 0)
         {
-            Module1.cwc((std._Container_base0*)c);
+            Module1.OrphanAllIterators((std._Container_base0*)c);
             Module1.delete((void*)*(Int32*)(c));
         }
 
@@ -806,7 +806,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe Int32 InvokeMetaCallOnSectionTypeDialog(VelsaTix.Toolbox.FamilyGenerator.SectionTypeDialog* c, QMetaObject.Call f, Int32 r, void** s)
     {
-        r = (Int32)Module1.csf((BrareRio.UI.Qt.RevitNativeDialog*)c, (QMetaObject.Call)f, (Int32)r, s);
+        r = Module1.RevitNativeDialogMetacall((BrareRio.UI.Qt.RevitNativeDialog*)c, f, r, s);
         if (r < 0)
         {
             return r;
@@ -816,12 +816,12 @@ internal partial class Module1
         {
             // The section type dialog owns two meta methods. Any change to their number must also
             // change the subtraction below.
-            if (r < (Int32)2)
+            if (r < 2)
             {
-                Module1.cgo((QObject*)c, QMetaObject.Call.InvokeMetaMethod, (Int32)r, s);
+                Module1.SectionTypeDialog_qt_static_metacall((QObject*)c, QMetaObject.Call.InvokeMetaMethod, r, s);
             }
 
-            r = r - (Int32)2;
+            r = r - 2;
         }
 
         return r;
@@ -855,7 +855,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void FilterMaterialCombo(VelsaTix.Toolbox.FamilyGenerator.MaterialCombo* c, IList<Autodesk.Revit.DB.Structure.StructuralMaterialType> filter)
     {
-        Module1.chf(c, filter);
+        Module1.FilterMaterialComboItems(c, filter);
     }
 
     #region DocumentHandle
@@ -954,16 +954,16 @@ internal partial class Module1
     {
         // This widget adds no meta methods of its own, so the base result is returned without any
         // offset.
-        r = (Int32)Module1.csj((QWidget*)c, (QMetaObject.Call)f, (Int32)r, s);
+        r = Module1.WidgetMetacall((QWidget*)c, f, r, s);
         return r;
     }
 
     /// <summary>
-    /// Resets the widget.
+    /// Destroys the widget.
     /// </summary>
-    internal static unsafe void ResetFontPropertyWidget(VelsaTix.Toolbox.ChangeFontCmd.FontPropertyWidget* c)
+    internal static unsafe void DestroyFontPropertyWidget(VelsaTix.Toolbox.ChangeFontCmd.FontPropertyWidget* c)
     {
-        Module1.csc((QWidget*)c);
+        Module1.DestroyWidget((QWidget*)c);
     }
 
     #endregion
@@ -975,7 +975,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe Int32 InvokeMetaCallOnChangeFontDialog(VelsaTix.Toolbox.ChangeFontCmd.ChangeFontDialog* c, QMetaObject.Call f, Int32 r, void** s)
     {
-        r = (Int32)Module1.csf((BrareRio.UI.Qt.RevitNativeDialog*)c, (QMetaObject.Call)f, (Int32)r, s);
+        r = Module1.RevitNativeDialogMetacall((BrareRio.UI.Qt.RevitNativeDialog*)c, f, r, s);
         if (r < 0)
         {
             return r;
@@ -985,12 +985,12 @@ internal partial class Module1
         {
             // The change font dialog owns two meta methods, handled the same way as in the section
             // type dialog.
-            if (r < (Int32)2)
+            if (r < 2)
             {
-                Module1.chv((QObject*)c, QMetaObject.Call.InvokeMetaMethod, (Int32)r, s);
+                Module1.ChangeFontDialog_qt_static_metacall((QObject*)c, QMetaObject.Call.InvokeMetaMethod, r, s);
             }
 
-            r = r - (Int32)2;
+            r = r - 2;
         }
 
         return r;
@@ -1065,31 +1065,25 @@ internal partial class Module1
         // added.
         List<VelsaTix.UI.IElementFilterDefinition> filter_list = new List<VelsaTix.UI.IElementFilterDefinition>();
 
-        VelsaTix.UI.PlainParameterFilterDefinition text_element_font_size_filter = new VelsaTix.UI.PlainParameterFilterDefinition((BuiltInParameter)(-1006300), model);
-        filter_list.Add(text_element_font_size_filter);
+        filter_list.Add(new VelsaTix.UI.StringParameterFilterDefinition(BuiltInParameter.TEXT_FONT, model));
 
-        VelsaTix.UI.UnitParameterFilterDefinition model_font_size_filter = new VelsaTix.UI.UnitParameterFilterDefinition((BuiltInParameter)(-1006301), model);
+        VelsaTix.UI.DoubleParameterFilterDefinition font_size_filter = new VelsaTix.UI.DoubleParameterFilterDefinition(BuiltInParameter.TEXT_SIZE, model);
         // This filter shows values in millimetres. mm2ft converts user input to the parameter
         // value, and ft2mm converts back for display.
-        model_font_size_filter.ToParameterUnitConversion = new VelsaTix.UI.UnitParameterFilterDefinition.UnitConversionDelegate(BrareRio.Utils.Units.mm2ft);
-        model_font_size_filter.FromParameterUnitConversion = new VelsaTix.UI.UnitParameterFilterDefinition.UnitConversionDelegate(BrareRio.Utils.Units.ft2mm);
-        filter_list.Add(model_font_size_filter);
+        font_size_filter.ToParameterUnitConversion = new VelsaTix.UI.DoubleParameterFilterDefinition.UnitConversionDelegate(BrareRio.Utils.Units.mm2ft);
+        font_size_filter.FromParameterUnitConversion = new VelsaTix.UI.DoubleParameterFilterDefinition.UnitConversionDelegate(BrareRio.Utils.Units.ft2mm);
+        filter_list.Add(font_size_filter);
 
-        // Unlike the model font size filter, no unit conversion is set on this one.
-        VelsaTix.UI.UnitParameterFilterDefinition tag_font_size_filter = new VelsaTix.UI.UnitParameterFilterDefinition((BuiltInParameter)(-1006327), model);
-        filter_list.Add(tag_font_size_filter);
+        // Unlike the font size filter, no unit conversion is set on this one.
+        filter_list.Add(new VelsaTix.UI.DoubleParameterFilterDefinition(BuiltInParameter.TEXT_WIDTH_SCALE, model));
 
-        VelsaTix.UI.ParameterFilterDefinition parameter_font_filter = new VelsaTix.UI.ParameterFilterDefinition((BuiltInParameter)(-1006311), model);
-        filter_list.Add(parameter_font_filter);
+        filter_list.Add(new VelsaTix.UI.BoolParameterFilterDefinition(BuiltInParameter.TEXT_STYLE_BOLD, model));
 
-        VelsaTix.UI.ParameterFilterDefinition dimension_font_filter = new VelsaTix.UI.ParameterFilterDefinition((BuiltInParameter)(-1006312), model);
-        filter_list.Add(dimension_font_filter);
+        filter_list.Add(new VelsaTix.UI.BoolParameterFilterDefinition(BuiltInParameter.TEXT_STYLE_ITALIC, model));
 
-        VelsaTix.UI.ParameterFilterDefinition heading_font_filter = new VelsaTix.UI.ParameterFilterDefinition((BuiltInParameter)(-1006313), model);
-        filter_list.Add(heading_font_filter);
+        filter_list.Add(new VelsaTix.UI.BoolParameterFilterDefinition(BuiltInParameter.TEXT_STYLE_UNDERLINE, model));
 
-        VelsaTix.UI.ParameterFilterDefinition subheading_font_filter = new VelsaTix.UI.ParameterFilterDefinition((BuiltInParameter)(-1150213), model);
-        filter_list.Add(subheading_font_filter);
+        filter_list.Add(new VelsaTix.UI.BoolParameterFilterDefinition(BuiltInParameter.LEADER_LINE_STYLE_SHOW, model));
 
         return filter_list;
     }
@@ -1126,7 +1120,7 @@ internal partial class Module1
         }
 
         // The base dialog finish runs in every case, after all closes have been attempted.
-        Module1.cyz((BrareRio.UI.Qt.RevitNativeDialog*)c, (Int32)r);
+        Module1.RevitNativeDialogDone((BrareRio.UI.Qt.RevitNativeDialog*)c, r);
     }
 
     #region CollectorHandle

@@ -12,7 +12,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe int DispatchMetaCall(FormworkDlg* c, QMetaObject.Call f, Int32 r, void** s)
     {
-        r = csf(((RevitNativeDialog*)c), f, r, s);
+        r = RevitNativeDialogMetacall((RevitNativeDialog*)c, f, r, s);
         if ((r < 0))
             return r;
         if ((f == QMetaObject.Call.InvokeMetaMethod))
@@ -20,7 +20,7 @@ internal partial class Module1
             // This dialog adds exactly one invokable method: index 0 is dispatched here, and the
             // index is always reduced by one so callers see it relative to the next level.
             if ((r < 1))
-                civ(((QObject*)c), QMetaObject.Call.InvokeMetaMethod, r, s);
+                FormworkDlg_qt_static_metacall((QObject*)c, QMetaObject.Call.InvokeMetaMethod, r, s);
             r = (r - 1);
         }
         return r;
@@ -28,34 +28,34 @@ internal partial class Module1
 
     internal static unsafe void ReleaseDialog(FormworkDlg* c)
     {
-        cpr(((RevitNativeDialog*)c));
+        DestroyRevitNativeDialog((RevitNativeDialog*)c);
     }
 
     internal static unsafe void PushDataToDialog(FormworkDlg* c, DialogData data)
     {
         // Offsets 44 to 56 hold the four double-edit widgets and offset 60 the selection widget;
         // PushDataToDialog and ReadDataFromDialog must use the same offsets.
-        czd((*((SOF_QT_DoubleEdit**)(((void*)((byte*)c + 44))))), data.WallsMinimunValue);
-        czd((*((SOF_QT_DoubleEdit**)(((void*)((byte*)c + 48))))), data.FloorsMinimunValue);
-        czd((*((SOF_QT_DoubleEdit**)(((void*)((byte*)c + 52))))), data.BeamsMinimunValue);
-        czd((*((SOF_QT_DoubleEdit**)(((void*)((byte*)c + 56))))), data.AngleTolerance);
+        SetDoubleEditValue(*(SOF_QT_DoubleEdit**)((byte*)c + 44), data.WallsMinimunValue);
+        SetDoubleEditValue(*(SOF_QT_DoubleEdit**)((byte*)c + 48), data.FloorsMinimunValue);
+        SetDoubleEditValue(*(SOF_QT_DoubleEdit**)((byte*)c + 52), data.BeamsMinimunValue);
+        SetDoubleEditValue(*(SOF_QT_DoubleEdit**)((byte*)c + 56), data.AngleTolerance);
         Int32 scope;
         // Scope value 1 means selected elements only, 0 means all elements.
         if ((data.SelectedElementsOnly != false))
             scope = 1;
         else
             scope = 0;
-        cvd((*((ElementSelectionWidget**)(((void*)((byte*)c + 60))))), ((ElementSelectionWidget.Scope)scope));
+        SetSelectionScope(*(ElementSelectionWidget**)((byte*)c + 60), (ElementSelectionWidget.Scope)scope);
     }
 
     internal static unsafe void ReadDataFromDialog(FormworkDlg* c, DialogData data)
     {
-        data.WallsMinimunValue = czc((*((SOF_QT_DoubleEdit**)(((void*)((byte*)c + 44))))));
-        data.FloorsMinimunValue = czc((*((SOF_QT_DoubleEdit**)(((void*)((byte*)c + 48))))));
-        data.BeamsMinimunValue = czc((*((SOF_QT_DoubleEdit**)(((void*)((byte*)c + 52))))));
-        data.AngleTolerance = czc((*((SOF_QT_DoubleEdit**)(((void*)((byte*)c + 56))))));
+        data.WallsMinimunValue = DoubleEditValue(*(SOF_QT_DoubleEdit**)((byte*)c + 44));
+        data.FloorsMinimunValue = DoubleEditValue(*(SOF_QT_DoubleEdit**)((byte*)c + 48));
+        data.BeamsMinimunValue = DoubleEditValue(*(SOF_QT_DoubleEdit**)((byte*)c + 52));
+        data.AngleTolerance = DoubleEditValue(*(SOF_QT_DoubleEdit**)((byte*)c + 56));
         // Only SC_SELECTION maps to true; any other scope reads back as false.
-        Boolean scope = (cvb((*((ElementSelectionWidget**)(((void*)((byte*)c + 60)))))) == ElementSelectionWidget.Scope.SC_SELECTION);
+        Boolean scope = GetSelectionScope(*(ElementSelectionWidget**)((byte*)c + 60)) == ElementSelectionWidget.Scope.SC_SELECTION;
         data.SelectedElementsOnly = scope;
     }
 
@@ -67,7 +67,7 @@ internal partial class Module1
 
     internal static unsafe void ReleaseOptionCollector(MyOptionCollector* c)
     {
-        czg(((SOF_QT_OptionCollector*)(((void*)c))));
+        DestroyOptionCollector((SOF_QT_OptionCollector*)c);
     }
 
 }
