@@ -3,7 +3,7 @@ using System.Runtime.ConstrainedExecution;
 using System.Runtime.InteropServices;
 using System.Security;
 using Autodesk.Revit.UI;
-using QT = b.Progress.State;
+using ProgressState = b.Progress.State;
 
 internal partial class Module1
 {
@@ -14,27 +14,23 @@ internal partial class Module1
   [FixedAddressValueType]
   internal static int ErrorCount;
 
-  /// <summary>
-  /// QT is the alias for the progress state type. Qt, in mixed case, is the toolkit's own type used
-  /// in the signatures below.
-  /// </summary>
   [FixedAddressValueType]
-  internal static QT CurrentProgress;
+  internal static ProgressState CurrentProgress;
 
   [FixedAddressValueType]
   internal static bool IsInitialized;
 
   [FixedAddressValueType]
-  internal static QT PreviousProgress;
+  internal static ProgressState PreviousProgress;
 
   [FixedAddressValueType]
   internal static int RetryCount;
 
   [FixedAddressValueType]
-  internal static QT PendingProgress;
+  internal static ProgressState PendingProgress;
 
   [FixedAddressValueType]
-  internal static QT LastProgress;
+  internal static ProgressState LastProgress;
 
   /// <summary>
   /// This is the capacity of the exit list in entries, not in bytes. The decoded end may reach
