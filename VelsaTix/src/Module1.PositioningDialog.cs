@@ -30,15 +30,15 @@ internal partial class Module1 {
     /// and a negative result means the call was fully handled there.
     /// </summary>
     internal static unsafe int ProcessWidgetMetaCall(VelsaTix.Toolbox.Positioning.PositioningSettingsWidget* c, QMetaObject.Call f, int r, void** s) {
-        r = Module1.QWidgetMetaCall((QWidget*)c, f, r, s);
+        r = Module1.WidgetMetacall((QWidget*)c, f, r, s);
         if (r < 0) {
             return r;
         }
         // Only method invocation (call kind 0) is routed to this class; the widget owns 5 slots,
         // so indices 0 to 4 run here and the remainder is shifted down by 5 for any derived class.
-        if (f == 0) {
+        if (f == QMetaObject.Call.InvokeMetaMethod) {
             if (r < 5) {
-                Module1.WidgetStaticMetaCall((QObject*)c, 0, r, s);
+                Module1.PositioningSettingsWidget_qt_static_metacall((QObject*)c, QMetaObject.Call.InvokeMetaMethod, r, s);
             }
             r = r - 5;
         }
@@ -49,15 +49,15 @@ internal partial class Module1 {
     /// Same meta-call scheme as the widget, layered on the native dialog base.
     /// </summary>
     internal static unsafe int ProcessDialogMetaCall(VelsaTix.Toolbox.Positioning.PositioningDialog* c, QMetaObject.Call f, int r, void** s) {
-        r = Module1.NativeDialogMetaCall((BrareRio.UI.Qt.RevitNativeDialog*)c, f, r, s);
+        r = Module1.RevitNativeDialogMetacall((BrareRio.UI.Qt.RevitNativeDialog*)c, f, r, s);
         if (r < 0) {
             return r;
         }
         // The dialog owns 2 invokable slots; for example, an index of 3 after the base call is not
         // handled here and comes back as 1.
-        if (f == 0) {
+        if (f == QMetaObject.Call.InvokeMetaMethod) {
             if (r < 2) {
-                Module1.DialogStaticMetaCall((QObject*)c, 0, r, s);
+                Module1.PositioningDialog_qt_static_metacall((QObject*)c, QMetaObject.Call.InvokeMetaMethod, r, s);
             }
             r = r - 2;
         }
@@ -107,8 +107,8 @@ internal partial class Module1 {
         }
     }
 
-    internal static unsafe void InitializeDialog(VelsaTix.Toolbox.Positioning.PositioningDialog* c) {
-        Module1.DestroyNativeDialog((BrareRio.UI.Qt.RevitNativeDialog*)c);
+    internal static unsafe void ReleaseDialog(VelsaTix.Toolbox.Positioning.PositioningDialog* c) {
+        Module1.DestroyRevitNativeDialog((BrareRio.UI.Qt.RevitNativeDialog*)c);
     }
 
     /// <summary>
@@ -225,7 +225,7 @@ internal partial class Module1 {
         } else {
             b = 1;
         }
-        BrareRio.Debug.rvt_assert((byte)b != 0);
+        BrareRio.Debug.rvt_assert(b != 0);
         uint num = (uint)(*(int*)((nint)c + 36));
         if (num != 0u) {
             if (scope != 0) {
