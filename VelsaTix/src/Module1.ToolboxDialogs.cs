@@ -13,7 +13,7 @@ internal static unsafe int DispatchElementsWidgetMetaCall(VelsaTix.Toolbox.Const
     // The base class handles its own meta-method indices first and returns the index shifted into
     // this class's local range. A negative result means the call was already consumed, so nothing
     // more is done here.
-    r = QWidgetMetaCall((QWidget*)c, f, r, s);
+    r = WidgetMetacall((QWidget*)c, f, r, s);
     if (r < 0 ) {
         return r;
     }
@@ -33,7 +33,7 @@ internal static unsafe int DispatchElementsWidgetMetaCall(VelsaTix.Toolbox.Const
 
 internal static unsafe int DispatchConstraintsWidgetGroupMetaCall(VelsaTix.Toolbox.ConstraintSetter.ConstraintsWidgetGroup* c, QMetaObject.Call f, int r, void** s)
 {
-    r = QGroupBoxMetaCall((QGroupBox*)c, f, r, s);
+    r = GroupBoxMetacall((QGroupBox*)c, f, r, s);
     if (r < 0 ) {
         return r;
     }
@@ -55,13 +55,13 @@ internal static unsafe void HandleBaseMetaCall(QObject* c, QMetaObject.Call f, i
 internal static unsafe int DispatchConstraintsWidgetMetaCall(VelsaTix.Toolbox.ConstraintSetter.ConstraintsWidget* c, QMetaObject.Call f, int r, void** s)
 {
     // No own meta methods, so the base result is returned unchanged.
-    r = QWidgetMetaCall((QWidget*)c, f, r, s);
+    r = WidgetMetacall((QWidget*)c, f, r, s);
     return r;
 }
 
 internal static unsafe int DispatchNativeDialogMetaCall(VelsaTix.Toolbox.ConstraintSetter.NativeDialog* c, QMetaObject.Call f, int r, void** s)
 {
-    r = RevitNativeDialogMetaCall((BrareRio.UI.Qt.RevitNativeDialog*)c, f, r, s);
+    r = RevitNativeDialogMetacall((BrareRio.UI.Qt.RevitNativeDialog*)c, f, r, s);
     if (r < 0 ) {
         return r;
     }
@@ -174,12 +174,12 @@ internal static unsafe void SetScope(VelsaTix.Toolbox.ConstraintSetter.ElementsW
 
 internal static unsafe void DestroyGroupWidget(VelsaTix.Toolbox.ConstraintSetter.ConstraintsWidgetGroup* c)
 {
-    DestroyQGroupBox((QGroupBox*)c);
+    DestroyGroupBox((QGroupBox*)c);
 }
 
 internal static unsafe void DestroyWidget(VelsaTix.Toolbox.ConstraintSetter.ConstraintsWidget* c)
 {
-    DestroyQWidget((QWidget*)c);
+    DestroyWidget((QWidget*)c);
 }
 
 internal static unsafe void SetConstraintRange(VelsaTix.Toolbox.ConstraintSetter.ConstraintsWidget* c, VelsaTix.Toolbox.ConstraintSetter.ConstraintData* start, VelsaTix.Toolbox.ConstraintSetter.ConstraintData* end)
@@ -282,7 +282,7 @@ internal static unsafe ResettableSlot* ResetValueSlot(ResettableSlot* c, void** 
 
 internal static unsafe int DispatchDimensioningDialogMetaCall(VelsaTix.Toolbox.Dimensioning.DimensioningDialog* c, QMetaObject.Call f, int r, void** s)
 {
-    r = RevitNativeDialogMetaCall((BrareRio.UI.Qt.RevitNativeDialog*)c, f, r, s);
+    r = RevitNativeDialogMetacall((BrareRio.UI.Qt.RevitNativeDialog*)c, f, r, s);
     if (r < 0 ) {
         return r;
     }
@@ -578,7 +578,7 @@ internal static unsafe int DispatchTaggingTableWidgetMetaCall(VelsaTix.Toolbox.E
 
 internal static unsafe int DispatchElementTaggerDlgMetaCall(VelsaTix.Toolbox.ElementTagger.ElementTaggerDlg* c, QMetaObject.Call f, int r, void** s)
 {
-    r = RevitNativeDialogMetaCall((BrareRio.UI.Qt.RevitNativeDialog*)c, f, r, s);
+    r = RevitNativeDialogMetacall((BrareRio.UI.Qt.RevitNativeDialog*)c, f, r, s);
     if (r < 0 ) {
         return r;
     }
@@ -600,7 +600,7 @@ internal static unsafe void HandleBaseObjectMetaCall(QObject* c, QMetaObject.Cal
 internal static unsafe int DispatchTableItemDelegateMetaCall(VelsaTix.Toolbox.ElementTagger.TableItemDelegate* c, QMetaObject.Call f, int r, void** s)
 {
     // No own meta methods; the item-delegate base result is passed through unchanged.
-    r = QItemDelegateMetaCall((QItemDelegate*)c, f, r, s);
+    r = ItemDelegateMetacall((QItemDelegate*)c, f, r, s);
     return r;
 }
 
@@ -789,7 +789,7 @@ internal static unsafe System.Collections.Generic.IList<Autodesk.Revit.DB.Elemen
 
 internal static unsafe int DispatchViewSelectionDialogMetaCall(VelsaTix.Toolbox.ElementTagger.ViewSelectionDialogNative* c, QMetaObject.Call f, int r, void** s)
 {
-    r = RevitNativeDialogMetaCall((BrareRio.UI.Qt.RevitNativeDialog*)c, f, r, s);
+    r = RevitNativeDialogMetacall((BrareRio.UI.Qt.RevitNativeDialog*)c, f, r, s);
     if (r < 0 ) {
         return r;
     }
@@ -820,7 +820,7 @@ internal static unsafe void FreeNativeBuffer(NativeBufferHandle* c)
 
 internal static unsafe int DispatchElementTreeWidgetMetaCall(VelsaTix.UI.ElementTreeWidget* c, QMetaObject.Call f, int r, void** s)
 {
-    r = QWidgetMetaCall((QWidget*)c, f, r, s);
+    r = WidgetMetacall((QWidget*)c, f, r, s);
     if (r < 0 ) {
         return r;
     }
