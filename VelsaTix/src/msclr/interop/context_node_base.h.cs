@@ -4,7 +4,6 @@ namespace msclr.interop {
     /// </summary>
     internal class context_node_base
     {
-        // Fields
         public static bool _Needs_Context = true;
     }
 }

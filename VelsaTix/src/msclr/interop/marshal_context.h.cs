@@ -5,31 +5,26 @@ namespace msclr.interop {
     /// </summary>
     internal class marshal_context : System.IDisposable
     {
-        // Methods
         public marshal_context() { }
 
-        // Fields
         internal readonly System.Collections.Generic.LinkedList<object> _clean_up_list = new System.Collections.Generic.LinkedList<object>();
 
-        // Methods
         private void clean_up()
         {
             // Objects that do not implement IDisposable stay in the list and are skipped.
-            System.Collections.Generic.LinkedList<object>.Enumerator enumerator2 = this._clean_up_list.GetEnumerator();
-            if (enumerator2.MoveNext())
+            System.Collections.Generic.LinkedList<object>.Enumerator enumerator = this._clean_up_list.GetEnumerator();
+            if (enumerator.MoveNext())
             {
                 do
                 {
-                    System.IDisposable disposable = enumerator2.Current as System.IDisposable;
+                    System.IDisposable disposable = enumerator.Current as System.IDisposable;
                     if (disposable != null)
                     {
                         disposable.Dispose();
                     }
                 }
-                while (enumerator2.MoveNext());
+                while (enumerator.MoveNext());
             }
-
-            return;
         }
 
         protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool destructing)
@@ -38,8 +33,6 @@ namespace msclr.interop {
             {
                 this.clean_up();
             }
-
-            return;
         }
 
         /// <summary>
@@ -50,7 +43,6 @@ namespace msclr.interop {
         {
             this.Dispose(true);
             System.GC.SuppressFinalize(this);
-            return;
         }
 
         public class ContextMarker
