@@ -4,6 +4,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.ExtensibleStorage;
 using BrareRio;
 using BrareRio.DBUtils;
+using VelsaTix.Toolbox.ElementTagger;
 using VelsaTix.Toolbox.Positioning;
 using VelsaTix.UI;
 using Units = BrareRio.Utils.Units;
@@ -159,7 +160,7 @@ internal partial class Module1
 	/// Packs the horizontal alignment into bits 8 and up and the vertical alignment into the low
 	/// byte. For example, horizontal 2 and vertical 1 give 2 &lt;&lt; 8 | 1 = 513.
 	/// </summary>
-	internal static int PackTagAlignment(global::VelsaTix.Toolbox.ElementTagger.HorizontalTagAlignment horizontal, global::VelsaTix.Toolbox.ElementTagger.VerticalTagAlignment vertical)
+	internal static int PackTagAlignment(HorizontalTagAlignment horizontal, VerticalTagAlignment vertical)
 	{
 		return (int)horizontal << 8 | (int)vertical;
 	}
@@ -168,22 +169,22 @@ internal partial class Module1
 	/// Inverse of PackTagAlignment. 513 splits into horizontal 513 &gt;&gt; 8 = 2 and vertical 513
 	/// &amp; 255 = 1. Vertical values must lie in 0 to 255 to survive the round trip.
 	/// </summary>
-	internal static unsafe void UnpackTagAlignment(int packed, global::VelsaTix.Toolbox.ElementTagger.HorizontalTagAlignment* horizontal, global::VelsaTix.Toolbox.ElementTagger.VerticalTagAlignment* vertical)
+	internal static unsafe void UnpackTagAlignment(int packed, HorizontalTagAlignment* horizontal, VerticalTagAlignment* vertical)
 	{
-		*horizontal = (global::VelsaTix.Toolbox.ElementTagger.HorizontalTagAlignment)(packed >> 8);
-		*vertical = (global::VelsaTix.Toolbox.ElementTagger.VerticalTagAlignment)(packed & 255);
+		*horizontal = (HorizontalTagAlignment)(packed >> 8);
+		*vertical = (VerticalTagAlignment)(packed & 255);
 	}
 
 	/// <summary>
 	/// Builds a new list and clones each node into it, so changes to the result's nodes do not
 	/// reach the source list's nodes. An empty input gives an empty list.
 	/// </summary>
-	internal static System.Collections.Generic.IList<global::BrareRio.DBUtils.ElementTreeNode> CloneElementTree(System.Collections.Generic.IList<global::BrareRio.DBUtils.ElementTreeNode> tree)
+	internal static IList<ElementTreeNode> CloneElementTree(IList<ElementTreeNode> tree)
 	{
-		var result = new System.Collections.Generic.List<global::BrareRio.DBUtils.ElementTreeNode>();
-		foreach (var leaf in tree)
+		var result = new List<ElementTreeNode>();
+		foreach (var node in tree)
 		{
-			result.Add(leaf.clone());
+			result.Add(node.clone());
 		}
 		return result;
 	}
