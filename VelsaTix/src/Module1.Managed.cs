@@ -4,6 +4,7 @@ using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.ExtensibleStorage;
 using BrareRio;
 using BrareRio.DBUtils;
+using VelsaTix.Toolbox.ElementTagger;
 using VelsaTix.Toolbox.Positioning;
 using VelsaTix.UI;
 using Units = BrareRio.Utils.Units;
@@ -129,29 +130,29 @@ internal partial class Module1
 	/// Maps an element's built-in category to the category used for its tags. Categories not listed
 	/// here return INVALID, and callers need to check for it.
 	/// </summary>
-	internal static global::Autodesk.Revit.DB.BuiltInCategory MapTagCategory(global::Autodesk.Revit.DB.BuiltInCategory elementCategory)
+	internal static BuiltInCategory MapTagCategory(BuiltInCategory elementCategory)
 	{
 		switch (elementCategory)
 		{
-			case global::Autodesk.Revit.DB.BuiltInCategory.OST_GenericModel:
-				return (global::Autodesk.Revit.DB.BuiltInCategory)(-2005013);
-			case global::Autodesk.Revit.DB.BuiltInCategory.OST_StructuralColumns:
-				return (global::Autodesk.Revit.DB.BuiltInCategory)(-2005018);
-			case global::Autodesk.Revit.DB.BuiltInCategory.OST_StructuralFraming:
-				return (global::Autodesk.Revit.DB.BuiltInCategory)(-2005015);
-			case global::Autodesk.Revit.DB.BuiltInCategory.OST_StructuralFoundation:
-				return (global::Autodesk.Revit.DB.BuiltInCategory)(-2005019);
+			case BuiltInCategory.OST_GenericModel:
+				return BuiltInCategory.OST_GenericModelTags;
+			case BuiltInCategory.OST_StructuralColumns:
+				return BuiltInCategory.OST_StructuralColumnTags;
+			case BuiltInCategory.OST_StructuralFraming:
+				return BuiltInCategory.OST_StructuralFramingTags;
+			case BuiltInCategory.OST_StructuralFoundation:
+				return BuiltInCategory.OST_StructuralFoundationTags;
 			// This case is written as a raw numeric category value, not a named enum member.
-			case (global::Autodesk.Revit.DB.BuiltInCategory)(-2000175):
-				return (global::Autodesk.Revit.DB.BuiltInCategory)(-2000917);
-			case global::Autodesk.Revit.DB.BuiltInCategory.OST_Stairs:
-				return (global::Autodesk.Revit.DB.BuiltInCategory)(-2005023);
-			case global::Autodesk.Revit.DB.BuiltInCategory.OST_Floors:
-				return (global::Autodesk.Revit.DB.BuiltInCategory)(-2005026);
-			case global::Autodesk.Revit.DB.BuiltInCategory.OST_Walls:
-				return (global::Autodesk.Revit.DB.BuiltInCategory)(-2005011);
+			case (BuiltInCategory)(-2000175):
+				return (BuiltInCategory)(-2000917);
+			case BuiltInCategory.OST_Stairs:
+				return BuiltInCategory.OST_StairsTags;
+			case BuiltInCategory.OST_Floors:
+				return BuiltInCategory.OST_FloorTags;
+			case BuiltInCategory.OST_Walls:
+				return BuiltInCategory.OST_WallTags;
 			default:
-				return global::Autodesk.Revit.DB.BuiltInCategory.INVALID;
+				return BuiltInCategory.INVALID;
 		}
 	}
 
@@ -159,7 +160,7 @@ internal partial class Module1
 	/// Packs the horizontal alignment into bits 8 and up and the vertical alignment into the low
 	/// byte. For example, horizontal 2 and vertical 1 give 2 &lt;&lt; 8 | 1 = 513.
 	/// </summary>
-	internal static int PackTagAlignment(global::VelsaTix.Toolbox.ElementTagger.HorizontalTagAlignment horizontal, global::VelsaTix.Toolbox.ElementTagger.VerticalTagAlignment vertical)
+	internal static int PackTagAlignment(HorizontalTagAlignment horizontal, VerticalTagAlignment vertical)
 	{
 		return (int)horizontal << 8 | (int)vertical;
 	}
@@ -168,57 +169,43 @@ internal partial class Module1
 	/// Inverse of PackTagAlignment. 513 splits into horizontal 513 &gt;&gt; 8 = 2 and vertical 513
 	/// &amp; 255 = 1. Vertical values must lie in 0 to 255 to survive the round trip.
 	/// </summary>
-	internal static unsafe void UnpackTagAlignment(int packed, global::VelsaTix.Toolbox.ElementTagger.HorizontalTagAlignment* horizontal, global::VelsaTix.Toolbox.ElementTagger.VerticalTagAlignment* vertical)
+	internal static unsafe void UnpackTagAlignment(int packed, HorizontalTagAlignment* horizontal, VerticalTagAlignment* vertical)
 	{
-		*horizontal = (global::VelsaTix.Toolbox.ElementTagger.HorizontalTagAlignment)(packed >> 8);
-		*vertical = (global::VelsaTix.Toolbox.ElementTagger.VerticalTagAlignment)(packed & 255);
+		*horizontal = (HorizontalTagAlignment)(packed >> 8);
+		*vertical = (VerticalTagAlignment)(packed & 255);
 	}
 
 	/// <summary>
 	/// Builds a new list and clones each node into it, so changes to the result's nodes do not
 	/// reach the source list's nodes. An empty input gives an empty list.
 	/// </summary>
-	internal static System.Collections.Generic.IList<global::BrareRio.DBUtils.ElementTreeNode> CloneElementTree(System.Collections.Generic.IList<global::BrareRio.DBUtils.ElementTreeNode> tree)
+	internal static IList<ElementTreeNode> CloneElementTree(IList<ElementTreeNode> tree)
 	{
-		var result = new System.Collections.Generic.List<global::BrareRio.DBUtils.ElementTreeNode>();
-		foreach (var leaf in tree)
+		var result = new List<ElementTreeNode>();
+		foreach (var node in tree)
 		{
-			result.Add(leaf.clone());
+			result.Add(node.clone());
 		}
 		return result;
 	}
 
 	internal static IList<IElementFilterDefinition> BuildElementFilterDefinitions(IList<ElementTreeNode> model)
 	{
-		List<IElementFilterDefinition> list;
-		StringParameterFilterDefinition stringDefinition;
-		DoubleParameterFilterDefinition convertedDefinition;
-		DoubleParameterFilterDefinition doubleDefinition;
-		BoolParameterFilterDefinition firstBoolDefinition;
-		BoolParameterFilterDefinition secondBoolDefinition;
-		BoolParameterFilterDefinition thirdBoolDefinition;
-		BoolParameterFilterDefinition fourthBoolDefinition;
-		list = new List<IElementFilterDefinition>();
+		List<IElementFilterDefinition> list = new List<IElementFilterDefinition>();
 		// The order of the definitions here is the order in which the filters are offered.
-		stringDefinition = new StringParameterFilterDefinition((BuiltInParameter)(-1006300), model);
-		list.Add(stringDefinition);
-		convertedDefinition = new DoubleParameterFilterDefinition((BuiltInParameter)(-1006301), model);
+		list.Add(new StringParameterFilterDefinition(BuiltInParameter.TEXT_FONT, model));
+		DoubleParameterFilterDefinition convertedDefinition = new DoubleParameterFilterDefinition(BuiltInParameter.TEXT_SIZE, model);
 		// Values entered in millimetres are converted to feet for the parameter, and read back
 		// from feet into millimetres, so 304.8 mm maps to 1 ft.
 		convertedDefinition.ToParameterUnitConversion = new DoubleParameterFilterDefinition.UnitConversionDelegate(Units.mm2ft);
 		convertedDefinition.FromParameterUnitConversion = new DoubleParameterFilterDefinition.UnitConversionDelegate(Units.ft2mm);
 		list.Add(convertedDefinition);
 		// This double filter has no unit conversion, so its values pass through unchanged.
-		doubleDefinition = new DoubleParameterFilterDefinition((BuiltInParameter)(-1006327), model);
-		list.Add(doubleDefinition);
-		firstBoolDefinition = new BoolParameterFilterDefinition((BuiltInParameter)(-1006311), model);
-		list.Add(firstBoolDefinition);
-		secondBoolDefinition = new BoolParameterFilterDefinition((BuiltInParameter)(-1006312), model);
-		list.Add(secondBoolDefinition);
-		thirdBoolDefinition = new BoolParameterFilterDefinition((BuiltInParameter)(-1006313), model);
-		list.Add(thirdBoolDefinition);
-		fourthBoolDefinition = new BoolParameterFilterDefinition((BuiltInParameter)(-1150213), model);
-		list.Add(fourthBoolDefinition);
+		list.Add(new DoubleParameterFilterDefinition(BuiltInParameter.TEXT_WIDTH_SCALE, model));
+		list.Add(new BoolParameterFilterDefinition(BuiltInParameter.TEXT_STYLE_BOLD, model));
+		list.Add(new BoolParameterFilterDefinition(BuiltInParameter.TEXT_STYLE_ITALIC, model));
+		list.Add(new BoolParameterFilterDefinition(BuiltInParameter.TEXT_STYLE_UNDERLINE, model));
+		list.Add(new BoolParameterFilterDefinition(BuiltInParameter.LEADER_LINE_STYLE_SHOW, model));
 		return list;
 	}
 }
