@@ -70,9 +70,9 @@ namespace BrareRio.DBUtils
             {
                 throw new Exception("Line creation failed");
             }
-            SketchPlane skethPlane = this.newSketchPlanePassLine(geomLine);
+            SketchPlane sketchPlane = this.newSketchPlanePassLine(geomLine);
 
-            m_creation.NewModelCurve(geomLine, skethPlane);
+            m_creation.NewModelCurve(geomLine, sketchPlane);
         }
 
         private SketchPlane newSketchPlanePassLine(Line line)

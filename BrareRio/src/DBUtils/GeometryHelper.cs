@@ -404,7 +404,7 @@ namespace BrareRio.DBUtils
 
             // determine largest loop
             IList<IList<Edge>> edgeLoop = GeometryHelper.makeEdgeLoops(outerEdgeLoops, doc);
-            result = GeometryHelper.removeDuplicatedEdges(GeometryHelper.derermineOuterEdgeLoop(edgeLoop), doc);
+            result = GeometryHelper.removeDuplicatedEdges(GeometryHelper.determineOuterEdgeLoop(edgeLoop), doc);
             return result;
         }
 
@@ -442,7 +442,7 @@ namespace BrareRio.DBUtils
         /// the loop with the largest diagonal wins. On ties the earlier loop stays, because
         /// isGreater is strict.
         /// </summary>
-        private static IList<Edge> derermineOuterEdgeLoop(IList<IList<Edge>> edgeLoops)
+        private static IList<Edge> determineOuterEdgeLoop(IList<IList<Edge>> edgeLoops)
         {
             List<Outline> outlines = new List<Outline>();
 
@@ -712,7 +712,7 @@ namespace BrareRio.DBUtils
 
                 foreach (Plane plane in boundingPlanes)
                 {
-                    if (isNearesIntersectedFace(doc, view, element, plane, face))
+                    if (isNearestIntersectedFace(doc, view, element, plane, face))
                     {
                         resultSet.Add(face);
                         break;
@@ -722,7 +722,7 @@ namespace BrareRio.DBUtils
             return resultSet;
         }
 
-        private static bool isNearesIntersectedFaceLinear(Document doc, Autodesk.Revit.DB.View3D view, Element element, Plane boundingPlane, PlanarFace face)
+        private static bool isNearestIntersectedFaceLinear(Document doc, Autodesk.Revit.DB.View3D view, Element element, Plane boundingPlane, PlanarFace face)
         {
             if (face.Reference == null)
             {
@@ -816,7 +816,7 @@ namespace BrareRio.DBUtils
             return false;
         }
 
-        private static bool isNearesIntersectedFaceNonLinear(Document doc, Autodesk.Revit.DB.View3D view, Element element, Plane boundingPlane, Face face)
+        private static bool isNearestIntersectedFaceNonLinear(Document doc, Autodesk.Revit.DB.View3D view, Element element, Plane boundingPlane, Face face)
         {
             if (face.Reference == null)
             {
@@ -906,15 +906,15 @@ namespace BrareRio.DBUtils
         /// normal. Ruled, cylindrical and Hermite faces sample a normal. Any other face type
         /// returns false and is never counted as outer.
         /// </summary>
-        public static bool isNearesIntersectedFace(Document doc, Autodesk.Revit.DB.View3D view, Element element, Plane boundingPlane, Face face)
+        public static bool isNearestIntersectedFace(Document doc, Autodesk.Revit.DB.View3D view, Element element, Plane boundingPlane, Face face)
         {
             if (face.GetType() == typeof(PlanarFace))
             {
-                return GeometryHelper.isNearesIntersectedFaceLinear(doc, view, element, boundingPlane, ((PlanarFace)face));
+                return GeometryHelper.isNearestIntersectedFaceLinear(doc, view, element, boundingPlane, ((PlanarFace)face));
             }
             else if (face.GetType() == typeof(RuledFace) || face.GetType() == typeof(CylindricalFace) || face.GetType() == typeof(HermiteFace))
             {
-                return GeometryHelper.isNearesIntersectedFaceNonLinear(doc, view, element, boundingPlane, face);
+                return GeometryHelper.isNearestIntersectedFaceNonLinear(doc, view, element, boundingPlane, face);
             }
             else
             {
@@ -1083,7 +1083,7 @@ namespace BrareRio.DBUtils
             return result;
         }
 
-        #region GemoetryElement helper methods
+        #region GeometryElement helper methods
         public static int getPrimitiveCount(GeometryElement geometry)
         {
             if (geometry == null)

@@ -112,9 +112,9 @@ namespace BrareRio.DBUtils {
             // try to approximate by first member material id
             if (elem.GetMaterialIds(false).Count > 0) {
                 Application.instance().logWarning(string.Format("Multiple materials found for element {0}", elem.Id));
-                foreach (ElementId MaterialIds in elem.GetMaterialIds(false)) {
-                    if (MaterialIds != ElementId.InvalidElementId) {
-                        return MaterialIds;
+                foreach (ElementId materialId in elem.GetMaterialIds(false)) {
+                    if (materialId != ElementId.InvalidElementId) {
+                        return materialId;
                     }
                 }
             }

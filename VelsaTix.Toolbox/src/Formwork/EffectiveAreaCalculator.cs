@@ -878,7 +878,7 @@ namespace VelsaTix.Toolbox.Formwork
                 {
                     foreach (Plane pl in planes)
                     {
-                        if (GeometryHelper.isNearesIntersectedFace(doc, view, element, pl, face))
+                        if (GeometryHelper.isNearestIntersectedFace(doc, view, element, pl, face))
                         {
                             outFaces.Add(face);
                             break;
