@@ -993,10 +993,10 @@ namespace BrareRio.DBUtils
             }
 
             IList<XYZ> pts = points;
-            int num = pts.Count;
-            Debug.rvt_assert(num > 2);
+            int count = pts.Count;
+            Debug.rvt_assert(count > 2);
 
-            if (num <= 2)
+            if (count <= 2)
             {
                 throw new ArgumentException("Polygon must have at least three points");
             }
@@ -1004,7 +1004,7 @@ namespace BrareRio.DBUtils
             // Beyond 100 points only three non-collinear points are used. Their winding decides
             // the sign of the normal. If all points are collinear, the zero vector is returned
             // instead of throwing.
-            if (num > 100)
+            if (count > 100)
             {
                 // the normal can be computed from the first three non-collinear points of the set
                 Tuple<XYZ, XYZ, XYZ> tuple = CurveGeometryHelper.
@@ -1019,21 +1019,21 @@ namespace BrareRio.DBUtils
                   tuple.Item2,
                   tuple.Item3
                 };
-                num = pts.Count;
+                count = pts.Count;
             }
 
-            double num2 = 0.0;
-            double num3 = 0.0;
-            double num4 = 0.0;
-            for (int index = 0; index < num; ++index)
+            double nx = 0.0;
+            double ny = 0.0;
+            double nz = 0.0;
+            for (int index = 0; index < count; ++index)
             {
-                XYZ xyz1 = pts[index];
-                XYZ xyz2 = pts[(index + 1) % num];
-                num2 += (xyz1.Y - xyz2.Y) * (xyz1.Z + xyz2.Z);
-                num3 += (xyz1.Z - xyz2.Z) * (xyz1.X + xyz2.X);
-                num4 += (xyz1.X - xyz2.X) * (xyz1.Y + xyz2.Y);
+                XYZ current = pts[index];
+                XYZ next = pts[(index + 1) % count];
+                nx += (current.Y - next.Y) * (current.Z + next.Z);
+                ny += (current.Z - next.Z) * (current.X + next.X);
+                nz += (current.X - next.X) * (current.Y + next.Y);
             }
-            return new XYZ(num2, num3, num4).Normalize();
+            return new XYZ(nx, ny, nz).Normalize();
         }
 
 
