@@ -142,8 +142,7 @@ namespace BrareRio.DBUtils {
       foreach ( KeyValuePair<Curve, SortedSet<double>> entry in intersectionPoints ) {
         intersectionParams[entry.Key] = new List<double>();
         foreach ( double curveParameter in entry.Value ) {
-          double param = curveParameter;
-          intersectionParams[entry.Key].Add(param);
+          intersectionParams[entry.Key].Add(curveParameter);
         }
       }
       return intersectionParams;
@@ -578,9 +577,7 @@ namespace BrareRio.DBUtils {
         XYZ planeNormal = curve.ComputeDerivatives(0.5, true).BasisX;
         Plane cutPlane = new Plane(planeNormal, planeOrigin);
         Transform t = Transform.CreateReflection(cutPlane);
-        Curve reversedCurve2 = curve.CreateTransformed(t);
-
-        reversedCurve = reversedCurve2;
+        reversedCurve = curve.CreateTransformed(t);
       } else if ( curve is Ellipse ) {
         Ellipse otherE = curve as Ellipse;
 
@@ -590,14 +587,12 @@ namespace BrareRio.DBUtils {
         double startParameter = ( 2 * System.Math.PI ) - otherE.GetEndParameter(1);
         double endParameter = startParameter + paramLengthBeforeStartParam;
 
-        Ellipse e = Ellipse.Create(otherE.Center, otherE.RadiusX, otherE.RadiusY, otherE.XDirection, -otherE.YDirection, startParameter, endParameter);
-        reversedCurve = e;
+        reversedCurve = Ellipse.Create(otherE.Center, otherE.RadiusX, otherE.RadiusY, otherE.XDirection, -otherE.YDirection, startParameter, endParameter);
       } else if ( curve is HermiteSpline ) {
         HermiteSpline otherH = curve as HermiteSpline;
         List<XYZ> controlPoints = new List<XYZ>(otherH.ControlPoints);
         controlPoints.Reverse();
 
-        HermiteSpline h = null;
         if ( 2 <= otherH.Tangents.Count ) {
           HermiteSplineTangents tangents = new HermiteSplineTangents();
           // Reversing the curve swaps the end tangents and flips their sign. Start uses the old
@@ -605,11 +600,9 @@ namespace BrareRio.DBUtils {
           tangents.StartTangent = ( -otherH.Tangents[otherH.Tangents.Count - 1] ).Normalize();
           tangents.EndTangent = ( -otherH.Tangents[0] ).Normalize();
 
-          h = HermiteSpline.Create(controlPoints, otherH.IsPeriodic, tangents);
-          reversedCurve = h;
+          reversedCurve = HermiteSpline.Create(controlPoints, otherH.IsPeriodic, tangents);
         } else {
-          h = HermiteSpline.Create(controlPoints, otherH.IsPeriodic);
-          reversedCurve = h;
+          reversedCurve = HermiteSpline.Create(controlPoints, otherH.IsPeriodic);
         }
       } else if ( curve is NurbSpline ) {
         NurbSpline otherN = curve as NurbSpline;
@@ -628,8 +621,7 @@ namespace BrareRio.DBUtils {
           knots.Insert(0, otherN.Knots[0] + otherN.Knots[otherN.Knots.Count - 1] - knot);
         }
 
-        NurbSpline n = NurbSpline.Create(controlPoints, weights, knots, otherN.Degree, otherN.isClosed, otherN.isRational);
-        reversedCurve = n;
+        reversedCurve = NurbSpline.Create(controlPoints, weights, knots, otherN.Degree, otherN.isClosed, otherN.isRational);
       } else {
         throw new NotSupportedException();
       }

@@ -24,8 +24,7 @@ namespace BrareRio.DBUtils
         {
             if (plane == null || pt == null) throw new ArgumentNullException();
 
-            double pos = plane.Normal.DotProduct(pt) - plane.Normal.DotProduct(plane.Origin);
-            return pos;
+            return plane.Normal.DotProduct(pt) - plane.Normal.DotProduct(plane.Origin);
         }
 
         public static bool liesInPlane(Plane plane, XYZ pt)
@@ -1112,8 +1111,7 @@ namespace BrareRio.DBUtils
                 return null;
             }
 
-            int pos = 0;
-            return getGeometryObjectAt(geometry, pos) as GeometryInstance;
+            return getGeometryObjectAt(geometry, 0) as GeometryInstance;
         }
 
         private static bool isStandaloneGeometry(GeometryElement geometry)
@@ -1126,8 +1124,7 @@ namespace BrareRio.DBUtils
                 return false;
             }
 
-            int pos = 0;
-            return getGeometryObjectAt(geometry, pos) is GeometryInstance;
+            return getGeometryObjectAt(geometry, 0) is GeometryInstance;
         }
 
         /// <summary>
