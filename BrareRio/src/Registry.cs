@@ -29,7 +29,7 @@ namespace BrareRio
         {
             // The hive handle and access flags are Win32 constants; the 32-bit view flag makes a
             // 64-bit process read the 32-bit registry view.
-            const UInt32 HKEY_LOCAL_MACHINE = unchecked((UInt32)(0x80000002));
+            const UInt32 HKEY_LOCAL_MACHINE = 0x80000002;
             const int KEY_QUERY_VALUE = 1;
             const int KEY_WOW64_32KEY = 0x0200;
             IntPtr subKey;

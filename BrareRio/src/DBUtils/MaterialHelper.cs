@@ -243,7 +243,7 @@ namespace BrareRio.DBUtils {
                 if (p.StorageType == StorageType.ElementId) {
                     Definition definition = p.Definition;
                     if (definition != null) {
-                        if ((BuiltInParameterGroup)definition.ParameterGroup == BuiltInParameterGroup.PG_MATERIALS &&
+                        if (definition.ParameterGroup == BuiltInParameterGroup.PG_MATERIALS &&
                                 definition.ParameterType == ParameterType.Material) {
 
                             matParameters.Add(p);
