@@ -241,7 +241,7 @@ namespace BrareRio.DBUtils.detail
         /// <returns>Value in Mega Pascal</returns>
         public static double toMegaPascal(double val)
         {
-            return val / 0.3048 * 1e-06;
+            return val / Utils.Units.FT_2_M_FAC * 1e-06;
         }
 
         /// <summary>
@@ -261,7 +261,7 @@ namespace BrareRio.DBUtils.detail
         /// <returns>Value in kilogram per cubic meter</returns>
         public static double toKilogramPerCubicMeter(double kilogramPerCubicFoot)
         {
-            return kilogramPerCubicFoot / System.Math.Pow(0.3048, 3);
+            return kilogramPerCubicFoot / System.Math.Pow(Utils.Units.FT_2_M_FAC, 3);
         }
     }
 	
