@@ -24,17 +24,12 @@ namespace BrareRio
 
         /// <summary>
         /// Keys to access a specific SharedParameter.
+        /// The enum values are grouped in ranges (0s, 100s, 200s); each value needs an entry in
+        /// the GUID map in the static constructor, or lookups throw KeyNotFoundException.
         /// </summary>
         public enum Parameter
         {
-            /// <summary>
-            /// ParameterId.
-            /// </summary>
             PrimaryGroup = 0,
-            /// <summary>
-            /// The enum values are grouped in ranges (0s, 100s, 200s); each value needs an entry in
-            /// the GUID map in the static constructor, or lookups throw KeyNotFoundException.
-            /// </summary>
             LoadDistributionArea = 1,
             UseExcentricity = 2,
             EffectiveWidth = 3,
