@@ -93,8 +93,7 @@ namespace BrareRio.DBUtils
 				byte[] bytes = new byte[outstream.Length];
 				outstream.Read(bytes, 0, (int) outstream.Length);
 				outstream.Position = 0;
-				string s64 = Convert.ToBase64String(bytes);
-				return s64;
+				return Convert.ToBase64String(bytes);
 			}
 			catch(Exception e)
 			{

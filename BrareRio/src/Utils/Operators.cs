@@ -152,15 +152,14 @@ namespace BrareRio.Utils
             return a > b;
         }
 
-        public static bool IsNumeric(object Expression)
+        public static bool IsNumeric(object value)
         {
             // NumberStyles.Any with invariant culture accepts thousands separators and currency
             // symbols and expects a dot as the decimal separator; a null object becomes an empty
             // string, which does not parse.
-            var isNum = double.TryParse(Convert.ToString(Expression),
+            return double.TryParse(Convert.ToString(value),
                 System.Globalization.NumberStyles.Any,
                 System.Globalization.NumberFormatInfo.InvariantInfo, out _);
-            return isNum;
         }
     }
 }
