@@ -9,14 +9,12 @@ namespace BrareRio.DBUtils
 {
     /// <summary>
     /// Filters edges that are contained within the ViewSection crop box. Edge detection works on a strictly 2D basis. That is, it only takes into account x and z axis of the section.
+    /// Edge filter for a section view: an edge passes when its projection into the view plane
+    /// overlaps an edge of the current element that already lies in that plane.
     /// </summary>
     public class SectionViewEdgeFilter
        : GeometryObjectFilterBase
     {
-        /// <summary>
-        /// Edge filter for a section view: an edge passes when its projection into the view plane
-        /// overlaps an edge of the current element that already lies in that plane.
-        /// </summary>
         Autodesk.Revit.DB.ViewSection m_view;
         ViewCropFilter m_cropFilter;
         Autodesk.Revit.DB.Plane m_viewPlane;
