@@ -24,8 +24,7 @@ namespace BrareRio.DBUtils
         {
             if (plane == null || pt == null) throw new ArgumentNullException();
 
-            double pos = plane.Normal.DotProduct(pt) - plane.Normal.DotProduct(plane.Origin);
-            return pos;
+            return plane.Normal.DotProduct(pt) - plane.Normal.DotProduct(plane.Origin);
         }
 
         public static bool liesInPlane(Plane plane, XYZ pt)
@@ -404,7 +403,7 @@ namespace BrareRio.DBUtils
 
             // determine largest loop
             IList<IList<Edge>> edgeLoop = GeometryHelper.makeEdgeLoops(outerEdgeLoops, doc);
-            result = GeometryHelper.removeDuplicatedEdges(GeometryHelper.derermineOuterEdgeLoop(edgeLoop), doc);
+            result = GeometryHelper.removeDuplicatedEdges(GeometryHelper.determineOuterEdgeLoop(edgeLoop), doc);
             return result;
         }
 
@@ -442,7 +441,7 @@ namespace BrareRio.DBUtils
         /// the loop with the largest diagonal wins. On ties the earlier loop stays, because
         /// isGreater is strict.
         /// </summary>
-        private static IList<Edge> derermineOuterEdgeLoop(IList<IList<Edge>> edgeLoops)
+        private static IList<Edge> determineOuterEdgeLoop(IList<IList<Edge>> edgeLoops)
         {
             List<Outline> outlines = new List<Outline>();
 
@@ -712,7 +711,7 @@ namespace BrareRio.DBUtils
 
                 foreach (Plane plane in boundingPlanes)
                 {
-                    if (isNearesIntersectedFace(doc, view, element, plane, face))
+                    if (isNearestIntersectedFace(doc, view, element, plane, face))
                     {
                         resultSet.Add(face);
                         break;
@@ -722,7 +721,7 @@ namespace BrareRio.DBUtils
             return resultSet;
         }
 
-        private static bool isNearesIntersectedFaceLinear(Document doc, Autodesk.Revit.DB.View3D view, Element element, Plane boundingPlane, PlanarFace face)
+        private static bool isNearestIntersectedFaceLinear(Document doc, Autodesk.Revit.DB.View3D view, Element element, Plane boundingPlane, PlanarFace face)
         {
             if (face.Reference == null)
             {
@@ -816,7 +815,7 @@ namespace BrareRio.DBUtils
             return false;
         }
 
-        private static bool isNearesIntersectedFaceNonLinear(Document doc, Autodesk.Revit.DB.View3D view, Element element, Plane boundingPlane, Face face)
+        private static bool isNearestIntersectedFaceNonLinear(Document doc, Autodesk.Revit.DB.View3D view, Element element, Plane boundingPlane, Face face)
         {
             if (face.Reference == null)
             {
@@ -906,15 +905,15 @@ namespace BrareRio.DBUtils
         /// normal. Ruled, cylindrical and Hermite faces sample a normal. Any other face type
         /// returns false and is never counted as outer.
         /// </summary>
-        public static bool isNearesIntersectedFace(Document doc, Autodesk.Revit.DB.View3D view, Element element, Plane boundingPlane, Face face)
+        public static bool isNearestIntersectedFace(Document doc, Autodesk.Revit.DB.View3D view, Element element, Plane boundingPlane, Face face)
         {
             if (face.GetType() == typeof(PlanarFace))
             {
-                return GeometryHelper.isNearesIntersectedFaceLinear(doc, view, element, boundingPlane, ((PlanarFace)face));
+                return GeometryHelper.isNearestIntersectedFaceLinear(doc, view, element, boundingPlane, ((PlanarFace)face));
             }
             else if (face.GetType() == typeof(RuledFace) || face.GetType() == typeof(CylindricalFace) || face.GetType() == typeof(HermiteFace))
             {
-                return GeometryHelper.isNearesIntersectedFaceNonLinear(doc, view, element, boundingPlane, face);
+                return GeometryHelper.isNearestIntersectedFaceNonLinear(doc, view, element, boundingPlane, face);
             }
             else
             {
@@ -993,10 +992,10 @@ namespace BrareRio.DBUtils
             }
 
             IList<XYZ> pts = points;
-            int num = pts.Count;
-            Debug.rvt_assert(num > 2);
+            int count = pts.Count;
+            Debug.rvt_assert(count > 2);
 
-            if (num <= 2)
+            if (count <= 2)
             {
                 throw new ArgumentException("Polygon must have at least three points");
             }
@@ -1004,7 +1003,7 @@ namespace BrareRio.DBUtils
             // Beyond 100 points only three non-collinear points are used. Their winding decides
             // the sign of the normal. If all points are collinear, the zero vector is returned
             // instead of throwing.
-            if (num > 100)
+            if (count > 100)
             {
                 // the normal can be computed from the first three non-collinear points of the set
                 Tuple<XYZ, XYZ, XYZ> tuple = CurveGeometryHelper.
@@ -1019,21 +1018,21 @@ namespace BrareRio.DBUtils
                   tuple.Item2,
                   tuple.Item3
                 };
-                num = pts.Count;
+                count = pts.Count;
             }
 
-            double num2 = 0.0;
-            double num3 = 0.0;
-            double num4 = 0.0;
-            for (int index = 0; index < num; ++index)
+            double nx = 0.0;
+            double ny = 0.0;
+            double nz = 0.0;
+            for (int index = 0; index < count; ++index)
             {
-                XYZ xyz1 = pts[index];
-                XYZ xyz2 = pts[(index + 1) % num];
-                num2 += (xyz1.Y - xyz2.Y) * (xyz1.Z + xyz2.Z);
-                num3 += (xyz1.Z - xyz2.Z) * (xyz1.X + xyz2.X);
-                num4 += (xyz1.X - xyz2.X) * (xyz1.Y + xyz2.Y);
+                XYZ current = pts[index];
+                XYZ next = pts[(index + 1) % count];
+                nx += (current.Y - next.Y) * (current.Z + next.Z);
+                ny += (current.Z - next.Z) * (current.X + next.X);
+                nz += (current.X - next.X) * (current.Y + next.Y);
             }
-            return new XYZ(num2, num3, num4).Normalize();
+            return new XYZ(nx, ny, nz).Normalize();
         }
 
 
@@ -1083,7 +1082,7 @@ namespace BrareRio.DBUtils
             return result;
         }
 
-        #region GemoetryElement helper methods
+        #region GeometryElement helper methods
         public static int getPrimitiveCount(GeometryElement geometry)
         {
             if (geometry == null)
@@ -1112,8 +1111,7 @@ namespace BrareRio.DBUtils
                 return null;
             }
 
-            int pos = 0;
-            return getGeometryObjectAt(geometry, pos) as GeometryInstance;
+            return getGeometryObjectAt(geometry, 0) as GeometryInstance;
         }
 
         private static bool isStandaloneGeometry(GeometryElement geometry)
@@ -1126,8 +1124,7 @@ namespace BrareRio.DBUtils
                 return false;
             }
 
-            int pos = 0;
-            return getGeometryObjectAt(geometry, pos) is GeometryInstance;
+            return getGeometryObjectAt(geometry, 0) is GeometryInstance;
         }
 
         /// <summary>
