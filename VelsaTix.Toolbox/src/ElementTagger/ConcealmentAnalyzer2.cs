@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
-using BrareRio.Graphical.Elements;
 using BrareRio.DBUtils;
 using BrareRio.Utils;
 

@@ -1,6 +1,5 @@
 using System;
 using Autodesk.Revit.DB;
-using BrareRio.Graphical.Elements;
 using BrareRio.Utils;
 
 namespace VelsaTix.Toolbox.ElementTagger

@@ -176,8 +176,3 @@ namespace VelsaTix.Toolbox.ElementTagger
         }
     }
 }
-
-// The analyzers import this namespace; it holds no type.
-namespace BrareRio.Graphical.Elements
-{
-}
