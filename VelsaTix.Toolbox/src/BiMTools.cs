@@ -282,15 +282,11 @@ namespace VelsaTix.Toolbox.Commands
 			IList<Element> flooringSymbolList = flooringSymbolCollector.WherePasses( ecfFloor ).OfClass( typeof( FamilySymbol ) ).ToElements();
 			List<ElementId> itemsWhichWillBeTagged = new List<ElementId>();
 			FamilySymbol fs;
-			string s;
-			ElementId id;
 
 			foreach( Element item in flooringSymbolList )
 			{
 				fs = item as FamilySymbol;
-				s = fs.Name;
-				id = fs.Id;
-				itemsWhichWillBeTagged.Add( id );
+				itemsWhichWillBeTagged.Add( fs.Id );
 			}
 
 			FilteredElementCollector collector = new FilteredElementCollector( document );

@@ -137,9 +137,8 @@ namespace VelsaTix.Toolbox.Dimensioning
             DialogData.Preset preset = new DialogData.Preset(set.Name, localizedName);
             foreach (DimensionAndTypePair pair in set.DimensionsData)
             {
-               DimensionAndTypePair p = pair;
-               string revitTypeUID = p.RevitDimensionTypeUID;
-               string dimensionName = p.DimensionsData.Name;
+               string revitTypeUID = pair.RevitDimensionTypeUID;
+               string dimensionName = pair.DimensionsData.Name;
                string localizedDimensionName = rp.GetString(dimensionName, dimensionName);
                DialogData.Dimension d = new DialogData.Dimension(dimensionName, localizedDimensionName);
                KeyValuePair<DialogData.Dimension, string> dd = new KeyValuePair<DialogData.Dimension, string>(d, revitTypeUID);

@@ -116,7 +116,7 @@ namespace VelsaTix.Toolbox.ElementTagger
                                 continue;
                             }
 
-                            Element relativelyForemostElement = null;;
+                            Element relativelyForemostElement = null;
                             try
                             {
                                 XYZ intersectPoint = GeometryHelper.orthoProjectIntoPlane(ViewHelper.getCutPlane(view), intersectedSolids.ComputeCentroid());

@@ -311,8 +311,7 @@ namespace VelsaTix.Toolbox.Formwork
                 return null;
             // Linear interpolation to the plane crossing. Example: dist01 = -1, dist02 = 3 gives a
             // parameter of 0.25 along p1→p2.
-            XYZ aux = p1 + ((p2 - p1) * (-dist01 / (dist02 - dist01)));
-            return (aux);
+            return p1 + ((p2 - p1) * (-dist01 / (dist02 - dist01)));
         }
 
         private List<Face> determineFaceConnections(Face hFace, List<XFaces> parellelFaces)
@@ -406,13 +405,13 @@ namespace VelsaTix.Toolbox.Formwork
 
             // The exact runtime type is compared, so a subclass of these face types falls through
             // to the plain Area branch.
-            if (((object)face).GetType() == typeof(PlanarFace))
+            if (face.GetType() == typeof(PlanarFace))
             {
                 tmpArea = getCompleteArea(face as PlanarFace, ref IgnoredFaces);
             }
-            else if (((object)face).GetType() == typeof(RuledFace)
-                    || ((object)face).GetType() == typeof(CylindricalFace)
-                    || ((object)face).GetType() == typeof(HermiteFace))
+            else if (face.GetType() == typeof(RuledFace)
+                    || face.GetType() == typeof(CylindricalFace)
+                    || face.GetType() == typeof(HermiteFace))
             {
                 tmpArea = getCompleteAreaNonLinear(face, ref IgnoredFaces);
             }
@@ -660,7 +659,7 @@ namespace VelsaTix.Toolbox.Formwork
         {
             XYZ normDir = direction.Normalize();
             XYZ xform = normDir * offset;
-            return point + xform; ;
+            return point + xform;
         }
 
         private bool project2Face(Face face, IList<XYZ> poly, out List<UV> projectedPoints)
@@ -819,7 +818,7 @@ namespace VelsaTix.Toolbox.Formwork
             {
                 // Lines and arcs are kept as they are; any other curve is replaced by straight
                 // segments joining its tessellation points.
-                if (((object)curve).GetType() == typeof(Line) || ((object)curve).GetType() == typeof(Arc))
+                if (curve.GetType() == typeof(Line) || curve.GetType() == typeof(Arc))
                 {
 
                     outCr.Add(curve);

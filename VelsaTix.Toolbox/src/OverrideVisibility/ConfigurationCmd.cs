@@ -77,7 +77,7 @@ namespace VelsaTix.Toolbox.OverrideVisibility
 
         public static string getCategoriesXMLPath()
         {
-            return Path.Combine((VelsaTix.Plugin.instance()).getUserAppDataPath(), "override_visibility_categories.xml");
+            return Path.Combine(VelsaTix.Plugin.instance().getUserAppDataPath(), "override_visibility_categories.xml");
         }
     }
 
@@ -233,8 +233,7 @@ namespace VelsaTix.Toolbox.OverrideVisibility
                     && view.getVisibility(cat) == ViewHelper.Visibility.VISIBLE)
                     {
                         // Category supports visiblity and is visible
-                        bool vis = false;
-                        bool success = view.setVisibility(cat, vis);
+                        bool success = view.setVisibility(cat, false);
                         if (!success)
                         {
                             // Categories whose visibility could not be set are left out of the
@@ -311,7 +310,7 @@ namespace VelsaTix.Toolbox.OverrideVisibility
                 }
 
                 // Get categories that exist in the document
-                CategorySet existentCategories = getExistentCategoriesInProject(RevitDocument, (IList<BuiltInCategory>)categories);
+                CategorySet existentCategories = getExistentCategoriesInProject(RevitDocument, categories);
 
                 // Loop through categories from the project
                 foreach (Category catElem in existentCategories)
