@@ -17,7 +17,7 @@ namespace VelsaTix.Toolbox.Formwork
         private Document m_revitDocument;
         private Element m_element;
         private FormworkCalculator.FormworkElementType m_elementType;
-        private Dictionary<ElementId, List<Face>> m_elemetFaces;
+        private Dictionary<ElementId, List<Face>> m_elementFaces;
         private IList<Face> m_outFaces;
         private Boolean m_hasInternalFaces;
         private double m_minAreaValue;
@@ -25,16 +25,16 @@ namespace VelsaTix.Toolbox.Formwork
         #endregion
 
         #region it
-        public EffectiveAreaCalculator(Element elem, FormworkCalculator.FormworkElementType type, Dictionary<ElementId, List<Face>> elemetFaces, FormworkConstraints settings)
+        public EffectiveAreaCalculator(Element elem, FormworkCalculator.FormworkElementType type, Dictionary<ElementId, List<Face>> elementFaces, FormworkConstraints settings)
         {
             m_element = elem;
             m_revitDocument = elem.Document;
             m_elementType = type;
             // Keeps only other elements whose bounding boxes meet this element's, so later face
             // searches stay limited to near neighbours.
-            m_elemetFaces = selectValidElements(elemetFaces);
+            m_elementFaces = selectValidElements(elementFaces);
             m_outFaces = getOuterFaces();
-            m_hasInternalFaces = hasInternalFaces(elemetFaces);
+            m_hasInternalFaces = hasInternalFaces(elementFaces);
             m_minAreaValue = getMinVal(settings);
             m_angleTol = BrareRio.Utils.Units.deg2rad(settings.MinAngleSideArea);
         }
@@ -67,10 +67,10 @@ namespace VelsaTix.Toolbox.Formwork
             return val / System.Math.Pow(0.3048, 2);
         }
 
-        private bool hasInternalFaces(Dictionary<ElementId, List<Face>> elemetFaces)
+        private bool hasInternalFaces(Dictionary<ElementId, List<Face>> elementFaces)
         {
             // Depends on m_outFaces, so the constructor must set m_outFaces before this runs.
-            return (elemetFaces.ContainsKey(m_element.Id) && elemetFaces[m_element.Id].Count > m_outFaces.Count);
+            return (elementFaces.ContainsKey(m_element.Id) && elementFaces[m_element.Id].Count > m_outFaces.Count);
         }
         private bool IsInternalFace(Face targetFace)
         {
@@ -83,10 +83,10 @@ namespace VelsaTix.Toolbox.Formwork
             else
                 return false;
         }
-        private Dictionary<ElementId, List<Face>> selectValidElements(Dictionary<ElementId, List<Face>> AllElemets)
+        private Dictionary<ElementId, List<Face>> selectValidElements(Dictionary<ElementId, List<Face>> allElements)
         {
             Dictionary<ElementId, List<Face>> validItems = new Dictionary<ElementId, List<Face>>();
-            foreach (KeyValuePair<ElementId, List<Face>> kv in AllElemets)
+            foreach (KeyValuePair<ElementId, List<Face>> kv in allElements)
             {
                 if (kv.Key != m_element.Id && intersectWith(kv.Key, m_element.Id))
                 {
@@ -147,13 +147,13 @@ namespace VelsaTix.Toolbox.Formwork
 
             Options opt = new Options();
             opt.ComputeReferences = true;
-            foreach (KeyValuePair<ElementId, List<Face>> kv in m_elemetFaces)
+            foreach (KeyValuePair<ElementId, List<Face>> kv in m_elementFaces)
             {
                 XFaces xFaces;
                 Transform tf;
-                GeometryElement m_compElementGeometry = DocumentHelper.getElement(m_revitDocument, kv.Key).get_Geometry(opt);
+                GeometryElement compElementGeometry = DocumentHelper.getElement(m_revitDocument, kv.Key).get_Geometry(opt);
                 // A missing symbol transform falls back to identity.
-                tf = xFaces.Xform = ElementGeometry.getSymbolToInstanceTransformation(m_compElementGeometry);
+                tf = xFaces.Xform = ElementGeometry.getSymbolToInstanceTransformation(compElementGeometry);
                 if (tf != null)
                 {
                     xFaces.Xform= tf;
@@ -1034,23 +1034,23 @@ namespace VelsaTix.Toolbox.Formwork
         }
         #endregion
 
-        public static bool ElementContainsXYZ(Element tElem, XYZ pt, View serachView, bool incNearPts = false, XYZ searchPt = null)
+        public static bool ElementContainsXYZ(Element tElem, XYZ pt, View searchView, bool incNearPts = false, XYZ searchPt = null)
         {
 
             Options opt = new Options();
             opt.ComputeReferences = true;
-            GeometryElement m_compElementGeometry = tElem.get_Geometry(opt);
+            GeometryElement compElementGeometry = tElem.get_Geometry(opt);
 
             FaceCollector fcCollector = new FaceCollector();
             fcCollector.setConvertFromSymbolToInstanceCoordinates(true);
-            IList<GeometryObject> geoObjects = fcCollector.collectGeometryObjects(m_compElementGeometry);
+            IList<GeometryObject> geoObjects = fcCollector.collectGeometryObjects(compElementGeometry);
 
             XYZ checkPT;
             if (searchPt != null)
                 checkPT = searchPt;
             else
             {
-                BoundingBoxXYZ tmpBox = tElem.get_BoundingBox(serachView);
+                BoundingBoxXYZ tmpBox = tElem.get_BoundingBox(searchView);
                 // With no search point, the ray ends at twice the bounding box maximum, taken as a
                 // point outside the element.
                 checkPT = 2.0 * tmpBox.Max;

@@ -115,8 +115,8 @@ namespace VelsaTix.Toolbox.Formwork
             // Without the shared parameters in the document there is nothing to clear.
             if (FormworkCalculator.checkShareParameters(tDocument))
             {
-                SharedParameter parameterTopHelper = new SharedParameter(tDocument, SharedParameter.Parameter.BrareRio_FormworkArea_Side);
-                Parameter senkrecht = parameterTopHelper.getElementParameter(tElement);
+                SharedParameter parameterSideHelper = new SharedParameter(tDocument, SharedParameter.Parameter.BrareRio_FormworkArea_Side);
+                Parameter senkrecht = parameterSideHelper.getElementParameter(tElement);
 
                 SharedParameter parameterBottomHelper = new SharedParameter(tDocument, SharedParameter.Parameter.BrareRio_FormworkArea_Bottom);
                 Parameter waagerecht = parameterBottomHelper.getElementParameter(tElement);

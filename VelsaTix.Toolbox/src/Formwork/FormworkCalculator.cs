@@ -26,14 +26,14 @@ namespace VelsaTix.Toolbox.Formwork
         /// </summary>
         List<Element> m_elementSet;
         private FormworkConstraints m_settings = null;
-        private Dictionary<ElementId, List<Face>> m_elemetFaces;
+        private Dictionary<ElementId, List<Face>> m_elementFaces;
 
         private bool m_hasNonSupportedElements;
         public double LevelOfDetail
         {
             get { return m_LOD; }
         }
-        public bool HasNSelements
+        public bool HasNonSupportedElements
         {
             get { return m_hasNonSupportedElements; }
         }
@@ -57,7 +57,7 @@ namespace VelsaTix.Toolbox.Formwork
                 m_elementSet = collectAllElements();
             // Faces of every element are gathered up front and passed to EffectiveAreaCalculator,
             // so neighbouring elements can be looked up while one element is measured.
-            m_elemetFaces = collectFaces();
+            m_elementFaces = collectFaces();
             // Reset after collection; determineFormworkAreas sets it when any element yields
             // NotSupported.
             m_hasNonSupportedElements = false;
@@ -182,7 +182,7 @@ namespace VelsaTix.Toolbox.Formwork
                     return false;
                 Dictionary<FormworkCalculator.AreaCode, double> elemArea = calculateAreas(idx);
                 // A NotSupported element still gets its values written, as negative marker areas,
-                // and also raises the HasNSelements flag.
+                // and also raises the HasNonSupportedElements flag.
                 if (elemArea.ContainsKey(FormworkCalculator.AreaCode.NotSupported))
                 {
                   m_hasNonSupportedElements = true;
@@ -204,12 +204,12 @@ namespace VelsaTix.Toolbox.Formwork
 
             SharedParameter bottompar = new SharedParameter(m_revitDocument, SharedParameter.Parameter.BrareRio_FormworkArea_Bottom);
             Parameter bottom = bottompar.getElementParameter(m_elementSet[elemIdx]);
-            SharedParameter allpar = new SharedParameter(m_revitDocument, SharedParameter.Parameter.BrareRio_FormworkArea_Side);
-            Parameter all = allpar.getElementParameter(m_elementSet[elemIdx]);
+            SharedParameter sidepar = new SharedParameter(m_revitDocument, SharedParameter.Parameter.BrareRio_FormworkArea_Side);
+            Parameter side = sidepar.getElementParameter(m_elementSet[elemIdx]);
             // Areas are in Revit internal units, square feet, as computed by
             // EffectiveAreaCalculator.
             bottom.Set(fwArea[AreaCode.Bottom]);
-            all.Set(fwArea[AreaCode.Side]);
+            side.Set(fwArea[AreaCode.Side]);
 
             return true;
         }
@@ -231,7 +231,7 @@ namespace VelsaTix.Toolbox.Formwork
             faceColl.setConvertFromSymbolToInstanceCoordinates(true);
             IList<GeometryObject> faceSet = faceColl.collectGeometryObjects(tmpElement.get_Geometry(opt));
 
-            EffectiveAreaCalculator effArea = new EffectiveAreaCalculator(tmpElement, eletype, m_elemetFaces, m_settings);
+            EffectiveAreaCalculator effArea = new EffectiveAreaCalculator(tmpElement, eletype, m_elementFaces, m_settings);
             // Filled by calculateEffectiveArea as faces are examined, and applied only after all
             // faces are classified, so a face marked ignored later is still excluded from the
             // earlier sums.

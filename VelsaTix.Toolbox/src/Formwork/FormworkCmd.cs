@@ -92,7 +92,7 @@ namespace VelsaTix.Toolbox.Formwork
                     }
 
                     // Show Dialog to user (if necessary)
-                    if (calculator.HasNSelements)
+                    if (calculator.HasNonSupportedElements)
                     {
                         ResourceProvider provider = ResourceMgr.instance().getProvider();
                         BrareRio.UI.Qt.MessageBox.warning(provider.GetString("FormworkAreas"), provider.GetString("FormworkAreas_Warning"));
