@@ -20,7 +20,7 @@ namespace VelsaTix.Toolbox
         /// <summary>
         /// The category ids of the hosts whose openings get altitudes.
         /// </summary>
-        public static readonly List<int> st_validCategories = new List<int> { (int)BuiltInCategory.OST_Walls };
+        public static readonly List<int> s_validCategories = new List<int> { (int)BuiltInCategory.OST_Walls };
 
         private static readonly BuiltInCategory[] s_openingCategories = { BuiltInCategory.OST_Doors, BuiltInCategory.OST_Windows, BuiltInCategory.OST_GenericModel };
 
@@ -51,7 +51,7 @@ namespace VelsaTix.Toolbox
 
             foreach (FamilyInstance opening in collector)
             {
-                if (opening.Host == null || !st_validCategories.Contains(opening.Host.Category.Id.IntegerValue))
+                if (opening.Host == null || !s_validCategories.Contains(opening.Host.Category.Id.IntegerValue))
                 {
                     continue;
                 }

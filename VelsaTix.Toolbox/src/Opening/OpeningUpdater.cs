@@ -26,10 +26,10 @@ namespace VelsaTix.Toolbox.Opening
         {
             try
             {
-                OpeningUpdater pApp = new OpeningUpdater(addinId);
+                OpeningUpdater updater = new OpeningUpdater(addinId);
                 // Registering the same updater id twice throws. This check, together with the
                 // catch below, makes repeated calls harmless.
-                if (UpdaterRegistry.IsUpdaterRegistered(pApp.GetUpdaterId()))
+                if (UpdaterRegistry.IsUpdaterRegistered(updater.GetUpdaterId()))
                 {
                     return;
                 }
@@ -38,7 +38,7 @@ namespace VelsaTix.Toolbox.Opening
                 try
                 {
                     BrareRio.Application.instance().logMessage("OpeningUpdater: Registering Updater");
-                    UpdaterRegistry.RegisterUpdater(pApp);
+                    UpdaterRegistry.RegisterUpdater(updater);
                 }
                 catch (Autodesk.Revit.Exceptions.InvalidOperationException)
                 {
@@ -54,10 +54,10 @@ namespace VelsaTix.Toolbox.Opening
                 LogicalOrFilter filter = new LogicalOrFilter(filter_stack);
                 // The triggers are added only after a successful registration, so repeated calls
                 // do not add duplicate triggers.
-                UpdaterRegistry.AddTrigger(pApp.GetUpdaterId(), filter, Element.GetChangeTypeAny());
+                UpdaterRegistry.AddTrigger(updater.GetUpdaterId(), filter, Element.GetChangeTypeAny());
 
                 // Update Updater on new objects
-                UpdaterRegistry.AddTrigger(pApp.GetUpdaterId(), filter, Element.GetChangeTypeElementAddition());
+                UpdaterRegistry.AddTrigger(updater.GetUpdaterId(), filter, Element.GetChangeTypeElementAddition());
 
 
             }
@@ -129,34 +129,34 @@ namespace VelsaTix.Toolbox.Opening
             }
 
 
-            Transform baseTransid = ListOfCoordinates.getBasePointTransformation(RevitDocument);
+            Transform basePointInverse = ListOfCoordinates.getBasePointTransformation(RevitDocument);
 
             var proj = RevitDocument.ActiveProjectLocation;
-            Transform trans;
+            Transform projectLocationInverse;
             if (proj == null)
             {
                 BrareRio.Debug.rvt_assert(false, "Error getting Project location!!");
-                trans = baseTransid;
+                projectLocationInverse = basePointInverse;
             }
             else
             {
                 // The inverse project location transform is used when a location exists. Otherwise
                 // the base point transform stands in for it.
-                trans = proj.GetTransform().Inverse;
+                projectLocationInverse = proj.GetTransform().Inverse;
             }
 
             foreach (var opening in eles)
             { 
                 // Only hosted openings are checked, and only when the host's category is in the
                 // valid set. Unhosted instances are skipped.
-                if (opening.Host != null && AltitudeOfOpenings.st_validCategories.Contains(opening.Host.Category.Id.IntegerValue))
+                if (opening.Host != null && AltitudeOfOpenings.s_validCategories.Contains(opening.Host.Category.Id.IntegerValue))
                 {
                     BrareRio.Application.instance().logMessage(string.Format("OpeningUpdater: Starting update for element {0}", opening.Id.ToString()));
                     try
                     {
                         // Exceptions are caught for each opening, so one failure does not stop the
                         // remaining openings from being checked.
-                        bool still = AltitudeOfOpenings.CheckValues(trans, baseTransid, opening);
+                        bool still = AltitudeOfOpenings.CheckValues(projectLocationInverse, basePointInverse, opening);
                         if (!still)
                         {
                             BrareRio.Application.instance().logMessage("OpeningUpdater: OpeningLevel has changed.");
