@@ -239,7 +239,7 @@ namespace VelsaTix.Toolbox.FamilyGenerator
         #endregion
         #region Private Functions
 
-        private Family loadTemplateFamily( CategoryScope categoryScope, string profileType, int secctionFlags )
+        private Family loadTemplateFamily( CategoryScope categoryScope, string profileType, int sectionFlags )
         {
             Debug.rvt_assert( !string.IsNullOrEmpty( profileType ) );
             if ( string.IsNullOrEmpty( profileType ) )
@@ -248,7 +248,7 @@ namespace VelsaTix.Toolbox.FamilyGenerator
             ResourceProvider resProvider = ResourceMgr.instance().getProvider();
 
             profileType = profileType.Trim();
-            string templateFileName = getTemplateFileName( categoryScope, profileType, secctionFlags );
+            string templateFileName = getTemplateFileName( categoryScope, profileType, sectionFlags );
             if ( string.IsNullOrWhiteSpace( templateFileName ) )
             {
                 Debug.rvt_assert( false );
