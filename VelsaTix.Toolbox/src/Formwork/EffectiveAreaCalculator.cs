@@ -64,7 +64,7 @@ namespace VelsaTix.Toolbox.Formwork
                }
             // Settings are taken per square metre and converted to square feet, Revit's internal
             // area unit: dividing by 0.3048² (about 0.0929) makes 1.0 m² become about 10.764 ft².
-            return val / System.Math.Pow(0.3048, 2);
+            return val / System.Math.Pow(BrareRio.Utils.Units.FT_2_M_FAC, 2);
         }
 
         private bool hasInternalFaces(Dictionary<ElementId, List<Face>> elementFaces)

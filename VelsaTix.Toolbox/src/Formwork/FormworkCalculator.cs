@@ -223,7 +223,7 @@ namespace VelsaTix.Toolbox.Formwork
             Element tmpElement = m_elementSet[elemIdx];
             FormworkElementType eletype = defineElementType(tmpElement);
             // The Z-up direction is unused in this method.
-            XYZ direction = new XYZ(0, 0, 1);
+            XYZ direction = XYZ.BasisZ;
             Options opt = new Options();
             opt.ComputeReferences = true;
 

@@ -53,7 +53,7 @@ namespace VelsaTix.Toolbox.Formwork
         /// <summary>
         /// Square-foot-to-square-metre factor, 0.3048² = 0.09290304.
         /// </summary>
-        private readonly double m_toQft = System.Math.Pow(0.3048, 2);
+        private readonly double m_toQft = System.Math.Pow(Units.FT_2_M_FAC, 2);
         public bool m_selectedElements;
 
         public FormworkConstraints()

@@ -515,9 +515,9 @@ public class PositioningCmd : BrareRio.ExternalCommandBase
         XYZ dirVector = new XYZ();
         switch (whichVector)
         {
-        case 0: dirVector = new XYZ(0.0, 0.0, 1.0); break; // Z
-        case 1: dirVector = new XYZ(0.0, 1.0, 0.0); break; // Y
-        case 2: dirVector = new XYZ(1.0, 0.0, 0.0); break; // X
+        case 0: dirVector = XYZ.BasisZ; break; // Z
+        case 1: dirVector = XYZ.BasisY; break; // Y
+        case 2: dirVector = XYZ.BasisX; break; // X
         }
 
         SortedDictionary<long, List<ElementTreeNode>> curSorted = this.sortNodesByVector(nodes, dirVector);
