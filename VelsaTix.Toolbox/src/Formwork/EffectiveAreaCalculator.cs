@@ -650,16 +650,16 @@ namespace VelsaTix.Toolbox.Formwork
         private static Curve OffsetCurve(Curve curve, XYZ direction, double offset)
         {
             XYZ normDir = direction.Normalize();
-            XYZ xform = normDir * offset;
-            Transform trf = new Transform(Transform.CreateTranslation(xform));
+            XYZ translation = normDir * offset;
+            Transform trf = new Transform(Transform.CreateTranslation(translation));
             return curve.CreateTransformed(trf);
         }
 
         private static XYZ OffsetPoint(XYZ point, XYZ direction, double offset)
         {
             XYZ normDir = direction.Normalize();
-            XYZ xform = normDir * offset;
-            return point + xform;
+            XYZ translation = normDir * offset;
+            return point + translation;
         }
 
         private bool project2Face(Face face, IList<XYZ> poly, out List<UV> projectedPoints)
@@ -826,8 +826,8 @@ namespace VelsaTix.Toolbox.Formwork
                 else
                 {
                     IList<XYZ> lCurveTess = curve.Tessellate();
-                    List<Curve> tmpDouble = xyzSet2curveList(lCurveTess);
-                    foreach (Curve cToAdd in tmpDouble)
+                    List<Curve> tmpCurves = xyzSet2curveList(lCurveTess);
+                    foreach (Curve cToAdd in tmpCurves)
                     {
                         outCr.Add(cToAdd);
                     }
@@ -836,7 +836,7 @@ namespace VelsaTix.Toolbox.Formwork
             return outCr;
         }
 
-        public static IList<Face> determineOuterFacesLocaL(Document doc, Element element, GeometryElement geomElem)
+        public static IList<Face> determineOuterFacesLocal(Document doc, Element element, GeometryElement geomElem)
         {
             if (doc == null || element == null)
             {
