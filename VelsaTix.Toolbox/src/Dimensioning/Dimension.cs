@@ -75,11 +75,11 @@ namespace VelsaTix.Toolbox.Dimensioning
             ReferenceCollector collector = null;
             try
             {
-               System.Reflection.Assembly module = System.Reflection.Assembly.GetExecutingAssembly();
+               System.Reflection.Assembly assembly = System.Reflection.Assembly.GetExecutingAssembly();
                // The collector is created by its full type name in this assembly, with the active
                // Revit document as its only constructor argument. A name that is missing or wrong
                // leaves collector null, and that sub-dimension is then skipped.
-               collector = (ReferenceCollector)module.CreateInstance(subDim.CollectorTypeFullName, true, System.Reflection.BindingFlags.CreateInstance, null,
+               collector = (ReferenceCollector)assembly.CreateInstance(subDim.CollectorTypeFullName, true, System.Reflection.BindingFlags.CreateInstance, null,
                                                                      new object[] { BrareRio.Application.instance().RevitDocument },
                                                                      null,
                                                                      new object[] {});

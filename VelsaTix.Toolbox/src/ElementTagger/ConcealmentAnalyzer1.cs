@@ -55,7 +55,7 @@ namespace VelsaTix.Toolbox.ElementTagger
                     Element e = solid2ElemDictionary[s];
                     // Only the working copy is reduced; the original key stays in the dictionary
                     // so lookups by solid still work in later passes.
-                    Solid s_clone = s;
+                    Solid workingSolid = s;
 
                     foreach (Solid s2 in solid2ElemDictionary.Keys)
                     {
@@ -75,7 +75,7 @@ namespace VelsaTix.Toolbox.ElementTagger
                             {
                                 // A failed intersection skips only this pair, and the rest of the
                                 // comparison goes on.
-                                intersectedSolids = BooleanOperationsUtils.ExecuteBooleanOperation(s_clone, s2, BooleanOperationsType.Intersect);
+                                intersectedSolids = BooleanOperationsUtils.ExecuteBooleanOperation(workingSolid, s2, BooleanOperationsType.Intersect);
                             }
                             catch (System.Exception ex)
                             {
@@ -130,7 +130,7 @@ namespace VelsaTix.Toolbox.ElementTagger
                             {
                                 try
                                 {
-                                    s_clone = BooleanOperationsUtils.ExecuteBooleanOperation(s_clone, intersectedSolids, BooleanOperationsType.Difference);
+                                    workingSolid = BooleanOperationsUtils.ExecuteBooleanOperation(workingSolid, intersectedSolids, BooleanOperationsType.Difference);
                                 }
                                 catch (System.Exception ex)
                                 {
@@ -140,7 +140,7 @@ namespace VelsaTix.Toolbox.ElementTagger
                                 }
                                 // Once nothing is left, e is fully concealed and the remaining
                                 // occluders need not be checked.
-                                if (SolidHelper.hasZeroVolume(s_clone))
+                                if (SolidHelper.hasZeroVolume(workingSolid))
                                 {
                                     resultList.Add(e.Id);
                                     break;
