@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
-using BrareRio.Graphical.Elements;
 using BrareRio.DBUtils;
 using BrareRio.Utils;
 
@@ -117,7 +116,7 @@ namespace VelsaTix.Toolbox.ElementTagger
                                 continue;
                             }
 
-                            Element relativelyForemostElement = null;;
+                            Element relativelyForemostElement = null;
                             try
                             {
                                 XYZ intersectPoint = GeometryHelper.orthoProjectIntoPlane(ViewHelper.getCutPlane(view), intersectedSolids.ComputeCentroid());

@@ -17,7 +17,7 @@ namespace VelsaTix.Toolbox.Formwork
         private Document m_revitDocument;
         private Element m_element;
         private FormworkCalculator.FormworkElementType m_elementType;
-        private Dictionary<ElementId, List<Face>> m_elemetFaces;
+        private Dictionary<ElementId, List<Face>> m_elementFaces;
         private IList<Face> m_outFaces;
         private Boolean m_hasInternalFaces;
         private double m_minAreaValue;
@@ -25,16 +25,16 @@ namespace VelsaTix.Toolbox.Formwork
         #endregion
 
         #region it
-        public EffectiveAreaCalculator(Element elem, FormworkCalculator.FormworkElementType type, Dictionary<ElementId, List<Face>> elemetFaces, FormworkConstraints settings)
+        public EffectiveAreaCalculator(Element elem, FormworkCalculator.FormworkElementType type, Dictionary<ElementId, List<Face>> elementFaces, FormworkConstraints settings)
         {
             m_element = elem;
             m_revitDocument = elem.Document;
             m_elementType = type;
             // Keeps only other elements whose bounding boxes meet this element's, so later face
             // searches stay limited to near neighbours.
-            m_elemetFaces = selectValidElements(elemetFaces);
+            m_elementFaces = selectValidElements(elementFaces);
             m_outFaces = getOuterFaces();
-            m_hasInternalFaces = hasInternalFaces(elemetFaces);
+            m_hasInternalFaces = hasInternalFaces(elementFaces);
             m_minAreaValue = getMinVal(settings);
             m_angleTol = BrareRio.Utils.Units.deg2rad(settings.MinAngleSideArea);
         }
@@ -64,13 +64,13 @@ namespace VelsaTix.Toolbox.Formwork
                }
             // Settings are taken per square metre and converted to square feet, Revit's internal
             // area unit: dividing by 0.3048² (about 0.0929) makes 1.0 m² become about 10.764 ft².
-            return val / System.Math.Pow(0.3048, 2);
+            return val / System.Math.Pow(BrareRio.Utils.Units.FT_2_M_FAC, 2);
         }
 
-        private bool hasInternalFaces(Dictionary<ElementId, List<Face>> elemetFaces)
+        private bool hasInternalFaces(Dictionary<ElementId, List<Face>> elementFaces)
         {
             // Depends on m_outFaces, so the constructor must set m_outFaces before this runs.
-            return (elemetFaces.ContainsKey(m_element.Id) && elemetFaces[m_element.Id].Count > m_outFaces.Count);
+            return (elementFaces.ContainsKey(m_element.Id) && elementFaces[m_element.Id].Count > m_outFaces.Count);
         }
         private bool IsInternalFace(Face targetFace)
         {
@@ -83,10 +83,10 @@ namespace VelsaTix.Toolbox.Formwork
             else
                 return false;
         }
-        private Dictionary<ElementId, List<Face>> selectValidElements(Dictionary<ElementId, List<Face>> AllElemets)
+        private Dictionary<ElementId, List<Face>> selectValidElements(Dictionary<ElementId, List<Face>> allElements)
         {
             Dictionary<ElementId, List<Face>> validItems = new Dictionary<ElementId, List<Face>>();
-            foreach (KeyValuePair<ElementId, List<Face>> kv in AllElemets)
+            foreach (KeyValuePair<ElementId, List<Face>> kv in allElements)
             {
                 if (kv.Key != m_element.Id && intersectWith(kv.Key, m_element.Id))
                 {
@@ -147,13 +147,13 @@ namespace VelsaTix.Toolbox.Formwork
 
             Options opt = new Options();
             opt.ComputeReferences = true;
-            foreach (KeyValuePair<ElementId, List<Face>> kv in m_elemetFaces)
+            foreach (KeyValuePair<ElementId, List<Face>> kv in m_elementFaces)
             {
                 XFaces xFaces;
                 Transform tf;
-                GeometryElement m_compElementGeometry = DocumentHelper.getElement(m_revitDocument, kv.Key).get_Geometry(opt);
+                GeometryElement compElementGeometry = DocumentHelper.getElement(m_revitDocument, kv.Key).get_Geometry(opt);
                 // A missing symbol transform falls back to identity.
-                tf = xFaces.Xform = ElementGeometry.getSymbolToInstanceTransformation(m_compElementGeometry);
+                tf = xFaces.Xform = ElementGeometry.getSymbolToInstanceTransformation(compElementGeometry);
                 if (tf != null)
                 {
                     xFaces.Xform= tf;
@@ -311,8 +311,7 @@ namespace VelsaTix.Toolbox.Formwork
                 return null;
             // Linear interpolation to the plane crossing. Example: dist01 = -1, dist02 = 3 gives a
             // parameter of 0.25 along p1→p2.
-            XYZ aux = p1 + ((p2 - p1) * (-dist01 / (dist02 - dist01)));
-            return (aux);
+            return p1 + ((p2 - p1) * (-dist01 / (dist02 - dist01)));
         }
 
         private List<Face> determineFaceConnections(Face hFace, List<XFaces> parellelFaces)
@@ -406,13 +405,13 @@ namespace VelsaTix.Toolbox.Formwork
 
             // The exact runtime type is compared, so a subclass of these face types falls through
             // to the plain Area branch.
-            if (((object)face).GetType() == typeof(PlanarFace))
+            if (face.GetType() == typeof(PlanarFace))
             {
                 tmpArea = getCompleteArea(face as PlanarFace, ref IgnoredFaces);
             }
-            else if (((object)face).GetType() == typeof(RuledFace)
-                    || ((object)face).GetType() == typeof(CylindricalFace)
-                    || ((object)face).GetType() == typeof(HermiteFace))
+            else if (face.GetType() == typeof(RuledFace)
+                    || face.GetType() == typeof(CylindricalFace)
+                    || face.GetType() == typeof(HermiteFace))
             {
                 tmpArea = getCompleteAreaNonLinear(face, ref IgnoredFaces);
             }
@@ -651,16 +650,16 @@ namespace VelsaTix.Toolbox.Formwork
         private static Curve OffsetCurve(Curve curve, XYZ direction, double offset)
         {
             XYZ normDir = direction.Normalize();
-            XYZ xform = normDir * offset;
-            Transform trf = new Transform(Transform.CreateTranslation(xform));
+            XYZ translation = normDir * offset;
+            Transform trf = new Transform(Transform.CreateTranslation(translation));
             return curve.CreateTransformed(trf);
         }
 
         private static XYZ OffsetPoint(XYZ point, XYZ direction, double offset)
         {
             XYZ normDir = direction.Normalize();
-            XYZ xform = normDir * offset;
-            return point + xform; ;
+            XYZ translation = normDir * offset;
+            return point + translation;
         }
 
         private bool project2Face(Face face, IList<XYZ> poly, out List<UV> projectedPoints)
@@ -819,7 +818,7 @@ namespace VelsaTix.Toolbox.Formwork
             {
                 // Lines and arcs are kept as they are; any other curve is replaced by straight
                 // segments joining its tessellation points.
-                if (((object)curve).GetType() == typeof(Line) || ((object)curve).GetType() == typeof(Arc))
+                if (curve.GetType() == typeof(Line) || curve.GetType() == typeof(Arc))
                 {
 
                     outCr.Add(curve);
@@ -827,8 +826,8 @@ namespace VelsaTix.Toolbox.Formwork
                 else
                 {
                     IList<XYZ> lCurveTess = curve.Tessellate();
-                    List<Curve> tmpDouble = xyzSet2curveList(lCurveTess);
-                    foreach (Curve cToAdd in tmpDouble)
+                    List<Curve> tmpCurves = xyzSet2curveList(lCurveTess);
+                    foreach (Curve cToAdd in tmpCurves)
                     {
                         outCr.Add(cToAdd);
                     }
@@ -837,7 +836,7 @@ namespace VelsaTix.Toolbox.Formwork
             return outCr;
         }
 
-        public static IList<Face> determineOuterFacesLocaL(Document doc, Element element, GeometryElement geomElem)
+        public static IList<Face> determineOuterFacesLocal(Document doc, Element element, GeometryElement geomElem)
         {
             if (doc == null || element == null)
             {
@@ -1035,23 +1034,23 @@ namespace VelsaTix.Toolbox.Formwork
         }
         #endregion
 
-        public static bool ElementContainsXYZ(Element tElem, XYZ pt, View serachView, bool incNearPts = false, XYZ searchPt = null)
+        public static bool ElementContainsXYZ(Element tElem, XYZ pt, View searchView, bool incNearPts = false, XYZ searchPt = null)
         {
 
             Options opt = new Options();
             opt.ComputeReferences = true;
-            GeometryElement m_compElementGeometry = tElem.get_Geometry(opt);
+            GeometryElement compElementGeometry = tElem.get_Geometry(opt);
 
             FaceCollector fcCollector = new FaceCollector();
             fcCollector.setConvertFromSymbolToInstanceCoordinates(true);
-            IList<GeometryObject> geoObjects = fcCollector.collectGeometryObjects(m_compElementGeometry);
+            IList<GeometryObject> geoObjects = fcCollector.collectGeometryObjects(compElementGeometry);
 
             XYZ checkPT;
             if (searchPt != null)
                 checkPT = searchPt;
             else
             {
-                BoundingBoxXYZ tmpBox = tElem.get_BoundingBox(serachView);
+                BoundingBoxXYZ tmpBox = tElem.get_BoundingBox(searchView);
                 // With no search point, the ray ends at twice the bounding box maximum, taken as a
                 // point outside the element.
                 checkPT = 2.0 * tmpBox.Max;
