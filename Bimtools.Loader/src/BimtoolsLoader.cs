@@ -35,23 +35,6 @@ namespace Bimtools.Loader
                 BasePath,
                 "melvoza_bimtools.dll");
 
-            // just initialization of path variables
-            string rvtBaseDllResourcePath = Path.Combine(
-               BasePath,
-               "de",
-               "melvoza_base_bimtools.resources.dll");
-
-            string rvtLoaderDllResourcePath = Path.Combine(
-               BasePath,
-                "de",
-                "bravezo.resources.dll");
-
-            string rvtDllResourcePath = Path.Combine(
-                BasePath,
-                "de",
-                "melvoza_bimtools.resources.dll");
-
-
             m_resourceProvider = ResourceProvider.create(
                 "Bimtools.Loader.Properties.Resources",
                 Assembly.GetExecutingAssembly());
