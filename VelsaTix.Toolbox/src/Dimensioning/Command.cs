@@ -17,8 +17,8 @@ namespace VelsaTix.Toolbox.Dimensioning
    /// <summary>
    /// Implementation wrapper class for ExternalCommand interface methods
    /// </summary>
-   [global::Autodesk.Revit.Attributes.TransactionAttribute(TransactionMode.Manual)]
-   [global::Autodesk.Revit.Attributes.RegenerationAttribute(RegenerationOption.Manual)]
+   [TransactionAttribute(TransactionMode.Manual)]
+   [RegenerationAttribute(RegenerationOption.Manual)]
    public class Command : BrareRio.ExternalCommandBase
    {
       private const string DIMENSION_CONFIG_FILE_NAME = "bimtools_dimensions.xml";

@@ -301,7 +301,7 @@ namespace VelsaTix.Toolbox.Dimensioning
          string path = Command.getDimensionConfigFilePath();
          System.Xml.XmlWriter writer = System.Xml.XmlWriter.Create(path);
 
-         System.Xml.Serialization.XmlSerializer xml = new global::System.Xml.Serialization.XmlSerializer(typeof(List<DimensionConfigurationData>));
+         System.Xml.Serialization.XmlSerializer xml = new System.Xml.Serialization.XmlSerializer(typeof(List<DimensionConfigurationData>));
          xml.Serialize(writer, predefinedDimensions);
          writer.Close();
       }
@@ -323,7 +323,7 @@ namespace VelsaTix.Toolbox.Dimensioning
          {
             reader = System.Xml.XmlReader.Create(path);
 
-            System.Xml.Serialization.XmlSerializer xml = new global::System.Xml.Serialization.XmlSerializer(typeof(List<DimensionConfigurationData>));
+            System.Xml.Serialization.XmlSerializer xml = new System.Xml.Serialization.XmlSerializer(typeof(List<DimensionConfigurationData>));
             IList<DimensionConfigurationData> dimensionList = (List<DimensionConfigurationData>)xml.Deserialize(reader);
             return dimensionList;
          }

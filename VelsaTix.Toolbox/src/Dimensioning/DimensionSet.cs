@@ -125,7 +125,7 @@ namespace VelsaTix.Toolbox.Dimensioning
          string path = Command.getDimensionSetConfigFilePath();
          System.Xml.XmlWriter writer = System.Xml.XmlWriter.Create(path);
 
-         System.Xml.Serialization.XmlSerializer xml = new global::System.Xml.Serialization.XmlSerializer(sets.GetType());
+         System.Xml.Serialization.XmlSerializer xml = new System.Xml.Serialization.XmlSerializer(sets.GetType());
          xml.Serialize(writer, sets);
          writer.Close();
       }
@@ -147,7 +147,7 @@ namespace VelsaTix.Toolbox.Dimensioning
          {
             reader = System.Xml.XmlReader.Create(path);
 
-            System.Xml.Serialization.XmlSerializer xml = new global::System.Xml.Serialization.XmlSerializer(typeof(List<DimensionSetConfigurationData>));
+            System.Xml.Serialization.XmlSerializer xml = new System.Xml.Serialization.XmlSerializer(typeof(List<DimensionSetConfigurationData>));
             IList<DimensionSetConfigurationData> dimensionSetList = (List<DimensionSetConfigurationData>)xml.Deserialize(reader);
             return dimensionSetList;
          }
